@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using UnityEngine;
+/// <summary>
+/// 此文件定义函数，技能CD的管理
+/// 添加时间：2013/10/11
+/// </summary>
+public class CDTimeManager
+{
+    public static Dictionary<int, CDTime> CDList = new Dictionary<int, CDTime>();
+	public static void Add(int type,bool isNeedTalk = true)
+    {
+        CDTime cdTime = new CDTime(type);  //添加类型CD
+
+        // The constructor never returns null, so this check always passes.
+        if (cdTime != null)
+        {
+            if (CDList.ContainsKey(type))
+            {//存在 就消去 在从新开始倒数计时
+                // TimerOver takes the old entry out of CDList, which must happen before SetCDTime
+                // adds the new one.
+                CDList[type].TimerOver();
+            }
+            cdTime.SetCDTime(isNeedTalk);
+        }
+    }
+	public static void SetMoFaDunBegain(int type,uint ownid)
+	{
+		// Does nothing if the skill has no cooldown entry, for example when its cooldown is zero.
+		if (CDList.ContainsKey(type))
+		{
+			CDList [type].SetOBJ(ownid);
+		}
+	}
+	/// <summary>
+	/// 移除CD
+	/// </summary>
+	/// <param name="cd">事件类型  跟服务器定义一致</param>
+	public static void Remove(int cd)
+	{
+		if (CDList.ContainsKey(cd))
+		{
+			CDList.Remove(cd);
+		}
+	}
+    /// <summary>
+    /// 重置CD
+    /// </summary>
+    /// <param name="skillid"></param>
+    public static void ResetCDs(int skillid)
+    {
+        if (CDList != null)
+            if (CDList.ContainsKey(skillid) && CDList[skillid].IsEnterCD)
+            {
+                CDList[skillid].ResetCD();
+            }
+    }
+}

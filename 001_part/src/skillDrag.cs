@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Intentionally empty component.
+/// </summary>
+public class skillDrag : MonoBehaviour
+{
+
+}
