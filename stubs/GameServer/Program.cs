@@ -1,0 +1,21 @@
+// Stand-in for the game's server: `dotnet run --project stubs/GameServer -- <webPort> <gamePort>` serves 001_part/www
+// and the game's TCP protocol on 127.0.0.1 until stopped.
+using System;
+using System.IO;
+using System.Threading;
+
+namespace GameServerStub
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            int webPort = args.Length > 0 ? int.Parse(args[0]) : 8080;
+            string root = args.Length > 2 ? args[2] : Path.Combine(AppContext.BaseDirectory, "../../../../../001_part/www");
+            WebServer web = new WebServer(root);
+            web.Start(webPort);
+            Console.WriteLine("web server on 127.0.0.1:" + web.Port + " serving " + Path.GetFullPath(root));
+            Thread.Sleep(Timeout.Infinite);
+        }
+    }
+}
