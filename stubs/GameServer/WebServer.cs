@@ -68,6 +68,11 @@ namespace GameServerStub
                         body = File.ReadAllBytes(file);
                         status = "200 OK";
                     }
+                    else if (file.StartsWith(mRoot) && Directory.Exists(file))
+                    {
+                        body = new byte[0];
+                        status = "200 OK";
+                    }
                     else
                     {
                         body = Encoding.UTF8.GetBytes("not found");

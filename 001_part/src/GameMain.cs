@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The game's start component: creates the scene's root objects and does what the game does at launch.
+/// </summary>
+public class GameMain : MonoBehaviour
+{
+    public string mChannelId = "default";
+
+    Dictionary<string, int> mGamePorts = new Dictionary<string, int>();
+
+    void Start()
+    {
+        // Each line of the server list: <web host:port> <game port>
+        List<string> urls = new List<string>();
+        foreach (string line in File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, "serverlist.txt")))
+        {
+            string[] parts = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length < 2)
+                continue;
+            mGamePorts[parts[0]] = int.Parse(parts[1]);
+            urls.Add("http://" + parts[0] + "/");
+        }
+        new TryAllUrls(this, urls.ToArray(), null, OnServerFound, OnNoServer).Connect();
+
+        SDKApi.update(this, mChannelId);
+    }
+
+    void OnServerFound(WWW www)
+    {
+        Global.mBestIP = new Uri(www.url).Authority;
+        Debug.Log("server chosen: " + Global.mBestIP);
+    }
+
+    void OnNoServer(List<WWW> failed)
+    {
+        Debug.LogError("no server answers (" + failed.Count + " tried)");
+    }
+}

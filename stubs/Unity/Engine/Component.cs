@@ -1,0 +1,77 @@
+// Stand-in for UnityEngine.Component and Behaviour.
+using System;
+
+namespace UnityEngine
+{
+    public partial class Component : Object
+    {
+        GameObject mGameObject;
+
+        internal virtual void Attach(GameObject go)
+        {
+            mGameObject = go;
+        }
+
+        public GameObject gameObject { get { return mGameObject; } }
+
+        public override string name
+        {
+            get { return mGameObject == null ? base.name : mGameObject.name; }
+            set { if (mGameObject == null) base.name = value; else mGameObject.name = value; }
+        }
+
+        public Transform transform { get { return mGameObject == null ? null : mGameObject.transform; } }
+
+        public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
+
+        public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
+
+        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
+
+        public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
+
+        public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
+
+        public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
+
+        public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
+
+        public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
+
+        public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
+
+        public T[] GetComponentsInParent<T>() { return mGameObject.GetComponentsInParent<T>(); }
+
+        public bool CompareTag(string t) { return mGameObject.CompareTag(t); }
+
+        public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
+
+        public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
+
+        public void BroadcastMessage(string methodName, object value = null) { mGameObject.BroadcastMessage(methodName, value); }
+    }
+
+    public partial class Behaviour : Component
+    {
+        bool mEnabled = true;
+
+        public bool enabled
+        {
+            get { return mEnabled; }
+            set
+            {
+                if (mEnabled == value) return;
+                mEnabled = value;
+                OnEnabledChanged(value);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return mEnabled && gameObject != null && gameObject.activeInHierarchy; } }
+
+        internal virtual void OnEnabledChanged(bool value) { }
+    }
+}

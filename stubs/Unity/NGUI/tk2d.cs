@@ -1,0 +1,45 @@
+// Stand-in for the tk2d plugin's sprites: a sprite collection is a list of frame names (art is blank); a sprite holds
+// the collection and the frame it shows.
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class tk2dSpriteCollectionData : Object
+{
+    public readonly List<string> spriteNames = new List<string>();
+
+    public int GetSpriteIdByName(string n) { return spriteNames.IndexOf(n); }
+
+    public bool IsValidSpriteId(int id) { return id >= 0 && id < spriteNames.Count; }
+
+    public bool IsValidSpriteName(string n) { return spriteNames.Contains(n); }
+}
+
+public partial class tk2dSprite : MonoBehaviour
+{
+    public tk2dSpriteCollectionData Collection;
+    public int spriteId;
+    public Color color = Color.white;
+    public Vector3 scale = Vector3.one;
+
+    public string CurrentSpriteName { get { return Collection != null && Collection.IsValidSpriteId(spriteId) ? Collection.spriteNames[spriteId] : ""; } }
+
+    public int GetSpriteIdByName(string n) { return Collection == null ? -1 : Collection.GetSpriteIdByName(n); }
+
+    public void SetSprite(int id) { spriteId = id; }
+
+    public void SetSprite(string n) { spriteId = GetSpriteIdByName(n); }
+
+    public void SetSprite(tk2dSpriteCollectionData collection, string n)
+    {
+        Collection = collection;
+        SetSprite(n);
+    }
+
+    public void SetSprite(tk2dSpriteCollectionData collection, int id)
+    {
+        Collection = collection;
+        spriteId = id;
+    }
+
+    public void Build() { }
+}
