@@ -1,0 +1,35 @@
+namespace InterPacket
+{
+    /// <summary>
+    /// Command ids of the game protocol that are not written as plain numbers at their use. A
+    /// request and its reply are neighbours (reply = request + 1), as with the numbered requests.
+    /// </summary>
+    public enum InterMsgId
+    {
+        // client -> server
+        ID_CMD_PING = 16400,
+        ID_CMD_PING_ACK = 16401,
+        ID_CMD_ICON_TALK = 16402,
+        ID_CMD_USE_SKILL = 16404,
+        ID_CMD_NPC_TALK = 16406,
+        ID_CMD_ITEM_TALK = 16408,
+        ID_CMD_BAG_USE_ITEM = 16410,
+        ID_CMD_GET_ITEM_DESP = 16412,
+        ID_CMD_ITEM_DESP = 16413,
+        ID_CMD_VCOIN_SHOP_LIST = 16414,
+
+        // server -> client
+        ID_CMD_INJURY = 16421,
+        ID_CMD_DIE = 16423,
+        ID_CMD_ITEM_CHANGE = 16425,
+        ID_CMD_CONSIGN_ITEM_CHANGE = 16427,
+        ID_CMD_TRADE_ITEM_CHANGE = 16429,
+        ID_CMD_ITEM_STRONG_INFO = 16431,
+        ID_CMD_GEM_FUSION_INFO = 16433,
+        ID_CMD_SHOW_GIFT_LIST = 16435,
+        ID_CMD_WORLDLEVEL_EFFECT = 16437,
+        ID_CMD_MAIN_CHARACTER = 16439,
+        ID_CMD_SKILL_LIST = 16441,
+        ID_CMD_SUIT_SET_DESP = 16443,
+    }
+}
