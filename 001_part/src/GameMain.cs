@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using InterMsg;
 using UnityEngine;
 
 /// <summary>
@@ -31,8 +32,12 @@ public class GameMain : MonoBehaviour
 
     void OnServerFound(WWW www)
     {
-        Global.mBestIP = new Uri(www.url).Authority;
+        Uri uri = new Uri(www.url);
+        Global.mBestIP = uri.Authority;
         Debug.Log("server chosen: " + Global.mBestIP);
+
+        Global.mInterClient = new InterClient();
+        Global.mInterClient.Connect(uri.Host, mGamePorts[uri.Authority]);
     }
 
     void OnNoServer(List<WWW> failed)
