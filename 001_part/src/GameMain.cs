@@ -13,6 +13,13 @@ public class GameMain : MonoBehaviour
 
     Dictionary<string, int> mGamePorts = new Dictionary<string, int>();
 
+    void Awake()
+    {
+        Global.mUIReceive = Placeholder.Create("UI Root");
+        Global.uiMsgReceive = Global.mUIReceive.GetComponent<UIMsgReceive>();
+        Global.netload = gameObject.AddComponent<NetLoaderMaster>();
+    }
+
     void Start()
     {
         // Each line of the server list: <web host:port> <game port>
@@ -37,7 +44,16 @@ public class GameMain : MonoBehaviour
         Debug.Log("server chosen: " + Global.mBestIP);
 
         Global.mInterClient = new InterClient();
-        Global.mInterClient.Connect(uri.Host, mGamePorts[uri.Authority]);
+        if (Global.mInterClient.Connect(uri.Host, mGamePorts[uri.Authority]))
+        {
+            SkillParam.Init();
+            new SkillDefLoader().BeginLoadSkillJson(this, OnSkillsLoaded, Global.netload);
+        }
+    }
+
+    void OnSkillsLoaded()
+    {
+        Debug.Log("skill tables loaded: " + Global.mInterClient.mSkillDesp.Count + " skills");
     }
 
     void OnNoServer(List<WWW> failed)

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Xml;
 using InterMsg;
 using UnityEngine;
 
@@ -28,5 +30,62 @@ public class Global
     public static string GetBestIP()
     {
         return mBestIP;
+    }
+
+    /// <summary>
+    /// Downloads files from the web server into the cache (a component on the start's object).
+    /// </summary>
+    public static NetLoaderMaster netload;
+
+    public static TextureFormat TextureFormatMode = TextureFormat.RGBA32;
+
+    /// <summary>
+    /// The writable folder the downloads are cached under (no trailing '/').
+    /// </summary>
+    public static string APP_Path { get { return Application.persistentDataPath; } }
+
+    public static byte[] ReadBytes(string path)
+    {
+        return File.ReadAllBytes(path);
+    }
+
+    public static void WriteBytes(string path, byte[] bytes)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllBytes(path, bytes);
+    }
+
+    /// <summary>
+    /// The texture of PNG or JPG bytes; null if they are no image.
+    /// </summary>
+    public static Texture2D byte2texture(byte[] bytes)
+    {
+        Texture2D texture = new Texture2D(4, 4, TextureFormatMode, false);
+        return texture.LoadImage(bytes) ? texture : null;
+    }
+
+    public static Texture2D TextAssetToTexture(string path)
+    {
+        TextAsset asset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
+        return asset == null ? null : byte2texture(asset.bytes);
+    }
+
+    public static string[] SplitString(string text, char separator)
+    {
+        return text.Split(separator);
+    }
+
+    public static XmlNode SelectNodeFromXmlDocument(XmlDocument doc, string name)
+    {
+        return doc.SelectSingleNode("//" + name);
+    }
+
+    /// <summary>
+    /// Shows a text to the player: logged, and handed to the UI root as "Alert" (no alert panel exists yet).
+    /// </summary>
+    public static void Alert(string text)
+    {
+        Debug.Log("Alert: " + text);
+        mUIReceive.SendMessage("Alert", text, SendMessageOptions.DontRequireReceiver);
     }
 }
