@@ -139,7 +139,7 @@ namespace InterMsg
         {
             // Checks each magicAttach slot for a value of zero or less. Returns true only when
             // none of them is above zero.
-            if (it.magicAttach1 <= 0 && it.magicAttach2 <= 0 && it.magicAttach3 <= 0 && it.magicAttach4 <= 0 && it.magicAttach5 <= 0 && it.magicAttach5 <= 0)
+            if (it.magicAttach1 <= 0 && it.magicAttach2 <= 0 && it.magicAttach3 <= 0 && it.magicAttach4 <= 0 && it.magicAttach5 <= 0 && it.magicAttach6 <= 0)
             {
                 return true;
             }

@@ -499,25 +499,25 @@ namespace InterMsg
                 result += PromptString.cTipFuMoAttribute;
                 // ArriteName index: a flag below 100 maps to 0, otherwise flag / 100 - 1, so 250
                 // maps to 1. The attach value drops its last three digits, for example 12345 shows
-                // as 12. The value therefore needs at least three characters, or Substring throws.
+                // as 12.
                 result = result + "[87ba55][" + AddSpace(SetStarNum(item.magicflag1))
-                    + "星] " + ArriteName[item.magicflag1 < 100 ? 0 : item.magicflag1 / 100 - 1] + "      +" + item.magicAttach1.ToString().Substring(0, item.magicAttach1.ToString().Length - 3) + "<br>";
+                    + "星] " + ArriteName[item.magicflag1 < 100 ? 0 : item.magicflag1 / 100 - 1] + "      +" + item.magicAttach1 / 1000 + "<br>";
                 result = result + "[" + AddSpace(SetStarNum(item.magicflag2)) + "星] "
                     + ArriteName[item.magicflag2 < 100 ? 0 : item.magicflag2 / 100 - 1] + "      +" +
-                    item.magicAttach2.ToString().Substring(0, item.magicAttach2.ToString().Length - 3) + "<br>";
+                    item.magicAttach2 / 1000 + "<br>";
                 result = result + "[" + AddSpace(SetStarNum(item.magicflag3)) + "星] " +
                     ArriteName[item.magicflag3 < 100 ? 0 : item.magicflag3 / 100 - 1] + "      +" +
-                    item.magicAttach3.ToString().Substring(0, item.magicAttach3.ToString().Length - 3) + "<br>";
+                    item.magicAttach3 / 1000 + "<br>";
                 result = result + "[" + AddSpace(SetStarNum(item.magicflag4)) + "星] " +
                     ArriteName[item.magicflag4 < 100 ? 0 : item.magicflag4 / 100 - 1] + "      +" +
-                  item.magicAttach4.ToString().Substring(0, item.magicAttach4.ToString().Length - 3) + "<br>";
+                  item.magicAttach4 / 1000 + "<br>";
                 result = result + "[" + AddSpace(SetStarNum(item.magicflag5)) + "星] " +
                    ArriteName[item.magicflag5 < 100 ? 0 : item.magicflag5 / 100 - 1] + "      +" +
-                   item.magicAttach5.ToString().Substring(0, item.magicAttach5.ToString().Length - 3) + "<br>";
+                   item.magicAttach5 / 1000 + "<br>";
                 // Only the last row closes the colour tag opened on the first row.
                 result = result + "[" + AddSpace(SetStarNum(item.magicflag6)) + "星] " +
                  ArriteName[item.magicflag6 < 100 ? 0 : item.magicflag6 / 100 - 1] + "      +" +
-                 item.magicAttach6.ToString().Substring(0, item.magicAttach6.ToString().Length - 3) + "[-]<br>";
+                 item.magicAttach6 / 1000 + "[-]<br>";
                 ItemResult.Add("FuMo", result);
                 result = "";
             }

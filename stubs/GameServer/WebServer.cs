@@ -1,19 +1,15 @@
 // Stand-in for the game's web server: serves the files under a folder (001_part/www) over plain HTTP on 127.0.0.1.
 using System;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
 namespace GameServerStub
 {
-    public class WebServer
+    public class WebServer : LoopbackListener
     {
         readonly string mRoot;
-        TcpListener mListener;
-
-        public int Port { get; private set; }
 
         /// <summary>Paths requested so far, in order (tests read it).</summary>
         public readonly System.Collections.Generic.List<string> Requests = new System.Collections.Generic.List<string>();
@@ -23,28 +19,9 @@ namespace GameServerStub
             mRoot = Path.GetFullPath(root);
         }
 
-        public void Start(int port)
+        protected override void Accepted(TcpClient client)
         {
-            mListener = new TcpListener(IPAddress.Loopback, port);
-            mListener.Start();
-            Port = ((IPEndPoint)mListener.LocalEndpoint).Port;
-            new Thread(AcceptLoop) { IsBackground = true }.Start();
-        }
-
-        public void Stop()
-        {
-            mListener.Stop();
-        }
-
-        void AcceptLoop()
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = mListener.AcceptTcpClient(); }
-                catch (Exception) { return; }
-                ThreadPool.QueueUserWorkItem(_ => Serve(client));
-            }
+            ThreadPool.QueueUserWorkItem(_ => Serve(client));
         }
 
         void Serve(TcpClient client)
