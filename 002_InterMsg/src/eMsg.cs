@@ -2,7 +2,7 @@ namespace InterMsg
 {
     /// <summary>
     /// Message types of InterSource.Msgparam, group &lt;&lt; 8 | index like the numbered ones
-    /// (0x1301 closes a panel, 0x0D03 the skill panel, ...). Group 0x21 carries the server notices
+    /// (0x1301 closes a panel, 0x0D03 the skill panel, ...). Group 0x25 carries the server notices
     /// InterClientEvent hands to its listeners.
     /// </summary>
     public enum eMsg
@@ -17,16 +17,16 @@ namespace InterMsg
         eMsg_UI_ShowAndHide_smelter = 0x1601,
         eMsg_UIToNet_RequestNewHandGuide = 0x1801,
 
-        eMsg_Net_INJURY = 0x2101,
-        eMsg_Net_DIE = 0x2102,
-        eMsg_Net_NOTIFY_DISCONNECT = 0x2103,
-        eMsg_Net_NOTIFY_ITEM_STRONG_INFO = 0x2104,
-        eMsg_Net_NOTIFY_GEM_FUSION_INFO = 0x2105,
-        eMsg_Net_NOTIFY_SHOW_GIFT_LIST = 0x2106,
-        eMsg_Net_NOTIFY_WORLDLEVEL_EFFECT = 0x2107,
-        eMsg_Net_ITEM_CHANGE = 0x2108,
-        eMsg_Net_CONSIGN_ITEM_CHANGE = 0x2109,
-        eMsg_Net_CONSIGN_BUY_ITEM_CHANGE = 0x210A,
-        eMsg_Net_TRADE_INFO = 0x210B,
+        eMsg_Net_INJURY = 0x2501,
+        eMsg_Net_DIE = 0x2502,
+        eMsg_Net_NOTIFY_DISCONNECT = 0x2503,
+        eMsg_Net_NOTIFY_ITEM_STRONG_INFO = 0x2504,
+        eMsg_Net_NOTIFY_GEM_FUSION_INFO = 0x2505,
+        eMsg_Net_NOTIFY_SHOW_GIFT_LIST = 0x2506,
+        eMsg_Net_NOTIFY_WORLDLEVEL_EFFECT = 0x2507,
+        eMsg_Net_ITEM_CHANGE = 0x2508,
+        eMsg_Net_CONSIGN_ITEM_CHANGE = 0x2509,
+        eMsg_Net_CONSIGN_BUY_ITEM_CHANGE = 0x250A,
+        eMsg_Net_TRADE_INFO = 0x250B,
     }
 }
