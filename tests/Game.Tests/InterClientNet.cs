@@ -6,8 +6,6 @@ using InterMsg;
 using InterPacket;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
 /// An InterClient connected to the server stand-in on a free port, with the events it raises.
 /// </summary>
