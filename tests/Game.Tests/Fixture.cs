@@ -23,6 +23,8 @@ public abstract class Fixture : IDisposable
         Application.persistentDataPath = Temp;
         Application.dataPath = Temp;
         Global.mBestIP = null;
+        if (Global.mInterClient != null) Global.mInterClient.Closed();
+        Global.mInterClient = null;
     }
 
     public virtual void Dispose()
