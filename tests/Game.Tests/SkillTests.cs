@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using GameServerStub;
 using InterMsg;
 using InterSource;
@@ -17,7 +15,7 @@ public class SkillTests : Fixture
         void dataLoadOk(object data) { Got.Add(data); }
     }
 
-    readonly TcpListener mGame = new TcpListener(IPAddress.Loopback, 0);
+    readonly TcpGameServer mGame = new TcpGameServer();
     readonly WebServer mWeb;
     readonly string mServed;
 
@@ -34,7 +32,7 @@ public class SkillTests : Fixture
         }
         mWeb = new WebServer(mServed);
         mWeb.Start(0);
-        mGame.Start();
+        mGame.Start(0);
     }
 
     public override void Dispose()
@@ -47,6 +45,7 @@ public class SkillTests : Fixture
     void Launch()
     {
         Engine.Reset();
+        if (Global.mInterClient != null) Global.mInterClient.Closed();
         Global.mInterClient = null;
         SkillParam.data = null;
         SkillParam.SkillRelations.Clear();
@@ -54,7 +53,7 @@ public class SkillTests : Fixture
         SkillParam.skillAdvance.Clear();
         SkillParam.SkillName.Remove("4101");
         lock (mWeb.Requests) mWeb.Requests.Clear();
-        File.WriteAllText(Path.Combine(Temp, "serverlist.txt"), "127.0.0.1:" + mWeb.Port + " " + ((IPEndPoint)mGame.LocalEndpoint).Port);
+        File.WriteAllText(Path.Combine(Temp, "serverlist.txt"), "127.0.0.1:" + mWeb.Port + " " + mGame.Port);
         Spawn<GameMain>("GameMain");
     }
 
