@@ -167,7 +167,7 @@ public partial class UIMsgReceive : MonoBehaviour
                     switch ((int)tArgs["talkid"])
                     {
                         case 0:
-                            mMedal.MedalDataHander((string)tArgs["msg"]);
+                            mMedal.MedalDataHander((string)tArgs["msg"], false);
                             break;
                         case 1:
                             mMedal.MedalLevelUpdataData((string)tArgs["msg"]);

@@ -1,6 +1,3 @@
-using AF_DecryptString;
-using AF_RadarChart;
-using AF_Role_assembly;
 using System;
 using System.Collections;
 using System.Collections.Generic;

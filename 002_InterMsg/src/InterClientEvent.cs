@@ -52,5 +52,25 @@ namespace InterMsg
         public static void Call_CONSIGN_ITEM_CHANGE(object arg) { Raise(eMsg.eMsg_Net_CONSIGN_ITEM_CHANGE, arg); }
         public static void Call_CONSIGN_BUY_ITEM_CHANGE(object arg) { Raise(eMsg.eMsg_Net_CONSIGN_BUY_ITEM_CHANGE, arg); }
         public static void Call_TRADE_INFO(object arg) { Raise(eMsg.eMsg_Net_TRADE_INFO, arg); }
+        public static void Call_NPC_TALK_WINDOW(object arg) { Raise(eMsg.eMsg_Net_NPC_TALK_WINDOW, arg); }
+        public static void Call_NPC_TALK(object arg) { Raise(eMsg.eMsg_Net_NPC_TALK, arg); }
+        public static void Call_PLAYER_TALK(object arg) { Raise(eMsg.eMsg_Net_PLAYER_TALK, arg); }
+        public static void Call_TASK(object arg) { Raise(eMsg.eMsg_Net_TASK, arg); }
+        public static void Call_NAME_ADD(object arg) { Raise(eMsg.eMsg_Net_NAME_ADD, arg); }
+        public static void Call_NEW_FUNCTION(object arg) { Raise(eMsg.eMsg_Net_NEW_FUNCTION, arg); }
+        public static void Call_SEVENDAY_WINDOW(object arg) { Raise(eMsg.eMsg_Net_SEVENDAY_WINDOW, arg); }
+        public static void Call_OPEN_GUI_PANEL(object arg) { Raise(eMsg.eMsg_Net_OPEN_GUI_PANEL, arg); }
+        public static void Call_ACTIVITY_LEVEL(object arg) { Raise(eMsg.eMsg_Net_ACTIVITY_LEVEL, arg); }
+        public static void Call_MAIN_POWER(object arg) { Raise(eMsg.eMsg_Net_MAIN_POWER, arg); }
+        public static void Call_SUIT_SKILL(object arg) { Raise(eMsg.eMsg_Net_SUIT_SKILL, arg); }
+        public static void Call_ADD_ROTARY(object arg) { Raise(eMsg.eMsg_Net_ADD_ROTARY, arg); }
+        public static void Call_OTHER_PLAYER(object arg) { Raise(eMsg.eMsg_Net_OTHER_PLAYER, arg); }
+        public static void Call_PLAYER_INFO(object arg) { Raise(eMsg.eMsg_Net_PLAYER_INFO, arg); }
+        public static void Call_TRADE_INVITE(object arg) { Raise(eMsg.eMsg_Net_TRADE_INVITE, arg); }
+        public static void Call_CHINA_LIMIT(object arg) { Raise(eMsg.eMsg_Net_CHINA_LIMIT, arg); }
+        public static void Call_VIP_INFO(object arg) { Raise(eMsg.eMsg_Net_VIP_INFO, arg); }
+        public static void Call_SLOT_ADD(object arg) { Raise(eMsg.eMsg_Net_SLOT_ADD, arg); }
+        public static void Call_SKILL_ADD(object arg) { Raise(eMsg.eMsg_Net_SKILL_ADD, arg); }
+        public static void Call_REBORN(object arg) { Raise(eMsg.eMsg_Net_REBORN, arg); }
     }
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Auto-hunt state.
+/// </summary>
+public class HookController
+{
+    public static FubenNavigate fubenNavigate = new FubenNavigate();
+}

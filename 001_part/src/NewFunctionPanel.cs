@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Xml;
+using UnityEngine;
+
+/// <summary>
+/// The notice box beside the chat: each notice is &lt;NewFunction&gt;&lt;Function&gt;&lt;name&gt;
+/// and a &lt;lable text="NGUI markup"/&gt;; the newest is shown.
+/// </summary>
+public class NewFunctionPanel : MonoBehaviour
+{
+    public UILabel mNameLabel;
+    public UILabel mTextLabel;
+    public List<string> mNotices = new List<string>();
+
+    public void AddNotice(string xml)
+    {
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml(xml);
+        mNotices.Add(xml);
+        mNameLabel.text = doc.SelectSingleNode("//name").InnerText;
+        mTextLabel.text = doc.SelectSingleNode("//lable").Attributes["text"].Value;
+    }
+}

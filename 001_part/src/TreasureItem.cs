@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// The treasure-hunt item list, server window 54 (talkids 10 and 11).
+/// </summary>
+public class TreasureItem : MonoBehaviour
+{
+    public string mVersion = "";
+    public UILabel[] mLabels;
+    public UITexture mIcon;
+
+    public void GetVersion(string msg)
+    {
+        mVersion = msg.Split('?')[0];
+    }
+
+    public void GetNetData(string msg)
+    {
+        PanelText.Show(mLabels, msg);
+    }
+
+    public void Update_Icon(string url)
+    {
+        PanelText.Icon(mIcon, url, 1060);
+    }
+}
