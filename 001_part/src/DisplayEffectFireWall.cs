@@ -103,7 +103,7 @@ public class DisplayEffectFireWall : DisplayEffect
     public override void TheUpdate()
     {
         mOwner.TheUpdate();
-        foreach (DisplayEffectMCPosition mc in mPositions)
+        foreach (DisplayEffectMCPosition mc in mPositions.ToArray())
         {
             mc.TheUpdate();
         }

@@ -33,6 +33,7 @@ public class DisplayEffectHallFire:DisplayEffect
          newVec=new Vector2();
         mOwner.TheInit();
         mFire1.TheInit();
+        mFire1.complete = () => this.dispatchComplete(mOwner.EffectObj);
         // Each fire is placed 1 to 5 steps ahead in the owner's facing direction, worked out on
         // the client; without an owner the fires keep the positions TheInit gave them.
         if (owner != null)

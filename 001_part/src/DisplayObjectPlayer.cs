@@ -33,6 +33,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
     public int mLevel;
     public int mRebornLevel;
 
+    [NonSerialized]
     public GameMsgReceive _gameMsgReceive;
     //玩家移动目标的地图像素坐标
     public int mMovingTargetX = 0;
@@ -118,6 +119,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
 	public Dictionary<string, GameObject> headgearText = new Dictionary<string, GameObject>();
 
     // 血条记录UI预设物体
+	[NonSerialized]
 	public List<GameObject> HpText = new List<GameObject>();
 
   
@@ -150,6 +152,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
     private bool mCanMount = true;
 	
 	//特殊称号
+    [NonSerialized]
     public GameObject mZhanShenSpecialTitle;
 
     //魔法盾
@@ -353,8 +356,9 @@ public class DisplayObjectPlayer : DisplayPixesObject
         else
         {
             // Resetting flags to 0 makes both ShowHurtNum and the switch below treat this as a
-            // plain hit.
-            flags = 0;
+            // plain hit; reflected damage keeps its flag for its own text.
+            if (flags != (int)ServerCode.SERVER_NOTIFY_ENERGYHURT)
+                flags = 0;
             text = (GameObject)UnityEngine.Object.Instantiate(TextPrefab);
         }
 

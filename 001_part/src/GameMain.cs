@@ -18,6 +18,8 @@ public class GameMain : MonoBehaviour
         Global.mUIReceive = Placeholder.Create("UI Root");
         Global.uiMsgReceive = Global.mUIReceive.GetComponent<UIMsgReceive>();
         Global.netload = gameObject.AddComponent<NetLoaderMaster>();
+        Global.mGameReceive = Placeholder.Create("Game");
+        Global.mGameReceive.GetComponent<GameMsgReceive>();
     }
 
     void Start()

@@ -183,6 +183,9 @@ namespace InterMsg
                 case InterMsgId.ID_CMD_SUIT_SET_DESP:
                     netNotifySuitSetDesp(msg);
                     break;
+                default:
+                    DispatchMap(cmd, msg);
+                    break;
             }
         }
 

@@ -52,5 +52,11 @@ namespace InterMsg
         public static void Call_CONSIGN_ITEM_CHANGE(object arg) { Raise(eMsg.eMsg_Net_CONSIGN_ITEM_CHANGE, arg); }
         public static void Call_CONSIGN_BUY_ITEM_CHANGE(object arg) { Raise(eMsg.eMsg_Net_CONSIGN_BUY_ITEM_CHANGE, arg); }
         public static void Call_TRADE_INFO(object arg) { Raise(eMsg.eMsg_Net_TRADE_INFO, arg); }
+        public static void Call_MAP_ENTER(object arg) { Raise(eMsg.eMsg_Net_MAP_ENTER, arg); }
+        public static void Call_MAP_LEAVE(object arg) { Raise(eMsg.eMsg_Net_MAP_LEAVE, arg); }
+        public static void Call_MAP_MOVE(object arg) { Raise(eMsg.eMsg_Net_MAP_MOVE, arg); }
+        public static void Call_MAP_SKILL(object arg) { Raise(eMsg.eMsg_Net_MAP_SKILL, arg); }
+        public static void Call_MAP_HP(object arg) { Raise(eMsg.eMsg_Net_MAP_HP, arg); }
+        public static void Call_MAP_MOUNT(object arg) { Raise(eMsg.eMsg_Net_MAP_MOUNT, arg); }
     }
 }

@@ -28,5 +28,6 @@ namespace InterMsg
         eMsg_Net_CONSIGN_ITEM_CHANGE = 0x2509,
         eMsg_Net_CONSIGN_BUY_ITEM_CHANGE = 0x250A,
         eMsg_Net_TRADE_INFO = 0x250B,
+        eMsg_Net_MAP_ENTER = 0x250C, eMsg_Net_MAP_LEAVE = 0x250D, eMsg_Net_MAP_MOVE = 0x250E, eMsg_Net_MAP_SKILL = 0x250F, eMsg_Net_MAP_HP = 0x2510, eMsg_Net_MAP_MOUNT = 0x2511,
     }
 }

@@ -76,7 +76,11 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             mComponents.Add(c);
-            if (mPlaceholder) Placeholder.FillFields(c);
+            if (mPlaceholder)
+            {
+                Placeholder.FillFields(c);
+                c.OnPlaceholder();
+            }
             if (c is MonoBehaviour mb) Engine.AddBehaviour(mb);
             return c;
         }

@@ -60,6 +60,10 @@ namespace UnityEngine
 
         internal virtual void OnDestroyed() { mDestroyed = true; }
 
+        /// <summary>Called on a component or asset made as a placeholder, after its fields are filled: a plugin part fills
+        /// what its prefab would carry that the fields do not say.</summary>
+        internal virtual void OnPlaceholder() { }
+
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Copy(original, null); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Copy(original, parent); }

@@ -100,6 +100,7 @@ namespace UnityEngine
                 return null;
             Object asset = (Object)Activator.CreateInstance(t, true);
             asset.name = name;
+            asset.OnPlaceholder();
             return asset;
         }
     }

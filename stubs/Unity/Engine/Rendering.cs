@@ -128,6 +128,13 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    public class Mesh : Object { }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh;
+    }
+
     public class ParticleSystem : Component
     {
         public bool isPlaying;

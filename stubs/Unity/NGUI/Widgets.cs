@@ -153,6 +153,11 @@ public partial class UIProgressBar : UIWidget
 {
     public float value;
     public UIWidget foregroundWidget;
+
+    internal override void OnPlaceholder()
+    {
+        if (foregroundWidget == null) foregroundWidget = (UIWidget)Placeholder.Make(typeof(UISprite), gameObject, "Foreground");
+    }
 }
 
 public partial class UISlider : UIProgressBar

@@ -1,0 +1,6 @@
+/// <summary>
+/// The plain attacks' sounds.
+/// </summary>
+public class AttackSound : GameSound
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Unity layers of the game's objects.
+/// </summary>
+public enum ReceiveType
+{
+    UIHelpInfo = 8,
+}

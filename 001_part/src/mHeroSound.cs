@@ -1,0 +1,6 @@
+/// <summary>
+/// The heroes' voices.
+/// </summary>
+public class mHeroSound : GameSound
+{
+}
