@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The screen's fixed panels over the map.
+/// The main screen's fixed parts: the top-left player box, and the auto-task switch.
 /// </summary>
 public class DisplayGround : MonoBehaviour
 {
     public LeftTopController _LeftTopController;
+    public bool AutoDoTask;
 }

@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's panel at the top left of the screen.
+/// The top-left player box: portrait and combat power.
 /// </summary>
 public class LeftTopController : MonoBehaviour
 {
+    public GameObject Portrait;
+    public UILabel mPower;
 }

@@ -1,8 +1,8 @@
 namespace InterSource
 {
     /// <summary>
-    /// A message between the game's parts: its type (group &lt;&lt; 8 | index, or an eMsg value), a number and an
-    /// argument.
+    /// A message between the network, game and UI sides: its type, a direction or small number, and
+    /// its argument.
     /// </summary>
     public class Msgparam
     {
