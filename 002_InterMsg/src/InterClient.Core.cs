@@ -184,6 +184,7 @@ namespace InterMsg
                     netNotifySuitSetDesp(msg);
                     break;
                 default:
+                    DispatchMap(cmd, msg);
                     DispatchUI(cmd, msg);
                     break;
             }

@@ -28,6 +28,7 @@ namespace InterMsg
         eMsg_Net_CONSIGN_ITEM_CHANGE = 0x2509,
         eMsg_Net_CONSIGN_BUY_ITEM_CHANGE = 0x250A,
         eMsg_Net_TRADE_INFO = 0x250B,
+        eMsg_Net_MAP_ENTER = 0x250C, eMsg_Net_MAP_LEAVE = 0x250D, eMsg_Net_MAP_MOVE = 0x250E, eMsg_Net_MAP_SKILL = 0x250F, eMsg_Net_MAP_HP = 0x2510, eMsg_Net_MAP_MOUNT = 0x2511,
 
         // the UI's notices (InterClient.UI.cs)
         eMsg_Net_NPC_TALK_WINDOW = 0x2540, eMsg_Net_NPC_TALK, eMsg_Net_PLAYER_TALK, eMsg_Net_TASK, eMsg_Net_NAME_ADD, eMsg_Net_NEW_FUNCTION,
