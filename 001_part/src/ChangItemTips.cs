@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using InterMsg;
 using InterSource;
-using AF.AFEngine;
 
 /// <summary>
 /// Better-item notice: shows the item with a blinking frame and equips it automatically when the
@@ -18,6 +17,7 @@ public class ChangItemTips : MonoBehaviour {
     public UILabel TIME;
     public Shader Item_Shader;
 	public GameObject ItemPrefab;
+	[NonSerialized]
 	public UIMsgReceive _UIMsgReceive;
 	public int position;
 	public int typeID;

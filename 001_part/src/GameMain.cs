@@ -13,6 +13,12 @@ public class GameMain : MonoBehaviour
 
     Dictionary<string, int> mGamePorts = new Dictionary<string, int>();
 
+    void Awake()
+    {
+        new GameObject("AF_Recieve").AddComponent<Recieve>();
+        Global.ItemAtlas = Resources.Load<UIAtlas>("ItemAtlas");
+    }
+
     void Start()
     {
         // Each line of the server list: <web host:port> <game port>

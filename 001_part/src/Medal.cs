@@ -13,6 +13,7 @@ public class Medal : MonoBehaviour {
     //brush
     public GameObject Res_MedalItem;
     //script
+    [NonSerialized]
     public UIMsgReceive    mUiMsgReceive;
     
     private int mIconUpdateIconID;
@@ -601,7 +602,7 @@ public class Medal : MonoBehaviour {
         // mBest is a fraction. For example, 0.1 displays as "10%".
         if (mMedalDataList[typeid].mBest > 0)
         {
-            mMedalTips.text = "重铸此勋章时" + mMedalDataList[typeid].mBest * 100 + "%几率可获得极品属性:";
+            mMedalTips.text = "重铸此勋章时" + (mMedalDataList[typeid].mBest * 100).ToString("G7") + "%几率可获得极品属性:";
             mCurMedalMode1.SetActive(false);
             mCurMedalMode2.SetActive(true);
         }

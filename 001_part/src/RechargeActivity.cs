@@ -8,6 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class RechargeActivity : MonoBehaviour 
 {
+    [System.NonSerialized]
     public UIMsgReceive _UiMsgReceive;
 
     public GameObject Res_ButtonItem;
@@ -44,6 +45,7 @@ public class RechargeActivity : MonoBehaviour
     /// InitTagData takes from the front.
     /// </summary>
     private List<GameObject> ItemsPoor = new List<GameObject>(); 
+    [System.NonSerialized]
     public List<RechargeActivityButton> ButtonItemArr = new List<RechargeActivityButton>();
     private List<RechargeActivityTagItems> TagItemsArr = new List<RechargeActivityTagItems>();
     private List<RechargeActivityItem> ItemsArr = new List<RechargeActivityItem>();

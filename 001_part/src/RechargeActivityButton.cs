@@ -3,6 +3,7 @@ using System.Collections;
 
 public class RechargeActivityButton : MonoBehaviour 
 {
+    [System.NonSerialized]
     public RechargeActivity _RechargeActivity;
     public int ButtonID;
     public UILabel ButtonName;

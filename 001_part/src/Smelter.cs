@@ -1,6 +1,5 @@
 using UnityEngine;
 using InterMsg;
-using AF.Utils;
 using System;
 
 /// <summary>
@@ -19,13 +18,20 @@ public class Smelter : MonoBehaviour {
     public const int XILIAN = 4;
     public const int BOLI = 5;
     public const int FUMO = 6;
+    [NonSerialized]
     public UIMsgReceive mUIMsgReceive;
     public int PanelState;
+    [NonSerialized]
     public GameObject ZBQHPanel;
+    [NonSerialized]
     public GameObject ZBXLPanel;
+    [NonSerialized]
     public GameObject DJHCPanel;
+    [NonSerialized]
     public GameObject BSXQPanel;
+    [NonSerialized]
     public GameObject ZBBLPanel;
+    [NonSerialized]
     public GameObject FUMOPanel;
     public string QiangHuaLevel = string.Empty;
     public string BoLiDate = string.Empty;

@@ -35,6 +35,7 @@ public class Zhuanshengshizhe : MonoBehaviour
     public UILabel completed;
 
 
+    [System.NonSerialized]
     public XmlDataParse _xmlDataParse;
     //服务端发过来的解析字段
     public string message;

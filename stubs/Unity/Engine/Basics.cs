@@ -90,6 +90,9 @@ namespace UnityEngine
 
         public static AssetBundle LoadFromMemory(byte[] bytes) { return new AssetBundle(); }
 
+        /// <summary>The bundle at that path; its main asset is a placeholder named after the file.</summary>
+        public static AssetBundle LoadFromFile(string path) { return new AssetBundle { name = System.IO.Path.GetFileNameWithoutExtension(path) }; }
+
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] bytes) { return new AssetBundleCreateRequest { assetBundle = new AssetBundle() }; }
 
         public static AssetBundle CreateFromMemoryImmediate(byte[] bytes) { return new AssetBundle(); }

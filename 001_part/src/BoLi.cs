@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// The Smelter's platinum tab (the panel of the zbblpanel bundle).
+/// </summary>
+public class BoLi : MonoBehaviour
+{
+    public UILabel mDataLabel;
+    public UITexture mEquipTex;
+    public UITexture mItemTex;
+
+    /// <summary>
+    /// The platinum data the server sent before the tab opened.
+    /// </summary>
+    public string BoLiData
+    {
+        get { return mDataLabel.text; }
+        set { mDataLabel.text = value; }
+    }
+
+    public void Update_EquipIcon(string url)
+    {
+        mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
+    }
+
+    public void Update_ItemIcon(string url)
+    {
+        mItemTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1042));
+    }
+}

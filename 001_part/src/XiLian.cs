@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// The Smelter's wash tab (the panel of the zbxlpanel bundle).
+/// </summary>
+public class XiLian : MonoBehaviour
+{
+    public UITexture mEquipTex;
+
+    public void Update_EquipIcon(string url)
+    {
+        mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
+    }
+}

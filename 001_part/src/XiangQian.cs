@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// The Smelter's inlay tab (the panel of the bsxqpanel bundle).
+/// </summary>
+public class XiangQian : MonoBehaviour
+{
+    public UITexture mEquipTex;
+
+    public void Update_EquipIcon(string url)
+    {
+        mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
+    }
+}
