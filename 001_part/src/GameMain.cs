@@ -15,6 +15,9 @@ public class GameMain : MonoBehaviour
 
     void Awake()
     {
+        Global.mUIReceive = Placeholder.Create("UI Root");
+        Global.uiMsgReceive = Global.mUIReceive.GetComponent<UIMsgReceive>();
+        Global.netload = gameObject.AddComponent<NetLoaderMaster>();
         new GameObject("AF_Recieve").AddComponent<Recieve>();
         Global.ItemAtlas = Resources.Load<UIAtlas>("ItemAtlas");
     }
@@ -43,7 +46,16 @@ public class GameMain : MonoBehaviour
         Debug.Log("server chosen: " + Global.mBestIP);
 
         Global.mInterClient = new InterClient();
-        Global.mInterClient.Connect(uri.Host, mGamePorts[uri.Authority]);
+        if (Global.mInterClient.Connect(uri.Host, mGamePorts[uri.Authority]))
+        {
+            SkillParam.Init();
+            new SkillDefLoader().BeginLoadSkillJson(this, OnSkillsLoaded, Global.netload);
+        }
+    }
+
+    void OnSkillsLoaded()
+    {
+        Debug.Log("skill tables loaded: " + Global.mInterClient.mSkillDesp.Count + " skills");
     }
 
     void OnNoServer(List<WWW> failed)

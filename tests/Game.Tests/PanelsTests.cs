@@ -13,8 +13,15 @@ using Xunit;
 /// windows send; the requests are read off the server stand-in.</summary>
 public class PanelsTests : Fixture
 {
+    class AlertLog : MonoBehaviour
+    {
+        public readonly System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
+        void Alert(string text) { Texts.Add(text); }
+    }
+
     readonly TcpGameServer Server = new TcpGameServer();
     readonly InterCharacter Me;
+    readonly AlertLog Alerts;
 
     public PanelsTests()
     {
@@ -22,12 +29,8 @@ public class PanelsTests : Fixture
         File.WriteAllLines(Path.Combine(Temp, "serverlist.txt"), new[] { Web + " " + Server.Port });
         Spawn<GameMain>("GameMain");
         Assert.True(RunUntil(() => Global.mInterClient != null) && Server.WaitClient());
-        if (Global.mUIReceive == null)
-        {
-            Global.uiMsgReceive = Placeholder.Create("UI Root").GetComponent<UIMsgReceive>();
-            Global.mUIReceive = Global.uiMsgReceive.gameObject;
-            Global.uiMsgReceive.JiaZai.SetActive(false);
-        }
+        Global.uiMsgReceive.JiaZai.SetActive(false);
+        Alerts = Global.mUIReceive.AddComponent<AlertLog>();
         Me = Global.mInterClient.mMainCharacter;
     }
 
@@ -167,7 +170,7 @@ public class PanelsTests : Fixture
 
         Me.mRebornLevel = 1;
         smelter.ShowZBFMPanel();
-        Assert.Equal("角色二转之后才可开启【装备附魔】！", Global.mAlerts.Last());
+        Assert.Equal("角色二转之后才可开启【装备附魔】！", Alerts.Texts.Last());
         Assert.Equal(Smelter.BOLI, smelter.PanelState);
         Me.mRebornLevel = 2;
         smelter.ShowZBFMPanel();
@@ -338,7 +341,7 @@ public class PanelsTests : Fixture
         target.mLogicPositionX = 16;
         target.mLogicPositionY = 10;
         window.Reborn();
-        Assert.Equal("距离太远了！", Global.mAlerts.Last());
+        Assert.Equal("距离太远了！", Alerts.Texts.Last());
         target.mLogicPositionX = 15;
         window.Reborn();
         Assert.True(Sent(InterMsgId.ID_CMD_NPC_TALK, 7, "reborn"));
