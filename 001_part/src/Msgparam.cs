@@ -1,8 +1,8 @@
 namespace InterSource
 {
     /// <summary>
-    /// A message to a receiver's queue or dispatcher (uiToui, interToui): its id, its direction and
-    /// its data.
+    /// A message between the network, game and UI sides: its type, a direction or small number, and
+    /// its argument.
     /// </summary>
     public class Msgparam
     {

@@ -334,17 +334,16 @@ public class PanelsTests : Fixture
         window.Reborn();
         Assert.False(window.helpPenal.activeSelf);
 
-        DisplayObjectPlayer target = Spawn<DisplayObjectPlayer>("me"), master = Spawn<DisplayObjectPlayer>("npc");
-        DisplayMap.mTarget = target;
-        DisplayMap.mLayerMid.mObjs[7] = master;
-        master.mLogicPositionX = master.mLogicPositionY = 10;
-        target.mLogicPositionX = 16;
-        target.mLogicPositionY = 10;
+        Server.Send((int)InterMsgId.ID_CMD_MAIN_CHARACTER, 1, "me", 100, 200, 80, 1, 500, 500, 100, 100, 0, 0, 0, 0, 0);
+        foreach (int[] at in new[] { new[] { 1, 501, 10 }, new[] { 7, 2, 16 }, new[] { 8, 2, 15 } })
+            Server.Send((int)InterMsgId.ID_CMD_MAP_ENTER, at[0], at[1], "npc", at[2], 10, 4, 100, 100, 200, 1, 0, 0, 0, 0, "", "", 0, 0, 0);
+        Assert.True(RunUntil(() => DisplayMap.mLayerMid != null && DisplayMap.mLayerMid.find_object(8) != null && DisplayMap.mTarget != null));
         window.Reborn();
         Assert.Equal("距离太远了！", Alerts.Texts.Last());
-        target.mLogicPositionX = 15;
+        npc.mCurNpcID = 8;
         window.Reborn();
-        Assert.True(Sent(InterMsgId.ID_CMD_NPC_TALK, 7, "reborn"));
+        Assert.True(Sent(InterMsgId.ID_CMD_NPC_TALK, 8, "reborn"));
+        Assert.Equal(0, Count(InterMsgId.ID_CMD_NPC_TALK, 7, "reborn"));
 
         Me.mRebornLevel = 4;
         zhuanshengsucess effect = Open<zhuanshengsucess>("zhuanshengsucess");
