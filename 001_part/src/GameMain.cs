@@ -20,6 +20,8 @@ public class GameMain : MonoBehaviour
         Global.netload = gameObject.AddComponent<NetLoaderMaster>();
         Global.mGameReceive = Placeholder.Create("Game");
         Global.mGameReceive.GetComponent<GameMsgReceive>();
+        new GameObject("AF_Recieve").AddComponent<Recieve>();
+        Global.ItemAtlas = Resources.Load<UIAtlas>("ItemAtlas");
     }
 
     void Start()

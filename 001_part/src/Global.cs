@@ -33,6 +33,27 @@ public class Global
     }
 
     /// <summary>
+    /// Where the panels' asset bundles are (the Smelter's tabs, the activity windows).
+    /// </summary>
+    public static string ASSERT_PATH
+    {
+        get { return Application.streamingAssetsPath + "/android/"; }
+    }
+
+    /// <summary>
+    /// The atlas of the item frames and marks the panels put on their sprites; set by the start.
+    /// </summary>
+    public static UIAtlas ItemAtlas;
+
+    /// <summary>
+    /// The click of opening or closing a panel, played by the UI root.
+    /// </summary>
+    public static void OpenCloseSound()
+    {
+        mUIReceive.GetComponent<AudioSource>().Play();
+    }
+
+    /// <summary>
     /// Downloads files from the web server into the cache (a component on the start's object).
     /// </summary>
     public static NetLoaderMaster netload;
