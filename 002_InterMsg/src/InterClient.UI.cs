@@ -128,6 +128,9 @@ namespace InterMsg
                         _mMainCharacter.mSkills[skill.mTypeID] = skill;
                     InterClientEvent.Call_SKILL_ADD(skill.mTypeID);
                     break;
+                case InterMsgId.ID_CMD_GUIDE:
+                    InterClientEvent.Call_GUIDE(msg.readInt());
+                    break;
                 case InterMsgId.ID_CMD_REBORN:
                     InterClientEvent.Call_REBORN(_mMainCharacter.mRebornLevel = msg.readInt());
                     break;

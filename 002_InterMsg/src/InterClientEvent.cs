@@ -78,5 +78,6 @@ namespace InterMsg
         public static void Call_SLOT_ADD(object arg) { Raise(eMsg.eMsg_Net_SLOT_ADD, arg); }
         public static void Call_SKILL_ADD(object arg) { Raise(eMsg.eMsg_Net_SKILL_ADD, arg); }
         public static void Call_REBORN(object arg) { Raise(eMsg.eMsg_Net_REBORN, arg); }
+        public static void Call_GUIDE(object arg) { Raise(eMsg.eMsg_Net_GUIDE, arg); }
     }
 }

@@ -34,6 +34,6 @@ namespace InterMsg
         eMsg_Net_NPC_TALK_WINDOW = 0x2540, eMsg_Net_NPC_TALK, eMsg_Net_PLAYER_TALK, eMsg_Net_TASK, eMsg_Net_NAME_ADD, eMsg_Net_NEW_FUNCTION,
         eMsg_Net_SEVENDAY_WINDOW, eMsg_Net_OPEN_GUI_PANEL, eMsg_Net_ACTIVITY_LEVEL, eMsg_Net_MAIN_POWER, eMsg_Net_SUIT_SKILL, eMsg_Net_ADD_ROTARY,
         eMsg_Net_OTHER_PLAYER, eMsg_Net_PLAYER_INFO, eMsg_Net_TRADE_INVITE, eMsg_Net_CHINA_LIMIT, eMsg_Net_VIP_INFO, eMsg_Net_SLOT_ADD,
-        eMsg_Net_SKILL_ADD, eMsg_Net_REBORN,
+        eMsg_Net_SKILL_ADD, eMsg_Net_REBORN, eMsg_Net_GUIDE,
     }
 }
