@@ -17,6 +17,7 @@ namespace InterPacket
         ID_CMD_GET_ITEM_DESP = 16412,
         ID_CMD_ITEM_DESP = 16413,
         ID_CMD_VCOIN_SHOP_LIST = 16414,
+        ID_CMD_NEW_HAND_GUIDE = 16416,
 
         // server -> client
         ID_CMD_INJURY = 16421,

@@ -70,12 +70,10 @@ namespace UnityEngine
                     else if (typeof(Object).IsAssignableFrom(t)) { if (v == null) f.SetValue(c, Make(t, c.gameObject, f.Name)); }
                     else if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType()))
                     {
-                        if (v == null || ((Array)v).Length == 0)
-                        {
-                            Array a = Array.CreateInstance(t.GetElementType(), ArrayLength);
-                            for (int i = 0; i < ArrayLength; i++) a.SetValue(Make(t.GetElementType(), c.gameObject, f.Name + i), i);
-                            f.SetValue(c, a);
-                        }
+                        Array a = v == null || ((Array)v).Length == 0 ? Array.CreateInstance(t.GetElementType(), ArrayLength) : (Array)v;
+                        for (int i = 0; i < a.Length; i++)
+                            if (a.GetValue(i) == null) a.SetValue(Make(t.GetElementType(), c.gameObject, f.Name + i), i);
+                        f.SetValue(c, a);
                     }
                     else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0]))
                     {
