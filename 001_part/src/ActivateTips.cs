@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using InterMsg;
 using InterSource;
-using AF.AFEngine;
 
 /// <summary>
 /// Skill-unlock notice: after a 1.5 s unscaled delay it shrinks away, then opens either the

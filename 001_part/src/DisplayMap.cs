@@ -23,6 +23,15 @@ public class DisplayMap : MonoBehaviour
     public static int mAutoFightState;
     public static List<DisplayEffect> mPlayingEffects = new List<DisplayEffect>();
 
+    /// <summary>
+    /// Whether items of each quality, blue to red, show their glowing frame (a display setting).
+    /// </summary>
+    public static bool mBlueEffectFlag = true;
+    public static bool mPurpleEffectFlag = true;
+    public static bool mGoldenEffectFlag = true;
+    public static bool mOrangeEffectFlag = true;
+    public static bool mRedEffectFlag = true;
+
     void Awake()
     {
         mLayerMid = new GameObject("LayerMid").AddComponent<DisplayLayer>();

@@ -7,6 +7,7 @@ using UnityEngine;
 public class EveryDay : MonoBehaviour
 {
     public UILabel mSignDays;
+    public UITexture mIcon;
     public GameObject LingQuButtonBG;
     public GameObject YLQ;
 
@@ -20,13 +21,15 @@ public class EveryDay : MonoBehaviour
     public GameObject HasCouldLQ;
 
     /// <summary>
-    /// msg: "days signed?1" when today's gift can still be claimed ("?0" when it was).
+    /// msg: "days signed?1?today's gift icon id", 1 while today's gift can still be claimed, 0
+    /// when it was.
     /// </summary>
     public void SetData(string msg)
     {
         string[] data = msg.Split('?');
         mSignDays.text = data[0];
         ButtonState(data[1]);
+        Update_Icon("data/i/" + ToolsID2String.tran(int.Parse(data[2])) + ".png");
         GetData = true;
     }
 
@@ -40,5 +43,10 @@ public class EveryDay : MonoBehaviour
     public void LingQu_Click()
     {
         Global.mInterClient.GetDailySignGift();
+    }
+
+    public void Update_Icon(string url)
+    {
+        PanelText.Icon(mIcon, url, 1057);
     }
 }

@@ -27,7 +27,8 @@ public class Fuli : MonoBehaviour
     public Fuliobj HasCouldLQ;
 
     /// <summary>
-    /// msg: one row a '?'-separated entry "title#state" (state as in Fuliobj.mState).
+    /// msg: one row a '?'-separated entry "title#state#reward icon id" (state as in
+    /// Fuliobj.mState).
     /// </summary>
     public void LevelData(string msg)
     {
@@ -43,6 +44,7 @@ public class Fuli : MonoBehaviour
             GameObject obj = NGUITools.AddChild(mGrid.gameObject, ItemPrefab);
             Fuliobj item = obj.GetComponent<Fuliobj>();
             item.SetData(data[0], int.Parse(data[1]));
+            item.SetIcon(int.Parse(data[2]));
             if (HasCouldLQ == null && item.mState == 1)
             {
                 HasCouldLQ = item;
@@ -56,5 +58,26 @@ public class Fuli : MonoBehaviour
     public void OnLineData(string msg)
     {
         LevelData(msg);
+    }
+
+    /// <summary>
+    /// msg: "title#state", the new state of that row after a claim.
+    /// </summary>
+    public void SetLevelButton(string msg)
+    {
+        string[] data = msg.Split('#');
+        for (int i = 0; i < mObjList.Count; i++)
+        {
+            Fuliobj item = mObjList[i].GetComponent<Fuliobj>();
+            if (item.mTitle.text == data[0])
+            {
+                item.SetData(data[0], int.Parse(data[1]));
+            }
+        }
+    }
+
+    public void SetOnLineButton(string msg)
+    {
+        SetLevelButton(msg);
     }
 }

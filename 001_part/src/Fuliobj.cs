@@ -6,6 +6,7 @@ using UnityEngine;
 public class Fuliobj : MonoBehaviour
 {
     public UILabel mTitle;
+    public UITexture mIcon;
     public GameObject LQButtonBG;
     public GameObject YLQ;
 
@@ -13,6 +14,8 @@ public class Fuliobj : MonoBehaviour
     /// 0: not reached yet, 1: can be claimed, 2: claimed.
     /// </summary>
     public int mState;
+
+    string mIconUrl;
 
     public void SetData(string title, int state)
     {
@@ -30,5 +33,19 @@ public class Fuliobj : MonoBehaviour
     public void OnLineLinQu()
     {
         SetData(mTitle.text, 2);
+    }
+
+    public void SetIcon(int iconId)
+    {
+        mIconUrl = "data/i/" + ToolsID2String.tran(iconId) + ".png";
+        Update_Icon(mIconUrl);
+    }
+
+    public void Update_Icon(string url)
+    {
+        if (url == mIconUrl)
+        {
+            PanelText.Icon(mIcon, url, 1047);
+        }
     }
 }

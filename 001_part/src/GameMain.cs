@@ -20,6 +20,10 @@ public class GameMain : MonoBehaviour
         Global.netload = gameObject.AddComponent<NetLoaderMaster>();
         Global.mGameReceive = Placeholder.Create("Game");
         Global.mGameReceive.GetComponent<GameMsgReceive>();
+        Global.mGameReceive.GetComponent<XmlDataParse>();
+        new GameObject("AF_Recieve").AddComponent<Recieve>();
+        Global.ItemAtlas = Resources.Load<UIAtlas>("ItemAtlas");
+        Global.mFont14 = Resources.Load<UIFont>("Font14");
     }
 
     void Start()

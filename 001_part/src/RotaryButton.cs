@@ -1,13 +1,19 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// One slot of the skill wheel. ButtonID is the skill type id on it, 0 when empty.
+/// One slot of the skill wheel. ButtonID is the skill (ButtonType 0) or item type id on it, 0 when
+/// empty; an item slot uses the bag item at ItemPos.
 /// </summary>
 public class RotaryButton : MonoBehaviour
 {
     public UITexture Maskbg;
     public UISprite CDMask;
+    public GameObject ActiveMark;
     public int ButtonID;
+    public int ButtonType;
+    public int ItemPos;
+    public int IconID;
 
     float mCDTime;
     float mCDLeft;
@@ -26,15 +32,31 @@ public class RotaryButton : MonoBehaviour
         }
     }
 
-    public void SetButton(int skillId)
+    /// <summary>
+    /// cd and save are passed as -1 and false by every caller.
+    /// </summary>
+    public void SetButton(int typeId, int buttonType, int itemPos, int iconId, int cd, bool save)
     {
-        ButtonID = skillId;
+        ButtonID = typeId;
+        ButtonType = buttonType;
+        ItemPos = itemPos;
+        IconID = iconId;
         Maskbg.mainTexture = null;
         UpdateIcon();
     }
 
     /// <summary>
-    /// Puts the skill's icon on the slot once it is downloaded (netload type 3330).
+    /// Shows the slot's icon again, for a skill whose suit activation changed.
+    /// </summary>
+    public IEnumerator skillIdBeChanged()
+    {
+        yield return null;
+        Maskbg.mainTexture = null;
+        UpdateIcon();
+    }
+
+    /// <summary>
+    /// Puts the skill's or item's icon on the slot once it is downloaded (netload type 3330).
     /// </summary>
     public void UpdateIcon()
     {
@@ -42,7 +64,8 @@ public class RotaryButton : MonoBehaviour
         {
             return;
         }
-        byte[] data = Global.netload.LoadData("data/s/skill" + ButtonID + ".jpg", 3330);
+        string url = ButtonType == 0 ? "data/s/skill" + ButtonID + ".jpg" : "data/i/" + ToolsID2String.tran(IconID) + ".png";
+        byte[] data = Global.netload.LoadData(url, 3330);
         if (data != null)
         {
             Maskbg.mainTexture = Global.byte2texture(data);

@@ -25,16 +25,18 @@ public class RotaryContrillers : MonoBehaviour
     [NonSerialized]
     public int mSelectSkill;
 
+    /// <summary>
+    /// Puts back the slots saveSet kept: "id|type|item slot|icon" a slot, ','-separated.
+    /// </summary>
     void Start()
     {
-        string saved = PlayerPrefs.GetString("RotarySet", "");
-        string[] ids = saved.Split(',');
-        for (int i = 0; i < ids.Length && i < ButtonTrans.Count; i++)
+        string[] slots = PlayerPrefs.GetString("RotarySet", "").Split(',');
+        for (int i = 0; i < slots.Length && i < ButtonTrans.Count; i++)
         {
-            int id;
-            if (int.TryParse(ids[i], out id) && id != 0)
+            string[] f = slots[i].Split('|');
+            if (f.Length == 4 && f[0] != "0")
             {
-                ButtonTrans[i].SetButton(id);
+                ButtonTrans[i].SetButton(int.Parse(f[0]), int.Parse(f[1]), int.Parse(f[2]), int.Parse(f[3]), -1, false);
             }
         }
     }
@@ -104,10 +106,10 @@ public class RotaryContrillers : MonoBehaviour
         {
             if (i != slot && ButtonTrans[i].ButtonID == skillId)
             {
-                ButtonTrans[i].SetButton(0);
+                ButtonTrans[i].SetButton(0, 0, -1, 0, -1, false);
             }
         }
-        ButtonTrans[slot].SetButton(skillId);
+        ButtonTrans[slot].SetButton(skillId, 0, -1, 0, -1, false);
         saveSet();
     }
 
@@ -116,7 +118,8 @@ public class RotaryContrillers : MonoBehaviour
         string[] ids = new string[ButtonTrans.Count];
         for (int i = 0; i < ids.Length; i++)
         {
-            ids[i] = ButtonTrans[i].ButtonID.ToString();
+            RotaryButton b = ButtonTrans[i];
+            ids[i] = b.ButtonID + "|" + b.ButtonType + "|" + b.ItemPos + "|" + b.IconID;
         }
         PlayerPrefs.SetString("RotarySet", string.Join(",", ids));
     }
@@ -126,6 +129,21 @@ public class RotaryContrillers : MonoBehaviour
         for (int i = 0; i < ButtonTrans.Count; i++)
         {
             ButtonTrans[i].UpdateIcon();
+        }
+    }
+
+    /// <summary>
+    /// Marks the slots of the skill a suit activates (SkillParam.SkillRelations) while it is active.
+    /// </summary>
+    public void CheckActive(int skillType)
+    {
+        for (int i = 0; i < ButtonTrans.Count; i++)
+        {
+            int id = ButtonTrans[i].ButtonID;
+            if (id != 0 && (id == skillType || (SkillParam.SkillRelations.ContainsKey(skillType) && SkillParam.SkillRelations[skillType] == id)))
+            {
+                ButtonTrans[i].ActiveMark.SetActive(SkillParam.activationSKill.Contains(skillType));
+            }
         }
     }
 

@@ -12,6 +12,8 @@ public class ShortcutBarController : MonoBehaviour
 
     public GameObject[] ItemButton = new GameObject[8];
 
+    public UILabel mNewFunction;
+
     /// <summary>
     /// Leaves the given state: ShowPanel(0) opens a folded bar, ShowPanel(1) folds an open one.
     /// </summary>
@@ -22,5 +24,14 @@ public class ShortcutBarController : MonoBehaviour
         {
             ItemButton[i].SetActive(PanelStatus == 1);
         }
+    }
+
+    /// <summary>
+    /// Announces a function the player has just unlocked (技能系统, 翅膀系统 ...) on the bar.
+    /// </summary>
+    public void ConfirmNewFunction(string name)
+    {
+        mNewFunction.text = name;
+        mNewFunction.gameObject.SetActive(true);
     }
 }

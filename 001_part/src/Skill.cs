@@ -117,7 +117,7 @@ public class Skill : MonoBehaviour
             {
                 if (Rotary.ButtonTrans[i].ButtonID == mCurSkill.mSkillID)
                 {
-                    Rotary.ButtonTrans[i].SetButton(0);
+                    Rotary.ButtonTrans[i].SetButton(0, 0, -1, 0, -1, false);
                 }
             }
             Rotary.saveSet();
