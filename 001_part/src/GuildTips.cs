@@ -533,15 +533,16 @@ public class GuildTips : MonoBehaviour
                             HeCheng mHeCheng = _UIMsgReceive.smelterPanel.GetComponent<Smelter>().DJHCPanel.GetComponent<HeCheng>();
                             if (mHeCheng != null)
                             {
-                                StartOpenHeCheng = false;
-                                GuildSteps++;
                                 for (int i = 0; i < mHeCheng.HCRawList.Count; i++)
                                 {
                                     // The loop does not stop at a match. If several raw items
                                     // share this type ID, the frame ends on the last one, because
-                                    // each StartAnim replaces Temp.
+                                    // each StartAnim replaces Temp. Until one is listed the step
+                                    // stays armed.
                                     if (mHeCheng.HCRawList[i].mTypeID == 12002)
                                     {
+                                        StartOpenHeCheng = false;
+                                        GuildSteps = 3;
                                         StartAnim(mHeCheng.HCRawList[i].transform, "Down", "点击合成", "Round");
                                     }
                                 }

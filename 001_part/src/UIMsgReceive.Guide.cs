@@ -89,6 +89,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 break;
             case eMsg.eMsg_UI_ShowAndHide_smelter:
                 smelterPanel = panel;
+                smelterPanel.GetComponent<Smelter>().AutoOpenState = (int)msg.param;
                 break;
             case (eMsg)UIMessageDef.UI_OPEN_RIGHTAWARDWINDOW:
                 rightAwardPanel = panel;
