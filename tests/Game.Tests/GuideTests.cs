@@ -226,4 +226,231 @@ public class GuideTests : Fixture
         Assert.InRange(tip.panel.alpha, 0.1f, 0.9f);
         Assert.True(RunUntil(() => mLog.Got(4867, true), 100));
     }
+
+#if GUIDE_PENDING
+    // These need GuildTips, ActivateTips and SuitSkillAnime in the build (the members they use on QiangHua, HeCheng,
+    // DisplayMap and DisplayObjectPlayer) and the UI's uiToui (13062, 3331): drop the #if when those are in.
+
+    GuildTips Guide(GuildTips.GuildType type)
+    {
+        Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam { msgType = 13062, param = type.ToString() });
+        Engine.RunFrame(0.02f);
+        return mUI.guildTipsPanel.GetComponent<GuildTips>();
+    }
+
+    /// <summary>Runs frames until the guide shows the prompt, then tells whether its frame follows the control.</summary>
+    bool PointsAt(GuildTips g, GameObject control, string prompt)
+    {
+        return PointsAt(g, () => control, prompt);
+    }
+
+    bool PointsAt(GuildTips g, System.Func<GameObject> control, string prompt)
+    {
+        RunUntil(() => g.TipsLabel.text == prompt && control() != null, 100);
+        control().transform.position = new Vector3(3, 4, 0);
+        return RunUntil(() => g.Kuang.transform.position == new Vector3(3, 4, 0), 10) && g.TipsLabel.text == prompt;
+    }
+
+    [Fact]
+    public void SignInGuideOpensThePanelPointsAtClaimThenCloseAndReports()
+    {
+        GuildTips g = Guide(GuildTips.GuildType.SignInGuild);
+        EveryDay day = mUI.everydayPanel.GetComponent<EveryDay>();
+        day.SetData("3?1?30001");
+        Assert.True(PointsAt(g, day.LingQuButtonBG.transform.parent.gameObject, "点击领取"));
+
+        g.Kuang_Click();
+        Assert.True(PointsAt(g, mUI._GamePanelOut, "点击关闭"));
+        Request(16292);
+
+        g.Kuang_Click();
+        Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.SignInGuild);
+        Engine.RunFrame(0.02f);
+        Assert.True(g == null && mUI.guildTipsPanel == null && !mUI.GuildTipsFlag);
+    }
+
+    [Fact]
+    public void SignInGuideSkipsTheClaimWhenTodayIsSigned()
+    {
+        GuildTips g = Guide(GuildTips.GuildType.SignInGuild);
+        mUI.everydayPanel.GetComponent<EveryDay>().SetData("3?0?30001");
+        Assert.True(PointsAt(g, mUI._GamePanelOut, "点击关闭"));
+        Assert.Contains("您今日已经签到过啦！", mLog.Alerts);
+        g.Kuang_Click();
+        Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.SignInGuild);
+    }
+
+    [Fact]
+    public void StrengthenGuideStopsWithTheAlertWhenTheLevelIsTooLow()
+    {
+        GuildTips g = Guide(GuildTips.GuildType.QiangHuaGuild);
+        Assert.True(RunUntil(() => mUI.smelterPanel != null));
+        Smelter smelter = mUI.smelterPanel.GetComponent<Smelter>();
+        Engine.RunFrame(0.02f);
+        Request((int)InterMsgId.ID_CMD_ICON_TALK, "UpgradeSystem", "", "up100");
+        smelter.OpenQiangHua();
+        Assert.True(RunUntil(() => smelter.ZBQHPanel != null));
+        QiangHua q = smelter.ZBQHPanel.GetComponent<QiangHua>();
+        q.It.Item = new InterItem { mPosition = -4, mTypeID = 30002 };
+        q.NeededLevel = 30;
+        Assert.True(PointsAt(g, q.BlackStoneTex[0].gameObject, "点击强化石"));
+        g.Kuang_Click();
+        Assert.True(PointsAt(g, q.EightStoneTex[0].gameObject, "选择强化石"));
+        g.Kuang_Click();
+        Assert.True(PointsAt(g, q.mQianghuaButtonBg, "点击强化"));
+        g.Kuang_Click();
+        Engine.RunFrame(0.02f);
+        Assert.Contains("等级不足,无法强化!", mLog.Alerts);
+        Assert.True(g == null && mUI.guildTipsPanel == null && !mUI.GuildTipsFlag && q.mQianghuaButtonBg.activeSelf);
+        Request((int)InterMsgId.ID_CMD_ICON_TALK, "UpgradeSystem", "", "guide200");
+    }
+
+    [Fact]
+    public void SkillGuidePutsTheFirstActiveSkillOnTheWheel()
+    {
+        SkillTables();
+        GuildTips g = Guide(GuildTips.GuildType.OpenSkill);
+        Assert.True(PointsAt(g, mUI._DisplayGround._LeftTopController.Portrait, "点击头像"));
+        g.Kuang_Click();
+        Assert.True(PointsAt(g, mUI.mShortcutBar.ItemButton[2], "点击技能"));
+        g.Kuang_Click();
+        Assert.True(RunUntil(() => mUI.SkillPanelObj != null && mUI.SkillPanelObj.GetData));
+        Skill panel = mUI.SkillPanelObj;
+        Assert.True(PointsAt(g, panel.ItemArr[2].gameObject, "选择主动技能"));
+        g.Kuang_Click();
+        Assert.True(PointsAt(g, panel.mCurSkillOtherButtonSprite.gameObject, "点击装备"));
+        Assert.Equal("zhuangbei_a", panel.mCurSkillOtherButtonSprite.spriteName);
+        g.Kuang_Click();
+        Assert.True(PointsAt(g, mUI.Rotary.ButtonTrans[0].gameObject, "装备技能"));
+        g.Kuang_Click();
+        Assert.True(PointsAt(g, mUI._GamePanelOut, "点击关闭"));
+        Assert.Equal(402, mUI.Rotary.ButtonTrans[0].ButtonID);
+        Assert.Equal("xiexia_a", panel.mCurSkillOtherButtonSprite.spriteName);
+        g.Kuang_Click();
+        Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.OpenSkill);
+    }
+
+    /// <summary>The notice the UI shows for a skill the server adds.</summary>
+    ActivateTips Activated(int skill)
+    {
+        ActivateTips tips = Placeholder.Create("activate").GetComponent<ActivateTips>();
+        mUI.activateTipsPanel = tips.gameObject;
+        tips.GetSkillActive(skill);
+        return tips;
+    }
+
+    [Fact]
+    public void ActivatedSkillShowsItsNoticeThenOpensTheSkillGuideOrTheWheel()
+    {
+        SkillTables();
+        mNet.Client.mMainCharacter.mSkills[404] = new InterSkill { mTypeID = 404, mLevel = 1 };
+        Cached("data/s/skill402.jpg");
+        ActivateTips tips = Activated(402);
+        Assert.Equal("天元拒", tips.NameLabel.text);
+        Assert.NotNull(tips.SkillTex.mainTexture);
+        Assert.True(RunUntil(() => tips == null));
+        Assert.Equal(GuildTips.GuildType.OpenSkill, mUI.guildTipsPanel.GetComponent<GuildTips>().mType);
+
+        PlayerPrefs.SetString("mSkillTips", mNet.Client.mMainCharacter.mName);
+        tips = Activated(404);
+        Assert.Equal("地狱火", tips.NameLabel.text);
+        Assert.Null(tips.SkillTex.mainTexture);
+        Cached("data/s/skill404.jpg");
+        tips.Update_SkillIcon("data/s/skill404.jpg");
+        Assert.NotNull(tips.SkillTex.mainTexture);
+        Assert.True(RunUntil(() => mUI.activateTipsPanel == null));
+        Assert.Equal(404, mUI.Rotary.ButtonTrans[0].ButtonID);
+    }
+
+    [Fact]
+    public void SuitSkillIconFliesToAFreeWheelSlotAndStaysThere()
+    {
+        SkillTables();
+        Cached("data/s/skill402.jpg");
+        mUI.Rotary.ButtonTrans[0].ButtonID = 401;
+        mUI.Rotary.Right_buttonVector3[1] = new Vector3(50, 60, 0);
+        SuitSkillAnime anime = Placeholder.Create("suit").GetComponent<SuitSkillAnime>();
+        anime.Rotary = mUI.Rotary;
+        anime.GetSkillActive(402);
+        Texture icon = anime.SkillTex.mainTexture;
+        Assert.NotNull(icon);
+        Assert.True(RunUntil(() => anime.transform.localPosition == new Vector3(50, 60, 0)));
+        Assert.True(RunUntil(() => anime == null));
+        RotaryButton slot = mUI.Rotary.ButtonTrans[1];
+        Assert.Equal(402, slot.ButtonID);
+        Assert.Same(icon, slot.Maskbg.mainTexture);
+
+        Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam { msgType = 3332, param = 402, msgDirection = 2 });
+        Assert.True(slot.CDMask.gameObject.activeSelf);
+        RunUntil(() => false, 50);
+        Assert.InRange(slot.CDMask.fillAmount, 0.1f, 0.9f);
+        Assert.True(RunUntil(() => !slot.CDMask.gameObject.activeSelf, 100));
+    }
+
+    /// <summary>Taps the frame; true when the guide then points at the control with that prompt.</summary>
+    bool Next(GuildTips g, System.Func<GameObject> control, string prompt)
+    {
+        g.Kuang_Click();
+        return PointsAt(g, control, prompt);
+    }
+
+    [Fact]
+    public void TheOtherGuidesWalkTheirStepsToTheirEnd()
+    {
+        GuildTips g = Guide(GuildTips.GuildType.OneKeySell);
+        Assert.True(Next(g, () => mUI.mShortcutBar.ItemButton[1], "点击背包"));
+        Assert.True(Next(g, () => mUI.equipPanel == null ? null : mUI.equipPanel.GetComponent<Equip>().PortableButton, "点击随身商店"));
+        Assert.True(Next(g, () => mUI.mPortableShop == null ? null : mUI.mPortableShop.OneKeySellButton, "点击一键出售"));
+        Assert.True(Next(g, () => mUI._GamePanelOut, "点击关闭"));
+        g.Kuang_Click();
+        Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.OneKeySell);
+        Engine.RunFrame(0.02f);
+
+        g = Guide(GuildTips.GuildType.LevelGift);
+        Fuli fuli = mUI.fuliPanel.GetComponent<Fuli>();
+        fuli.LevelData("10级#2#30001?20级#1#30002?30级#0#30003");
+        Assert.True(PointsAt(g, fuli.HasCouldLQ.LQButtonBG.transform.parent.gameObject, "点击领取"));
+        Assert.True(Next(g, () => mUI._GamePanelOut, "点击关闭"));
+        Assert.Equal(2, fuli.mObjList[1].GetComponent<Fuliobj>().mState);
+        g.Kuang_Click();
+        Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.LevelGift);
+        Engine.RunFrame(0.02f);
+
+        g = Guide(GuildTips.GuildType.LeaveFB);
+        Assert.True(PointsAt(g, mUI.littleMap.mLeaveButton, "点击离开"));
+        Assert.True(Next(g, () => mUI.littleMap.mLeaveTips.transform.FindChild("2_Commit").gameObject, "点击确定"));
+        g.Kuang_Click();
+        Assert.False(mUI.littleMap.mLeaveTips.activeSelf);
+        mUI.DestroyGuildTipsPanel();
+        Engine.RunFrame(0.02f);
+
+        g = Guide(GuildTips.GuildType.OpenHeCheng);
+        Assert.True(Next(g, () => mUI.mShortcutBar.ItemButton[6], "点击装备"));
+        Assert.True(Next(g, () => mUI.smelterPanel == null ? null : mUI.smelterPanel.GetComponent<Smelter>().DJHCButton, "选择合成,"));
+        Smelter smelter = mUI.smelterPanel.GetComponent<Smelter>();
+        g.Kuang_Click();
+        Assert.True(RunUntil(() => smelter.DJHCPanel != null));
+        HeCheng fusion = smelter.DJHCPanel.GetComponent<HeCheng>();
+        HeChengRaw raw = Placeholder.Create("raw").GetComponent<HeChengRaw>();
+        raw.mTypeID = 12002;
+        fusion.HCRawList.Add(raw);
+        Assert.True(PointsAt(g, raw.gameObject, "点击合成"));
+        Assert.True(Next(g, () => fusion.HeChengButton.gameObject, "点击合成"));
+        Assert.True(raw.mSelected.activeSelf);
+        g.Kuang_Click();
+        Request((int)InterMsgId.ID_CMD_ICON_TALK, "luckwheelvcoin", "", "800");
+        Engine.RunFrame(0.02f);
+        Assert.Null(mUI.guildTipsPanel);
+
+        g = Guide(GuildTips.GuildType.OneKeyRepair);
+        Assert.True(Next(g, () => mUI.mShortcutBar.ItemButton[1], "点击背包"));
+        Assert.True(Next(g, () => mUI.mPortableShop == null ? null : mUI.mPortableShop.mBuyPanelButton, "点击打开,"));
+        Assert.True(Next(g, () => mUI.mPortableShop.OneKeySellButton, "点击购买,"));
+        g.Kuang_Click();
+        Assert.True(mUI.mPortableShop.mRepairPanel.activeSelf);
+        Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.OneKeyRepair);
+        Engine.RunFrame(0.02f);
+        Assert.Null(mUI.guildTipsPanel);
+    }
+#endif
 }
