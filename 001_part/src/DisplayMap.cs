@@ -12,6 +12,11 @@ public class DisplayMap : MonoBehaviour
     /// The local player.
     /// </summary>
     public static DisplayObjectPlayer mTarget;
+
+    /// <summary>
+    /// The skill the local player casts by default (set when 401, 504 or 405 is activated).
+    /// </summary>
+    public static int mOneSkill;
     public static DisplayLayer mLayerMid;
     public static DisplayAnimLoader mAnimLoader;
     public static tk2dSpriteCollectionData GameItem;

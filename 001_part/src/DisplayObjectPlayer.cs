@@ -6,6 +6,16 @@ using InterSource;
 
 public class DisplayObjectPlayer : DisplayPixesObject
 {
+    /// <summary>
+    /// The skill this player casts by default.
+    /// </summary>
+    public int mDefaultSkill;
+
+    public void SetDefaultSkill(int skillId)
+    {
+        mDefaultSkill = skillId;
+    }
+
     public const int STATE_IDLE = 0;
     public const int STATE_WALK = 1;
     public const int STATE_RUN = 2;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,6 +8,21 @@ using UnityEngine;
 public class HeCheng : MonoBehaviour
 {
     public UITexture mItemTex;
+    public Transform HeChengButton;
+
+    /// <summary>
+    /// The raw materials shown (the server's fusion data fills them).
+    /// </summary>
+    [NonSerialized]
+    public List<HeChengRaw> HCRawList = new List<HeChengRaw>();
+
+    /// <summary>
+    /// The fusion button: waits for the server's result (HeChengResult).
+    /// </summary>
+    public void HeChengClick()
+    {
+        HeChengButton.gameObject.SetActive(false);
+    }
 
     public void Update_ItemIcon(string url)
     {
