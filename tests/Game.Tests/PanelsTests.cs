@@ -322,7 +322,7 @@ public class PanelsTests : Fixture
         // as in the prefab: the help text sits in the help panel, which starts hidden
         window.HelpLabel.transform.parent = window.helpPenal.transform;
         window.helpPenal.SetActive(false);
-        XmlDataParse npc = Spawn<XmlDataParse>("Game");
+        XmlDataParse npc = Global.mGameReceive.GetComponent<XmlDataParse>();
         npc.mCurNpcID = 7;
         npc.mDialogHtml = "转生需要以下条件<value>80,250000000,3,5,1,1</value><item>smw_30001,zsd_30002</item><loccal save>1. 等级达到80级<br>2. 消耗金币</loccal save>";
         window.setMessage(npc);
