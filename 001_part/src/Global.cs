@@ -46,6 +46,11 @@ public class Global
     public static UIAtlas ItemAtlas;
 
     /// <summary>
+    /// The bitmap font of the NPC dialog buttons' hints; set by the start.
+    /// </summary>
+    public static UIFont mFont14;
+
+    /// <summary>
     /// The click of opening or closing a panel, played by the UI root.
     /// </summary>
     public static void OpenCloseSound()

@@ -30,6 +30,7 @@ public class IHCharacter : MonoBehaviour {
 	float loadingTime = 0f;
 	public InterGhost player = null;
 	bool startLoad = false;
+	bool scanning = false;
 	string weaponIconPath = null;
 	string clothIconPath = null;
 	string hatIconPath = null;
@@ -231,6 +232,7 @@ public class IHCharacter : MonoBehaviour {
 		bool isFindPos100000 = false;
 		bool isFindPos100002 = false;
 
+		scanning = true;
 		lock(Global.mInterClient.mItemDesp2) {
 			foreach(object value in ghost.mInfoItems.Values) {
 				InterItem itemObject = (InterItem)value;
@@ -305,6 +307,8 @@ public class IHCharacter : MonoBehaviour {
 				}
 			}
 		}
+		scanning = false;
+		CloseLoadingIfDone();
 		
 		// With no clothing found the body texture falls back by gender and the hat shifts 2 units
 		// left to sit on it.
@@ -488,7 +492,7 @@ public class IHCharacter : MonoBehaviour {
 		bool isCloseLoading = true;
 		// A layer at -1 or 1 does not block, so a player who wears nothing closes the spinner
 		// straight away.
-		if(WeaponInfo == 0 || ClothInfo == 0 || HatInfo == 0 || WingInfo == 0) {
+		if(scanning || WeaponInfo == 0 || ClothInfo == 0 || HatInfo == 0 || WingInfo == 0) {
 			isCloseLoading = false;
 		}
 

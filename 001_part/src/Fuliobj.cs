@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// One gift row of the welfare panel: a level or online-time gift and its claim button.
+/// </summary>
+public class Fuliobj : MonoBehaviour
+{
+    public UILabel mTitle;
+    public UITexture mIcon;
+    public GameObject LQButtonBG;
+    public GameObject YLQ;
+
+    /// <summary>
+    /// 0: not reached yet, 1: can be claimed, 2: claimed.
+    /// </summary>
+    public int mState;
+
+    string mIconUrl;
+
+    public void SetData(string title, int state)
+    {
+        mTitle.text = title;
+        mState = state;
+        LQButtonBG.transform.parent.gameObject.SetActive(state == 1);
+        YLQ.SetActive(state == 2);
+    }
+
+    public void LingQu()
+    {
+        SetData(mTitle.text, 2);
+    }
+
+    public void OnLineLinQu()
+    {
+        SetData(mTitle.text, 2);
+    }
+
+    public void SetIcon(int iconId)
+    {
+        mIconUrl = "data/i/" + ToolsID2String.tran(iconId) + ".png";
+        Update_Icon(mIconUrl);
+    }
+
+    public void Update_Icon(string url)
+    {
+        if (url == mIconUrl)
+        {
+            PanelText.Icon(mIcon, url, 1047);
+        }
+    }
+}
