@@ -12,11 +12,16 @@ public class GameMain : MonoBehaviour
     public string mChannelId = "default";
 
     Dictionary<string, int> mGamePorts = new Dictionary<string, int>();
+    Action<int, object> mToUI;
 
     void Awake()
     {
         Global.mUIReceive = Placeholder.Create("UI Root");
         Global.uiMsgReceive = Global.mUIReceive.GetComponent<UIMsgReceive>();
+        // server notices reach the UI through interToui
+        UIMsgReceive ui = Global.uiMsgReceive;
+        mToUI = (type, arg) => ui.interToui(new InterSource.Msgparam { msgType = type, param = arg });
+        InterClientEvent.AddListener(mToUI);
         Global.netload = gameObject.AddComponent<NetLoaderMaster>();
         Global.mGameReceive = Placeholder.Create("Game");
         Global.mGameReceive.GetComponent<GameMsgReceive>();
@@ -24,6 +29,11 @@ public class GameMain : MonoBehaviour
         new GameObject("AF_Recieve").AddComponent<Recieve>();
         Global.ItemAtlas = Resources.Load<UIAtlas>("ItemAtlas");
         Global.mFont14 = Resources.Load<UIFont>("Font14");
+    }
+
+    void OnDestroy()
+    {
+        InterClientEvent.RemoveListener(mToUI);
     }
 
     void Start()

@@ -227,10 +227,6 @@ public class GuideTests : Fixture
         Assert.True(RunUntil(() => mLog.Got(4867, true), 100));
     }
 
-#if GUIDE_PENDING
-    // These need GuildTips, ActivateTips and SuitSkillAnime in the build (the members they use on QiangHua, HeCheng,
-    // DisplayMap and DisplayObjectPlayer) and the UI's uiToui (13062, 3331): drop the #if when those are in.
-
     GuildTips Guide(GuildTips.GuildType type)
     {
         Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam { msgType = 13062, param = type.ToString() });
@@ -452,5 +448,4 @@ public class GuideTests : Fixture
         Engine.RunFrame(0.02f);
         Assert.Null(mUI.guildTipsPanel);
     }
-#endif
 }
