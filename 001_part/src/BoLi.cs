@@ -27,4 +27,11 @@ public class BoLi : MonoBehaviour
     {
         mItemTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1042));
     }
+
+    public UILabel mResultLabel;
+
+    public void BoLiResult(string msg)
+    {
+        mResultLabel.text = msg;
+    }
 }

@@ -24,4 +24,12 @@ public class ChatMessage : MonoBehaviour
     {
         mItemChangeButton.SetActive(ItemList.Count > 0);
     }
+
+    public GameObject newFunctionPanel;
+    public UITexture mRoleTex;
+
+    public void Update_RoleIcon(string url)
+    {
+        mRoleTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1029));
+    }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using InterMsg;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +18,10 @@ public class DisplayMap : MonoBehaviour
     /// The skill the local player casts by default (set when 401, 504 or 405 is activated).
     /// </summary>
     public static int mOneSkill;
+    public static bool ChangeCameraSize;
+    public static int mConnectState;
+    public static int mAllActivityLevelPoint;
+    public static int mMaxActivityLevelPoint;
     public static DisplayLayer mLayerMid;
     public static DisplayAnimLoader mAnimLoader;
     public static tk2dSpriteCollectionData GameItem;
@@ -89,5 +94,16 @@ public class DisplayMap : MonoBehaviour
     public static int GetBlockLogic(int x, int y, bool checkobj)
     {
         return 0;
+    }
+
+    /// <summary>
+    /// Shows the ghost's name over its object.
+    /// </summary>
+    public static void SetGhostName(InterGhost ghost, DisplayObjectPlayer obj)
+    {
+        if (obj != null)
+        {
+            obj.mName = obj.mTextName.text = ghost.mName;
+        }
     }
 }

@@ -290,4 +290,15 @@ public class GameMsgReceive : MonoBehaviour
     {
         sAttackEffects.Add(obj);
     }
+
+    /// <summary>
+    /// Buff effects on a player; the client holds no buff data to show.
+    /// </summary>
+    public void CheckParalysis(DisplayObjectPlayer player)
+    {
+    }
+
+    public void CheckRingBuff()
+    {
+    }
 }

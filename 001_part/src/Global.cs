@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using InterMsg;
@@ -113,5 +114,18 @@ public class Global
     {
         Debug.Log("Alert: " + text);
         mUIReceive.SendMessage("Alert", text, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>
+    /// The names of the functions the server has opened to the player.
+    /// </summary>
+    public static List<string> mFunctionOpen = new List<string>();
+
+    public static void AddFunctionOpen(string name)
+    {
+        if (!mFunctionOpen.Contains(name))
+        {
+            mFunctionOpen.Add(name);
+        }
     }
 }

@@ -31,8 +31,10 @@ public class GuildTips : MonoBehaviour
 
     public UITexture Kuang, mKuang, mRound, TipsFontBG;
 
+    [System.NonSerialized]
     public XmlDataParse _XmlDataParse;
 
+    [System.NonSerialized]
     public UIMsgReceive _UIMsgReceive;
 
     private int QiangHuaCount = 0;

@@ -28,4 +28,18 @@ public class HeCheng : MonoBehaviour
     {
         mItemTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1042));
     }
+
+    public UILabel mLuckLabel;
+    public UILabel mResultLabel;
+
+    public void AllLuckInit(string msg)
+    {
+        mLuckLabel.text = msg;
+    }
+
+    public void HeChengResult(string msg)
+    {
+        mResultLabel.text = msg;
+        HeChengButton.gameObject.SetActive(true);
+    }
 }

@@ -60,4 +60,29 @@ public class QiangHua : MonoBehaviour
     {
         mQianghuaButtonBg.SetActive(false);
     }
+
+    public UILabel mNextLevelLabel;
+    public UILabel mResultLabel;
+    public UITexture mStoneTex;
+
+    public void GetNextLevelData(string msg)
+    {
+        mNextLevelLabel.text = msg;
+    }
+
+    public void QHResult(string msg)
+    {
+        mResultLabel.text = msg;
+        mQianghuaButtonBg.SetActive(true);
+    }
+
+    public void GetCurEquipData(string msg)
+    {
+        mLevelLabel.text = msg;
+    }
+
+    public void Update_StoneIcon(string url)
+    {
+        mStoneTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1041));
+    }
 }

@@ -9,6 +9,17 @@ public class Recieve : MonoBehaviour
 {
     private Queue<AssetInfo> mJobs = new Queue<AssetInfo>();
 
+    /// <summary>
+    /// Set once the player has entered the game.
+    /// </summary>
+    [System.NonSerialized]
+    public bool mInGame;
+
+    public void OnEnterGame()
+    {
+        mInGame = true;
+    }
+
     void AddAssetJobs(AssetInfo job)
     {
         mJobs.Enqueue(job);

@@ -11,4 +11,11 @@ public class XiLian : MonoBehaviour
     {
         mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
     }
+
+    public UILabel mDataLabel;
+
+    public void RecData(string msg)
+    {
+        mDataLabel.text = msg;
+    }
 }

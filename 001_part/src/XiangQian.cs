@@ -11,4 +11,16 @@ public class XiangQian : MonoBehaviour
     {
         mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
     }
+
+    public UILabel mResultLabel;
+
+    public void InlaySuccess(string msg)
+    {
+        mResultLabel.text = msg;
+    }
+
+    public void DigoutSuccess(string msg)
+    {
+        mResultLabel.text = msg;
+    }
 }

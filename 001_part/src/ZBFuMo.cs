@@ -5,4 +5,36 @@ using UnityEngine;
 /// </summary>
 public class ZBFuMo : MonoBehaviour
 {
+    public UILabel mGoldLabel;
+    public UILabel mFuMoLabel;
+    public UILabel mMoveLabel;
+    public UITexture mEquipTex;
+
+    public void SetGlodData(string msg)
+    {
+        mGoldLabel.text = msg;
+    }
+
+    public void RightFuMo(string msg)
+    {
+        mFuMoLabel.text = msg;
+    }
+
+    public void MoveData(string msg)
+    {
+        mMoveLabel.text = msg;
+    }
+
+    public void SetMoveData(string msg)
+    {
+        mMoveLabel.text = msg;
+    }
+
+    /// <summary>
+    /// The equipment's icon url.
+    /// </summary>
+    public void SetTexture(string url)
+    {
+        mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
+    }
 }
