@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Net;
 using System.Net.Sockets;
+using System.Net;
 using System.Text;
 using System.Threading;
 using System.Timers;
@@ -472,5 +472,501 @@ namespace InterMsg
             }
         }
         #endregion
+
+        // The pieces of the item tooltips: NGUI colour-tagged text, lines joined by "&lt;br&gt;", each piece "" when there is nothing to show.
+        static Dictionary<string, string> mSpanColor = new Dictionary<string, string>()
+        {
+            { "i_name", "e6c89b" }, { "i_value_base", "ffffff" }, { "i_value_add", "00b1ff" },
+            { "i_duration", "c8c8c8" }, { "i_power", "ff8400" }, { "i_desp", "c8c8c8" },
+            { "i_title_upgrade", "fffa00" }, { "i_title_plus_succ", "00ff00" }, { "i_title_plus_fail", "808080" },
+            { "i_need_ok", "00ff00" }, { "i_need_fail", "ff0000" }, { "i_gray", "808080" },
+            { "i_up", "00ff00" }, { "i_down", "ff0000" },
+        };
+        static string[] mQualityColor = { "00b1ff", "f100ff", "fffa00", "ff8400", "ff0000" };
+
+        string makespan(string cssClass, string text)
+        {
+            if (text.Length == 0 || !mSpanColor.ContainsKey(cssClass))
+                return text;
+            return "[" + mSpanColor[cssClass] + "]" + text + "[-]";
+        }
+
+        static string join_lines(params string[] lines)
+        {
+            string ret = "";
+            foreach (string line in lines)
+            {
+                if (line.Length > 0)
+                    ret += (ret.Length > 0 ? "<br>" : "") + line;
+            }
+            return ret;
+        }
+
+        // a signed difference against the compared item, green up or red down
+        string tip_make_change(int change)
+        {
+            if (change == 0)
+                return "";
+            return change > 0 ? makespan("i_up", " ↑" + change) : makespan("i_down", " ↓" + (-change));
+        }
+
+        private Dictionary<string, string> ItemTipDissipative(InterItem item, InterItemDef item_define, bool sell_price)
+        {
+            Dictionary<string, string> tips = new Dictionary<string, string>();
+            tips.Add("Name", join_lines(tip_make_name(item, item_define), tip_make_need(item_define)));
+            tips.Add("Dissipative", tip_make_dissipative1(item_define));
+            if (sell_price)
+                tips.Add("SellPrice", tip_make_sell_price(item, item_define));
+            string desp = tip_make_desp(item_define);
+            tips.Add("Desp", desp.Length > 0 ? PromptString.cTipItemDescription + desp : "");
+            return tips;
+        }
+
+        string tip_make_name(InterItem item, InterItemDef item_define)
+        {
+            if (item_define.mQuality < 1 || item_define.mQuality > 5)
+                return item_define.mName;
+            return "[" + mQualityColor[item_define.mQuality - 1] + "]" + item_define.mName + "[-]";
+        }
+
+        string tip_make_duration(InterItem item)
+        {
+            if (item.mDuraMax <= 0)
+                return "";
+            return makespan("i_duration", PromptString.cItemDura + (item.mDuration / 1000 + 1) + "/" + (item.mDuraMax / 1000 + 1));
+        }
+
+        string tip_make_need(InterItemDef item_define)
+        {
+            if (item_define.mNeedLevel <= 0)
+                return "";
+            return makespan(mMainCharacter.mLevel >= item_define.mNeedLevel ? "i_need_ok" : "i_need_fail", "需要等级：" + item_define.mNeedLevel);
+        }
+
+        string tip_make_dissipative1(InterItemDef item_define)
+        {
+            if (!InterItemDef.IsDissipative(item_define.mTypeID))
+                return "";
+            return join_lines(item_define.mHp > 0 ? makespan("i_value_base", "恢复生命：+" + item_define.mHp) : "",
+                item_define.mMp > 0 ? makespan("i_value_base", "恢复魔法：+" + item_define.mMp) : "");
+        }
+
+        string tip_make_equip_ShenQi(InterItemDef item_define)
+        {
+            return InterItemDef.Isshenqi(item_define.mTypeID) ? makespan("i_title_upgrade", "[神器]") + "<br>" : "";
+        }
+
+        /// <summary>
+        /// The four inlay slots; with no item (a definition alone) all are empty.
+        /// </summary>
+        string tip_make_gem_star(InterItem item, InterItemDef item_define)
+        {
+            int[] stones = item == null ? new int[4] : new int[] { item.mStone1, item.mStone2, item.mStone3, item.mStone4 };
+            string[] lines = new string[4];
+            lock (mItemDesp2)
+            {
+                for (int i = 0; i < 4; i++)
+                {
+                    if (stones[i] <= 0)
+                        lines[i] = makespan("i_gray", "未镶嵌");
+                    else
+                        lines[i] = makespan("i_value_base", (mItemDesp2.ContainsKey(stones[i]) ? mItemDesp2[stones[i]].mName : "宝石") + " Lv" + stones[i] % 10);
+                }
+            }
+            return join_lines(lines);
+        }
+
+        string tip_make_desp(InterItemDef item_define)
+        {
+            return makespan("i_desp", item_define.mDesp);
+        }
+
+        string tip_make_sell_price(InterItem item, InterItemDef item_define)
+        {
+            return item_define.mPrice > 0 ? makespan("i_value_base", "出售价格：" + item_define.mPrice) : "";
+        }
+
+        string tip_make_equip_ComatEffectiveness(InterItem item, InterItemDef item_define, InterItem item_Icontrast, InterItemDef item_contrast, bool ChangeColor)
+        {
+            int power = item.mComat_effectiveness > 0 ? item.mComat_effectiveness : item_define.mComatEffectiveness;
+            if (power <= 0)
+                return "";
+            string ret = makespan("i_power", PromptString.cItemTipPower + ":" + power);
+            if (ChangeColor && item_Icontrast != null && item_contrast != null)
+                ret += tip_make_change(power - (item_Icontrast.mComat_effectiveness > 0 ? item_Icontrast.mComat_effectiveness : item_contrast.mComatEffectiveness));
+            return ret;
+        }
+
+        /// <summary>
+        /// The base stats of the definition with the item's own additions; with ChangeColor and a
+        /// compared item, each line also shows the difference of its upper value.
+        /// </summary>
+        string tip_make_equip_base(InterItem item, InterItemDef item_define, InterItem item_Icontrast, InterItemDef item_contrast, bool ChangeColor, int targetID)
+        {
+            bool cmp = ChangeColor && item_Icontrast != null && item_contrast != null;
+            string[] labels = { PromptString.cItemTipAC, PromptString.cItemTipMAC, PromptString.cItemTipDC, PromptString.cItemTipMC, PromptString.cItemTipSC };
+            int[] min = { item_define.mAC, item_define.mMAC, item_define.mDC, item_define.mMC, item_define.mSC };
+            int[] max = { item_define.mACMax, item_define.mMACMax, item_define.mDCMax, item_define.mMCMax, item_define.mSCMax };
+            int[] add = { item.mAddAC, item.mAddMAC, item.mAddDC, item.mAddMC, item.mAddSC };
+            string[] lines = new string[9];
+            for (int i = 0; i < 5; i++)
+            {
+                int change = 0;
+                if (cmp)
+                {
+                    int[] cmpMax = { item_contrast.mACMax, item_contrast.mMACMax, item_contrast.mDCMax, item_contrast.mMCMax, item_contrast.mSCMax };
+                    int[] cmpAdd = { item_Icontrast.mAddAC, item_Icontrast.mAddMAC, item_Icontrast.mAddDC, item_Icontrast.mAddMC, item_Icontrast.mAddSC };
+                    change = max[i] + add[i] - cmpMax[i] - cmpAdd[i];
+                }
+                lines[i] = tip_make_equip_base_base(labels[i], min[i], 0, max[i], add[i], change);
+            }
+            lines[5] = tip_make_equip_base_adv(PromptString.cItemTipDodge, item_define.mDodge, 0, "", cmp ? item_contrast.mDodge : 0, 0);
+            lines[6] = tip_make_equip_base_adv(PromptString.cItemCriteRate, item_define.mCritRate, item.mCritRate, "", cmp ? item_contrast.mCritRate : 0, cmp ? item_Icontrast.mCritRate : 0);
+            lines[7] = tip_make_equip_base_adv(PromptString.cItemTipMaxHp, item_define.mMaxHp, item.mAddHp, "", cmp ? item_contrast.mMaxHp : 0, cmp ? item_Icontrast.mAddHp : 0);
+            lines[8] = tip_make_equip_base_adv(PromptString.cItemTipMaxMp, item_define.mMaxMp, item.mAddMp, "", cmp ? item_contrast.mMaxMp : 0, cmp ? item_Icontrast.mAddMp : 0);
+            return join_lines(lines) + (item.mLuck > 0 ? "<br>" + tip_make_equip_base_adv(PromptString.cItemTipLuck, item.mLuck, 0, "", 0, 0) : "");
+        }
+
+        /// <summary>
+        /// "label: min-max", the additions after it as "(+minAdd-maxAdd)", then the change.
+        /// </summary>
+        string tip_make_equip_base_base(string label, int min, int minAdd, int max, int maxAdd, int change)
+        {
+            if (min == 0 && minAdd == 0 && max == 0 && maxAdd == 0)
+                return "";
+            string ret = makespan("i_name", label + "：") + makespan("i_value_base", min + "-" + max);
+            if (minAdd != 0 || maxAdd != 0)
+                ret += makespan("i_value_add", " (+" + minAdd + "-" + maxAdd + ")");
+            return ret + tip_make_change(change);
+        }
+
+        /// <summary>
+        /// "label: +value suffix", the addition after it; the change is against the compared
+        /// item's value and addition when either is given.
+        /// </summary>
+        string tip_make_equip_base_adv(string label, int value, int add, string suffix, int cmpValue, int cmpAdd)
+        {
+            if (value == 0 && add == 0)
+                return "";
+            string ret = makespan("i_name", label + "：") + makespan("i_value_base", "+" + value + suffix);
+            if (add != 0)
+                ret += makespan("i_value_add", " (+" + add + suffix + ")");
+            if (cmpValue != 0 || cmpAdd != 0)
+                ret += tip_make_change(value + add - cmpValue - cmpAdd);
+            return ret;
+        }
+
+        string tip_make_equip_plus_attr2(string label, int min, int max, int count, string suffix)
+        {
+            if (min == 0 && max == 0)
+                return "";
+            return makespan(count > 0 ? "i_title_plus_succ" : "i_title_plus_fail", label + "：" + min + "-" + max + suffix);
+        }
+
+        string tip_make_equip_plus_attr(string label, int value, int count, string suffix)
+        {
+            if (value == 0)
+                return "";
+            return makespan(count > 0 ? "i_title_plus_succ" : "i_title_plus_fail", label + "：+" + value + suffix);
+        }
+
+        /// <summary>
+        /// One ordinary strengthen entry: a line per stat, lit once the item reaches its level.
+        /// </summary>
+        string tip_make_equip_plus_one(InterItem item, InterItemDef item_define, InterItemPlusDef ipd)
+        {
+            int count = item.mLevel >= ipd.mNeedParam1 ? 1 : 0;
+            string title = makespan(count > 0 ? "i_title_plus_succ" : "i_title_plus_fail", "强化+" + ipd.mNeedParam1 + ":");
+            string[] lines = {
+                tip_make_equip_plus_attr2(PromptString.cItemTipAC, ipd.mAC, ipd.mACMax, count, ""),
+                tip_make_equip_plus_attr2(PromptString.cItemTipMAC, ipd.mMAC, ipd.mMACMax, count, ""),
+                tip_make_equip_plus_attr2(PromptString.cItemTipDC, ipd.mDC, ipd.mDCMax, count, ""),
+                tip_make_equip_plus_attr2(PromptString.cItemTipMC, ipd.mMC, ipd.mMCMax, count, ""),
+                tip_make_equip_plus_attr2(PromptString.cItemTipSC, ipd.mSC, ipd.mSCMax, count, ""),
+                tip_make_equip_plus_attr(PromptString.cItemTipMaxHp, ipd.MaxHP, count, ""),
+                tip_make_equip_plus_attr(PromptString.cItemTipMaxMp, ipd.MaxMP, count, ""),
+            };
+            string ret = "";
+            foreach (string line in lines)
+            {
+                if (line.Length > 0)
+                    ret += "<br>" + title + line;
+            }
+            return ret;
+        }
+
+        string tip_make_equip_upgrade_base(string label, int value)
+        {
+            return value == 0 ? "" : makespan("i_name", label + "：") + makespan("i_value_base", "+" + value);
+        }
+
+        /// <summary>
+        /// A strengthen range: the item's strengthen value plus the whole-body bonus, per end.
+        /// </summary>
+        string tip_make_equipment_base_base(string label, int strongMin, int addMin, int strongMax, int addMax)
+        {
+            return tip_make_equip_base_base(label, strongMin + addMin, 0, strongMax + addMax, 0, 0);
+        }
+
+        string tip_make_equipment_base_adv(string label, int strong, int add, string suffix, int cmpValue, int cmpAdd)
+        {
+            return tip_make_equip_base_adv(label, strong + add, 0, suffix, cmpValue, cmpAdd);
+        }
+
+        // The map's notices. Each is read into a table by the field names below, in order ("$": a string, else an int), applied to mMap and raised on InterClientEvent for the game side (GameMsgReceive).
+        void DispatchMap(int cmd, ByteArray msg)
+        {
+            switch ((InterMsgId)cmd)
+            {
+                case InterMsgId.ID_CMD_MAP_ENTER:
+                    netNotifyMapEnter(ReadFields(msg, "id", "type", "$name", "x", "y", "dir", "hp", "maxhp", "gender", "cloth", "weapon",
+                        "wing", "mount", "wingitem", "$title", "$guild", "guildcolor", "insignia", "gemstone"));
+                    break;
+                case InterMsgId.ID_CMD_MAP_LEAVE:
+                    netNotifyMapLeave(ReadFields(msg, "id"));
+                    break;
+                case InterMsgId.ID_CMD_MAP_MOVE:
+                    InterClientEvent.Call_MAP_MOVE(ReadFields(msg, "id", "action", "dir", "x", "y"));
+                    break;
+                case InterMsgId.ID_CMD_MAP_SKILL:
+                    InterClientEvent.Call_MAP_SKILL(ReadFields(msg, "id", "action", "dir", "skill", "res", "target", "x", "y"));
+                    break;
+                case InterMsgId.ID_CMD_MAP_HP:
+                    netNotifyMapHp(ReadFields(msg, "id", "hp", "maxhp", "change", "attacker", "flags"));
+                    break;
+                case InterMsgId.ID_CMD_MAP_MOUNT:
+                    netNotifyMapMount(ReadFields(msg, "id", "type", "index", "selected"));
+                    break;
+            }
+        }
+
+        Dictionary<string, object> ReadFields(ByteArray msg, params string[] names)
+        {
+            Dictionary<string, object> fields = new Dictionary<string, object>();
+            foreach (string name in names)
+            {
+                if (name.StartsWith("$"))
+                    fields[name.Substring(1)] = readString(msg);
+                else
+                    fields[name] = msg.readInt();
+            }
+            return fields;
+        }
+
+        /// <summary>
+        /// The character (the main character's own entry when it is the one) as it enters: name, hp, gender, medal,
+        /// star, mount and the wing it wears (wingitem, an item type; 0: none).
+        /// </summary>
+        void netNotifyMapEnter(Dictionary<string, object> d)
+        {
+            string key = ((uint)(int)d["id"]).ToString();
+            lock (mMap.mGhosts)
+            {
+                InterGhost ghost = mMap.mGhosts.ContainsKey(key) ? mMap.mGhosts[key] : new InterGhost();
+                ghost.mID = (uint)(int)d["id"];
+                ghost.mName = (string)d["name"];
+                ghost.mHp = (int)d["hp"];
+                ghost.mMaxHp = (int)d["maxhp"];
+                ghost.mDead = 0;
+                ghost.mGhostGender = (int)d["gender"];
+                ghost.mInsignia = (int)d["insignia"];
+                ghost.mGemStone = (int)d["gemstone"];
+                ghost.mInfoItems.Remove((int)PropertyCode.EQUIP_WING);
+                if ((int)d["wingitem"] > 0)
+                {
+                    InterItem wing = new InterItem();
+                    wing.mPosition = (int)PropertyCode.EQUIP_WING;
+                    wing.mTypeID = (int)d["wingitem"];
+                    ghost.mInfoItems[wing.mPosition] = wing;
+                }
+                mMap.mGhosts[key] = ghost;
+            }
+            InterClientEvent.Call_MAP_ENTER(d);
+        }
+
+        void netNotifyMapLeave(Dictionary<string, object> d)
+        {
+            lock (mMap.mGhosts)
+            {
+                if ((uint)(int)d["id"] != _mMainCharacter.mID)
+                    mMap.mGhosts.Remove(((uint)(int)d["id"]).ToString());
+            }
+            InterClientEvent.Call_MAP_LEAVE(d);
+        }
+
+        /// <summary>
+        /// A hp change from a hit or a heal: the new hp and max hp, the change, who caused it and how (ServerCode).
+        /// </summary>
+        void netNotifyMapHp(Dictionary<string, object> d)
+        {
+            lock (mMap.mGhosts)
+            {
+                InterGhost ghost;
+                if (mMap.mGhosts.TryGetValue(((uint)(int)d["id"]).ToString(), out ghost))
+                {
+                    ghost.mHp = (int)d["hp"];
+                    ghost.mMaxHp = (int)d["maxhp"];
+                }
+            }
+            InterClientEvent.Call_MAP_HP(d);
+        }
+
+        /// <summary>
+        /// The mount a character rides when it can (type 0: none) and whether it has chosen to ride it (selected).
+        /// </summary>
+        void netNotifyMapMount(Dictionary<string, object> d)
+        {
+            InterMountDef mount = new InterMountDef();
+            mount.mTypeId = (int)d["type"];
+            mount.mIndexId = (int)d["index"];
+            lock (mMap.mGhosts)
+            {
+                InterGhost ghost;
+                if (mMap.mGhosts.TryGetValue(((uint)(int)d["id"]).ToString(), out ghost))
+                    ghost.mInfoMounts = mount;
+            }
+            if ((uint)(int)d["id"] == _mMainCharacter.mID)
+                _mMainCharacter.mMounts = mount;
+            InterClientEvent.Call_MAP_MOUNT(d);
+        }
+
+        // The server notices that reach the UI (UIMsgReceive): each reads its fields in order, updates the client's tables where it carries their data, and raises its InterClientEvent.
+        void DispatchUI(int cmd, ByteArray msg)
+        {
+            Dictionary<object, object> d = new Dictionary<object, object>();
+            Dictionary<string, object> s = new Dictionary<string, object>();
+            switch ((InterMsgId)cmd)
+            {
+                case InterMsgId.ID_CMD_NPC_TALK_WINDOW:
+                    d["windowid"] = msg.readInt();
+                    d["talkid"] = msg.readInt();
+                    d["srcid"] = (uint)msg.readInt();
+                    d["msg"] = readString(msg);
+                    InterClientEvent.Call_NPC_TALK_WINDOW(d);
+                    break;
+                case InterMsgId.ID_CMD_NPC_TALK_MSG:
+                    d["srcid"] = (uint)msg.readInt();
+                    d["flags"] = msg.readInt();
+                    d["param"] = msg.readInt();
+                    d["title"] = readString(msg);
+                    d["msg"] = readString(msg);
+                    InterClientEvent.Call_NPC_TALK(d);
+                    break;
+                case InterMsgId.ID_CMD_PLAYER_TALK:
+                    d["msg"] = readString(msg);
+                    d["seed"] = msg.readInt();
+                    InterClientEvent.Call_PLAYER_TALK(d);
+                    break;
+                case InterMsgId.ID_CMD_TASK:
+                    InterTask task = new InterTask();
+                    task.mTaskID = msg.readInt();
+                    task.mState = msg.readInt();
+                    task.mName = readString(msg);
+                    task.mShortDesp = readString(msg);
+                    task.mParam_1 = msg.readInt();
+                    task.mParam_2 = msg.readInt();
+                    task.mParam_3 = msg.readInt();
+                    task.mParam_4 = msg.readInt();
+                    InterClientEvent.Call_TASK(task);
+                    break;
+                case InterMsgId.ID_CMD_NAME_ADD:
+                    InterClientEvent.Call_NAME_ADD((uint)msg.readInt());
+                    break;
+                case InterMsgId.ID_CMD_NEW_FUNCTION:
+                    s["flag"] = msg.readInt();
+                    s["Icon"] = readString(msg);
+                    s["msg"] = readString(msg);
+                    s["msgDetail"] = readString(msg);
+                    InterClientEvent.Call_NEW_FUNCTION(s);
+                    break;
+                case InterMsgId.ID_CMD_SEVENDAY_WINDOW:
+                    InterClientEvent.Call_SEVENDAY_WINDOW(msg.readInt());
+                    break;
+                case InterMsgId.ID_CMD_OPEN_GUI_PANEL:
+                    InterClientEvent.Call_OPEN_GUI_PANEL(msg.readInt());
+                    break;
+                case InterMsgId.ID_CMD_ACTIVITY_LEVEL:
+                    s["allpoint"] = msg.readInt();
+                    s["addtype"] = readString(msg);
+                    s["addpoint"] = msg.readInt();
+                    s["addCnt"] = msg.readInt();
+                    InterClientEvent.Call_ACTIVITY_LEVEL(s);
+                    break;
+                case InterMsgId.ID_CMD_MAIN_POWER:
+                    d["oldAllce"] = _mMainCharacter.mAllce;
+                    d["newAllce"] = _mMainCharacter.mAllce = msg.readInt();
+                    InterClientEvent.Call_MAIN_POWER(d);
+                    break;
+                case InterMsgId.ID_CMD_SUIT_SKILL:
+                    d["skill_type"] = msg.readInt();
+                    d["skill_isactive"] = msg.readInt();
+                    InterClientEvent.Call_SUIT_SKILL(d);
+                    break;
+                case InterMsgId.ID_CMD_ADD_ROTARY:
+                    Dictionary<string, int> r = new Dictionary<string, int>();
+                    foreach (string key in new string[] { "Type_Id", "Item_Pos", "Button_Type", "IconID", "Button_Pos", "Cover" })
+                        r[key] = msg.readInt();
+                    InterClientEvent.Call_ADD_ROTARY(r);
+                    break;
+                case InterMsgId.ID_CMD_OTHER_PLAYER:
+                    InterClientEvent.Call_OTHER_PLAYER((uint)msg.readInt());
+                    break;
+                case InterMsgId.ID_CMD_PLAYER_INFO:
+                    InterGhost ghost = new InterGhost();
+                    ghost.mID = (uint)msg.readInt();
+                    ghost.mName = readString(msg);
+                    ghost.mGhostJob = msg.readInt();
+                    ghost.mGhostGender = msg.readInt();
+                    ghost.mLevel = msg.readInt();
+                    lock (mMap.mMiniGhosts)
+                        mMap.mMiniGhosts[ghost.mID] = ghost;
+                    d["player_id"] = ghost.mID;
+                    d["name"] = ghost.mName;
+                    InterClientEvent.Call_PLAYER_INFO(d);
+                    break;
+                case InterMsgId.ID_CMD_TRADE_INVITE:
+                    InterClientEvent.Call_TRADE_INVITE(readString(msg));
+                    break;
+                case InterMsgId.ID_CMD_TRADE_TARGET:
+                    _mMainCharacter.mTradeTarget = readString(msg);
+                    InterClientEvent.Call_TRADE_INFO(null);
+                    break;
+                case InterMsgId.ID_CMD_CHINA_LIMIT:
+                    InterClientEvent.Call_CHINA_LIMIT(mChinaLimitTime = msg.readInt());
+                    break;
+                case InterMsgId.ID_CMD_VIP_INFO:
+                    s["vip"] = _mMainCharacter.mVip = msg.readInt();
+                    s["timelimit"] = msg.readInt();
+                    InterClientEvent.Call_VIP_INFO(s);
+                    break;
+                case InterMsgId.ID_CMD_SLOT_ADD:
+                    InterClientEvent.Call_SLOT_ADD(null);
+                    break;
+                case InterMsgId.ID_CMD_SKILL_ADD:
+                    InterSkill skill = new InterSkill();
+                    skill.mTypeID = msg.readInt();
+                    skill.mLevel = msg.readInt();
+                    lock (_mMainCharacter.mSkills)
+                        _mMainCharacter.mSkills[skill.mTypeID] = skill;
+                    InterClientEvent.Call_SKILL_ADD(skill.mTypeID);
+                    break;
+                case InterMsgId.ID_CMD_GUIDE:
+                    InterClientEvent.Call_GUIDE(msg.readInt());
+                    break;
+                case InterMsgId.ID_CMD_REBORN:
+                    InterClientEvent.Call_REBORN(_mMainCharacter.mRebornLevel = msg.readInt());
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Reports a finished new-hand guide (its GuildTips.GuildType) to the server.
+        /// </summary>
+        public void RequestNewHandGuide(int guideType)
+        {
+            ByteArray b = BuildBA((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE);
+            b.writeInt(guideType);
+            SendMsg(b);
+        }
     }
 }
