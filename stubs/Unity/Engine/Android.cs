@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public T Call<T>(string method, params object[] args) { return Answer<T>(method, args); }
 
-        public T Get<T>(string field) { return Answer<T>(field, new object[0]); }
-
         public void Dispose() { }
     }
 

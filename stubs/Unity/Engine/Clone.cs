@@ -37,7 +37,6 @@ namespace UnityEngine
             GameObject go = new GameObject(src.name);
             go.mPlaceholder = src.mPlaceholder;
             go.layer = src.layer;
-            go.tag = src.tag;
             go.SetActive(src.activeSelf);
             map[src] = go;
             map[src.transform] = go.transform;

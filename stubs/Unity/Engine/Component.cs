@@ -22,37 +22,17 @@ namespace UnityEngine
 
         public Transform transform { get { return mGameObject == null ? null : mGameObject.transform; } }
 
-        public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
-
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 
         public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
 
-        public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
-
-        public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
-
-        public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
-
         public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
-
-        public T[] GetComponentsInParent<T>() { return mGameObject.GetComponentsInParent<T>(); }
-
-        public bool CompareTag(string t) { return mGameObject.CompareTag(t); }
-
-        public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-
-        public void BroadcastMessage(string methodName, object value = null) { mGameObject.BroadcastMessage(methodName, value); }
     }
 
     public partial class Behaviour : Component

@@ -204,13 +204,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
-        public static float fixedTime { get { return time; } }
 
         internal static void Advance(float dt)
         {
@@ -218,13 +214,12 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
-            unscaledTime += dt;
             realtimeSinceStartup += dt;
         }
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
+            deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0;
             timeScale = 1f;
         }
     }

@@ -20,8 +20,6 @@ namespace UnityEngine
         internal bool mAsset;
 
         public int layer;
-        public string tag = "Untagged";
-        public bool isStatic;
 
         public GameObject() : this("New Game Object") { }
 
@@ -50,8 +48,6 @@ namespace UnityEngine
             get { return mActiveSelf && !mDestroyed && !mAsset && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
         }
 
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
         public void SetActive(bool value)
         {
             if (mActiveSelf == value) return;
@@ -60,14 +56,6 @@ namespace UnityEngine
             bool after = activeInHierarchy;
             if (before != after) Engine.HierarchyActivationChanged(this, after);
         }
-
-        public void SetActiveRecursively(bool state)
-        {
-            SetActive(state);
-            foreach (Transform c in transform) c.gameObject.SetActiveRecursively(state);
-        }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -166,13 +154,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> list = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
-
         /// <summary>A live object by name, or by path "a/b/c" from a root object.</summary>
         public static GameObject Find(string name)
         {
@@ -187,25 +168,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveObjects())
-                if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects())
-                if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
-
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
@@ -226,18 +188,5 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in transform) child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
     }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> mCoroutines = new List<Coroutine>();
         internal readonly List<Engine.InvokeEntry> mInvokes = new List<Engine.InvokeEntry>();
 
-        public bool useGUILayout = true;
-
         internal static MethodInfo FindMethod(Type t, string name, int args)
         {
             for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -75,8 +73,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in mCoroutines.ToArray())
@@ -106,12 +102,6 @@ namespace UnityEngine
         public void CancelInvoke() { mInvokes.Clear(); }
 
         public void CancelInvoke(string methodName) { mInvokes.RemoveAll(i => i.Method == methodName); }
-
-        public bool IsInvoking(string methodName) { return mInvokes.Exists(i => i.Method == methodName); }
-
-        public bool IsInvoking() { return mInvokes.Count > 0; }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -122,22 +112,9 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { mSeconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone = true;
-        public float progress = 1f;
     }
 
     /// <summary>A running coroutine: a stack of enumerators, resumed by the frame loop when its wait is over.</summary>
@@ -191,11 +168,10 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 mWaitFrame = Time.frameCount;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { mStack.Push(nested); continue; }
+                if (y is IEnumerator nested) { mStack.Push(nested); continue; }
                 if (y is WaitForSeconds w) { float until = Time.time + w.mSeconds; mWait = () => Time.time >= until; }
                 else if (y is WWW www) mWait = () => www.isDone;
                 else if (y is Coroutine c) mWait = () => c.mDone;
-                else if (y is CustomYieldInstruction cy) mWait = () => !cy.keepWaiting;
                 else if (y is AsyncOperation op) mWait = () => op.isDone;
                 return;
             }

@@ -17,10 +17,6 @@ namespace UnityEngine
             set { mName = value ?? ""; }
         }
 
-        public HideFlags hideFlags;
-
-        public int GetInstanceID() { return mId; }
-
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
@@ -55,8 +51,6 @@ namespace UnityEngine
         }
 
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
-
-        public static void DontDestroyOnLoad(Object target) { }
 
         internal virtual void OnDestroyed() { mDestroyed = true; }
 
@@ -101,6 +95,4 @@ namespace UnityEngine
             return list.ToArray();
         }
     }
-
-    public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
 }

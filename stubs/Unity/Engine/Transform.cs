@@ -34,8 +34,6 @@ namespace UnityEngine
             if (wasActive != nowActive) Engine.HierarchyActivationChanged(gameObject, nowActive);
         }
 
-        public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
-
         public Vector3 position
         {
             get { return mParent == null ? localPosition : mParent.position + Vector3.Scale(mParent.lossyScale, localPosition); }
@@ -70,41 +68,6 @@ namespace UnityEngine
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-        public void Translate(Vector3 d) { localPosition += d; }
-
-        public void LookAt(Transform target) { }
-
-        public int childCount { get { return mChildren.Count; } }
-
-        public Transform GetChild(int index) { return mChildren[index]; }
-
-        public int GetSiblingIndex() { return mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
-
-        public void SetAsLastSibling()
-        {
-            if (mParent == null) return;
-            mParent.mChildren.Remove(this);
-            mParent.mChildren.Add(this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (mParent == null) return;
-            mParent.mChildren.Remove(this);
-            mParent.mChildren.Insert(0, this);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in mChildren.ToArray()) c.parent = null;
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.mParent) if (t == p) return true;
-            return false;
-        }
 
         /// <summary>A child by name or path "a/b"; on a placeholder a missing child is made as a placeholder.</summary>
         public Transform Find(string n)

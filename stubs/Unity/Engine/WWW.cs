@@ -11,12 +11,6 @@ namespace UnityEngine
     public class WWWForm
     {
         internal readonly List<KeyValuePair<string, string>> mFields = new List<KeyValuePair<string, string>>();
-
-        public void AddField(string fieldName, string value) { mFields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-        public byte[] data { get { return new FormUrlEncodedContent(mFields).ReadAsByteArrayAsync().Result; } }
     }
 
     public class WWW : IDisposable
@@ -37,8 +31,6 @@ namespace UnityEngine
             Task.Run(() => Fetch(form));
         }
 
-        public WWW(string url, byte[] postData) : this(url, (WWWForm)null) { }
-
         async Task Fetch(WWWForm form)
         {
             try
@@ -58,25 +50,9 @@ namespace UnityEngine
 
         public string error { get { return mDone ? mError : null; } }
 
-        public float progress { get { return mDone ? 1 : 0; } }
-
         public byte[] bytes { get { return mBytes; } }
 
         public string text { get { return mDone ? Encoding.UTF8.GetString(mBytes) : ""; } }
-
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(2, 2);
-                t.LoadImage(mBytes);
-                return t;
-            }
-        }
-
-        public AssetBundle assetBundle { get { return mDone && mError == null ? new AssetBundle { name = url } : null; } }
-
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 
         public void Dispose() { }
     }

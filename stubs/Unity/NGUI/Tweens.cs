@@ -18,8 +18,6 @@ public partial class EventDelegate
         list.Add(new EventDelegate(call));
     }
 
-    public static void Add(List<EventDelegate> list, Callback call) { list.Add(new EventDelegate(call)); }
-
     public static void Execute(List<EventDelegate> list)
     {
         foreach (EventDelegate d in list.ToArray()) d.Execute();
@@ -40,31 +38,15 @@ public abstract partial class UITweener : MonoBehaviour
     float mDelayLeft;
     int mDirection = 1;
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); Sample(mFactor, false); }
-    }
-
     public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
 
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-
     public void PlayForward() { Play(true); }
-
-    public void PlayReverse() { Play(false); }
 
     public void Play(bool forward)
     {
         mDirection = forward ? 1 : -1;
         mDelayLeft = delay;
         enabled = true;
-    }
-
-    public void ResetToBeginning()
-    {
-        mFactor = mDirection > 0 ? 0 : 1;
-        Sample(mFactor, false);
     }
 
     void Update()
@@ -99,34 +81,5 @@ public partial class TweenPosition : UITweener
     }
 
     protected override void Sample(float factor, bool isFinished) { value = from + (to - from) * factor; }
-
-    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-    {
-        TweenPosition tp = go.GetComponent<TweenPosition>() ?? go.AddComponent<TweenPosition>();
-        tp.from = tp.value;
-        tp.to = pos;
-        tp.duration = duration;
-        tp.Play(true);
-        return tp;
-    }
 }
 
-public partial class TweenScale : UITweener
-{
-    public Vector3 from = Vector3.one;
-    public Vector3 to = Vector3.one;
-
-    protected override void Sample(float factor, bool isFinished) { transform.localScale = from + (to - from) * factor; }
-}
-
-public partial class TweenAlpha : UITweener
-{
-    public float from = 1f;
-    public float to = 1f;
-
-    protected override void Sample(float factor, bool isFinished)
-    {
-        UIRect r = GetComponent<UIRect>();
-        if (r != null) r.alpha = Mathf.Lerp(from, to, factor);
-    }
-}

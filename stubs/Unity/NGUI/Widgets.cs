@@ -9,26 +9,17 @@ public partial class UIRect : MonoBehaviour
 
 public partial class UIWidget : UIRect
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
-
     public Color color = Color.white;
     public int width = 100;
     public int height = 100;
-    public int depth;
-    public Pivot pivot = Pivot.Center;
 
     public virtual void MakePixelPerfect() { }
 
     public void ResizeCollider() { }
-
-    public void MarkAsChanged() { }
-
-    public Vector2 localSize { get { return new Vector2(width, height); } }
 }
 
 public partial class UIFont : Object
 {
-    public int defaultSize = 20;
 }
 
 public partial class UIAtlas : Object
@@ -48,16 +39,12 @@ public partial class UILabel : UIWidget
     public string text = "";
     public int fontSize = 20;
     public UIFont bitmapFont;
-    public Font trueTypeFont;
     public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
     public Overflow overflowMethod = Overflow.ShrinkContent;
     public Effect effectStyle = Effect.None;
-    public Color effectColor = Color.black;
-    public Vector2 effectDistance = Vector2.one;
+    public Color effectColor = new Color(0, 0, 0);
+    public Vector2 effectDistance = new Vector2(1, 1);
     public int spacingX;
-    public int spacingY;
-    public bool supportEncoding = true;
-    public int maxLineCount;
 
     /// <summary>Sizes the label from its text (one line, about half the font size a character, as a bitmap font would).</summary>
     public void UpdateNGUIText()
@@ -65,17 +52,12 @@ public partial class UILabel : UIWidget
         if (overflowMethod != Overflow.ResizeFreely && bitmapFont == null) return;
         width = Mathf.Max(2, text.Length * (fontSize / 2 + spacingX));
     }
-
-    public void ProcessText() { UpdateNGUIText(); }
 }
 
 public partial class UISprite : UIWidget
 {
-    public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
-
     public UIAtlas atlas;
     public string spriteName = "";
-    public Type type = Type.Simple;
     public float fillAmount = 1f;
 }
 
@@ -83,9 +65,7 @@ public partial class UITexture : UIWidget
 {
     public Texture mainTexture;
     public Material material;
-    public Shader shader;
     public Vector4 border;
-    public Rect uvRect = new Rect(0, 0, 1, 1);
 }
 
 public partial class UIPanel : UIRect
@@ -95,27 +75,20 @@ public partial class UIPanel : UIRect
     public Vector2 clipOffset;
     public int startingRenderQueue = 3000;
     public string sortingLayerName = "Default";
-    public int sortingOrder;
 
     public Vector4 clipRange
     {
         get { return baseClipRegion; }
         set { baseClipRegion = value; }
     }
-
-    public void Refresh() { }
 }
 
 public partial class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     public int maxPerLine;
     public bool repositionNow;
-    public bool hideInactive = true;
 
     void Update()
     {
@@ -130,7 +103,7 @@ public partial class UIGrid : MonoBehaviour
     {
         List<Transform> list = new List<Transform>();
         foreach (Transform t in transform)
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
+            if (t.gameObject.activeSelf) list.Add(t);
         return list;
     }
 
@@ -141,9 +114,7 @@ public partial class UIGrid : MonoBehaviour
         foreach (Transform t in GetChildList())
         {
             int line = maxPerLine > 0 ? i / maxPerLine : 0, cell = maxPerLine > 0 ? i % maxPerLine : i;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * cell, -cellHeight * line, t.localPosition.z)
-                : new Vector3(cellWidth * line, -cellHeight * cell, t.localPosition.z);
+            t.localPosition = new Vector3(cellWidth * cell, -cellHeight * line, t.localPosition.z);
             i++;
         }
     }
@@ -179,13 +150,6 @@ public partial class UIScrollBar : UISlider
 
 public partial class UIScrollView : MonoBehaviour
 {
-    public UIPanel panel { get { return GetComponent<UIPanel>(); } }
-
-    public void ResetPosition() { }
-
-    public void UpdatePosition() { }
-
-    public void SetDragAmount(float x, float y, bool updateScrollbars) { }
 }
 
 public partial class UIDragScrollView : MonoBehaviour
@@ -196,16 +160,6 @@ public partial class UIDragScrollView : MonoBehaviour
 public partial class SpringPanel : MonoBehaviour
 {
     public Vector3 target;
-    public float strength = 10f;
-
-    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-    {
-        SpringPanel sp = go.GetComponent<SpringPanel>() ?? go.AddComponent<SpringPanel>();
-        sp.target = pos;
-        sp.strength = strength;
-        sp.enabled = true;
-        return sp;
-    }
 
     void Update()
     {
@@ -217,27 +171,16 @@ public partial class SpringPanel : MonoBehaviour
 public partial class UICamera : MonoBehaviour
 {
     public static Camera mainCamera = new Camera();
-    public static GameObject hoveredObject;
-    public static GameObject selectedObject;
 }
 
 /// <summary>NGUI's click and press delegates on an object; a click (the OnClick message) invokes onClick.</summary>
 public partial class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
-    public delegate void BoolDelegate(GameObject go, bool state);
 
-    public object parameter;
     public VoidDelegate onClick;
-    public VoidDelegate onDoubleClick;
-    public BoolDelegate onPress;
-    public BoolDelegate onHover;
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
-
-    void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
-
-    void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
 
     public static UIEventListener Get(GameObject go)
     {
@@ -270,6 +213,4 @@ public static class NGUITools
         go.transform.SetParent(parent.transform, false);
         return go;
     }
-
-    public static void SetActive(GameObject go, bool state) { go.SetActive(state); }
 }

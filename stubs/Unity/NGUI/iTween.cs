@@ -5,7 +5,7 @@ using UnityEngine;
 
 public partial class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeOutBack, easeInBack, spring, punch }
+    public enum EaseType { linear, easeOutBack }
 
     Hashtable mArgs;
     bool mScale;

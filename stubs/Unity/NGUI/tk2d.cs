@@ -26,7 +26,6 @@ public partial class tk2dSprite : MonoBehaviour
     public tk2dSpriteCollectionData Collection;
     public int spriteId;
     public Color color = Color.white;
-    public Vector3 scale = Vector3.one;
     public Mesh mesh;
 
     public string CurrentSpriteName { get { return Collection != null && Collection.IsValidSpriteId(spriteId) ? Collection.spriteNames[spriteId] : ""; } }
