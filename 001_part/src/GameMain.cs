@@ -16,14 +16,17 @@ public class GameMain : MonoBehaviour
 
     void Awake()
     {
-        Global.mUIReceive = Placeholder.Create("UI Root");
+        // the scene's roots come from their prefabs
+        Global.mUIReceive = (GameObject)Instantiate(Resources.Load("UI Root"));
+        Global.mUIReceive.name = "UI Root";
         Global.uiMsgReceive = Global.mUIReceive.GetComponent<UIMsgReceive>();
         // server notices reach the UI through interToui
         UIMsgReceive ui = Global.uiMsgReceive;
         mToUI = (type, arg) => ui.interToui(new InterSource.Msgparam { msgType = type, param = arg });
         InterClientEvent.AddListener(mToUI);
         Global.netload = gameObject.AddComponent<NetLoaderMaster>();
-        Global.mGameReceive = Placeholder.Create("Game");
+        Global.mGameReceive = (GameObject)Instantiate(Resources.Load("Game"));
+        Global.mGameReceive.name = "Game";
         Global.mGameReceive.GetComponent<GameMsgReceive>();
         Global.mGameReceive.GetComponent<XmlDataParse>();
         new GameObject("AF_Recieve").AddComponent<Recieve>();
