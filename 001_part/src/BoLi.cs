@@ -20,12 +20,12 @@ public class BoLi : MonoBehaviour
 
     public void Update_EquipIcon(string url)
     {
-        mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
+        PanelText.Icon(mEquipTex, url, 288);
     }
 
     public void Update_ItemIcon(string url)
     {
-        mItemTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1042));
+        PanelText.Icon(mItemTex, url, 1042);
     }
 
     public UILabel mResultLabel;

@@ -30,6 +30,6 @@ public class ChatMessage : MonoBehaviour
 
     public void Update_RoleIcon(string url)
     {
-        mRoleTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1029));
+        PanelText.Icon(mRoleTex, url, 1029);
     }
 }

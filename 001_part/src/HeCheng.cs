@@ -26,7 +26,7 @@ public class HeCheng : MonoBehaviour
 
     public void Update_ItemIcon(string url)
     {
-        mItemTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1042));
+        PanelText.Icon(mItemTex, url, 1042);
     }
 
     public UILabel mLuckLabel;

@@ -42,7 +42,7 @@ public class QiangHua : MonoBehaviour
 
     public void Update_EquipIcon(string url)
     {
-        mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
+        PanelText.Icon(mEquipTex, url, 288);
     }
 
     /// <summary>
@@ -83,6 +83,6 @@ public class QiangHua : MonoBehaviour
 
     public void Update_StoneIcon(string url)
     {
-        mStoneTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 1041));
+        PanelText.Icon(mStoneTex, url, 1041);
     }
 }

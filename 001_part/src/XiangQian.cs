@@ -9,7 +9,7 @@ public class XiangQian : MonoBehaviour
 
     public void Update_EquipIcon(string url)
     {
-        mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
+        PanelText.Icon(mEquipTex, url, 288);
     }
 
     public UILabel mResultLabel;

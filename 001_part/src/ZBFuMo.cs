@@ -35,6 +35,6 @@ public class ZBFuMo : MonoBehaviour
     /// </summary>
     public void SetTexture(string url)
     {
-        mEquipTex.mainTexture = Global.byte2texture(Global.netload.LoadData(url, 288));
+        PanelText.Icon(mEquipTex, url, 288);
     }
 }

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using GameServerStub;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -66,6 +67,15 @@ public abstract class Fixture : IDisposable
     protected static T Spawn<T>(string name = "obj") where T : Component
     {
         return new GameObject(name).AddComponent<T>();
+    }
+
+    /// <summary>Starts the game (GameMain) against the web stand-in and the given game server stand-in, connected.</summary>
+    protected void StartGame(TcpGameServer server)
+    {
+        server.Start(0);
+        File.WriteAllText(Path.Combine(Temp, "serverlist.txt"), Web + " " + server.Port);
+        Spawn<GameMain>("GameMain");
+        Assert.True(RunUntil(() => Global.mInterClient != null) && server.WaitClient());
     }
 
     protected static bool RunUntil(Func<bool> condition, int maxFrames = 2500)

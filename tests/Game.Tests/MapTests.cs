@@ -24,10 +24,7 @@ public class MapTests : Fixture
         DisplayMap.mUsePlayerLast = false;
         SkillParam.data = null;
         SkillParam.SkillRelations.Clear();
-        mGame.Start(0);
-        File.WriteAllText(Path.Combine(Temp, "serverlist.txt"), Web + " " + mGame.Port);
-        Spawn<GameMain>("GameMain");
-        Assert.True(RunUntil(() => Global.mInterClient != null) && mGame.WaitClient());
+        StartGame(mGame);
         Assert.True(RunUntil(() => SkillParam.data != null && SkillParam.SkillRelations.ContainsKey(4101)));
         Send(InterMsgId.ID_CMD_MAIN_CHARACTER, 1, "me", 1, 200, 30, 0, 500, 500, 100, 100, 0, 0, 0, 0, 0);
         Enter(1, 501, "me", 10, 10);

@@ -25,10 +25,7 @@ public class PanelsTests : Fixture
 
     public PanelsTests()
     {
-        Server.Start(0);
-        File.WriteAllLines(Path.Combine(Temp, "serverlist.txt"), new[] { Web + " " + Server.Port });
-        Spawn<GameMain>("GameMain");
-        Assert.True(RunUntil(() => Global.mInterClient != null) && Server.WaitClient());
+        StartGame(Server);
         Global.uiMsgReceive.JiaZai.SetActive(false);
         Alerts = Global.mUIReceive.AddComponent<AlertLog>();
         Me = Global.mInterClient.mMainCharacter;
