@@ -25,9 +25,13 @@ public class Fuliobj : MonoBehaviour
         YLQ.SetActive(state == 2);
     }
 
+    /// <summary>
+    /// The level-gift claim, named by the row's title; the server's answer (Fuli.SetLevelButton)
+    /// marks the row.
+    /// </summary>
     public void LingQu()
     {
-        SetData(mTitle.text, 2);
+        Global.mInterClient.IconTalk("LevelGift", string.Empty, mTitle.text);
     }
 
     public void OnLineLinQu()

@@ -880,6 +880,11 @@ public class GuildTips : MonoBehaviour
         TipsFontBG.transform.position = Kuang.gameObject.transform.position = new Vector3();
 
         Global.OpenCloseSound();
+        // The frame over the close button: the tap closes the panels as that button would.
+        if (Temp == _UIMsgReceive._GamePanelOut.transform)
+        {
+            _UIMsgReceive.GuidePanelOut();
+        }
         InterSource.Msgparam msgParam = new InterSource.Msgparam();
         switch (mType)
         {
@@ -1166,6 +1171,8 @@ public class GuildTips : MonoBehaviour
                         StartCheckSkillPanel = true;
                         break;
                     case 5:
+                        // The skill guide is done: a skill learnt later goes to the wheel (ActivateTips).
+                        PlayerPrefs.SetString("mSkillTips", Global.mInterClient.mMainCharacter.mName);
                         msgParam.msgType = (int)InterMsg.eMsg.eMsg_UIToNet_RequestNewHandGuide;
                         _UIMsgReceive.uiToui(msgParam);
                         break;

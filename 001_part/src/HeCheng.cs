@@ -9,6 +9,8 @@ public class HeCheng : MonoBehaviour
 {
     public UITexture mItemTex;
     public Transform HeChengButton;
+    public GameObject RawPrefab;
+    public UIGrid mRawGrid;
 
     /// <summary>
     /// The raw materials shown (the server's fusion data fills them).
@@ -32,9 +34,24 @@ public class HeCheng : MonoBehaviour
     public UILabel mLuckLabel;
     public UILabel mResultLabel;
 
+    /// <summary>
+    /// msg: one raw material a '?'-separated entry "type id#...".
+    /// </summary>
     public void AllLuckInit(string msg)
     {
         mLuckLabel.text = msg;
+        for (int i = 0; i < HCRawList.Count; i++)
+        {
+            Destroy(HCRawList[i].gameObject);
+        }
+        HCRawList.Clear();
+        foreach (string row in msg.Split(new char[] { '?' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            HeChengRaw raw = NGUITools.AddChild(mRawGrid.gameObject, RawPrefab).GetComponent<HeChengRaw>();
+            raw.mTypeID = int.Parse(row.Split('#')[0]);
+            HCRawList.Add(raw);
+        }
+        mRawGrid.Reposition();
     }
 
     public void HeChengResult(string msg)

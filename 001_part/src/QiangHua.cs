@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using InterMsg;
 using UnityEngine;
 
@@ -65,9 +66,20 @@ public class QiangHua : MonoBehaviour
     public UILabel mResultLabel;
     public UITexture mStoneTex;
 
+    /// <summary>
+    /// msg: "next level#needed level#needed gold", each need a caption and its number.
+    /// </summary>
     public void GetNextLevelData(string msg)
     {
         mNextLevelLabel.text = msg;
+        string[] data = msg.Split('#');
+        NeededLevel = (int)Number(data[1]);
+        NeededGold = Number(data[2]);
+    }
+
+    static long Number(string field)
+    {
+        return long.Parse(field.Substring(field.IndexOfAny("0123456789".ToCharArray())));
     }
 
     public void QHResult(string msg)
@@ -76,9 +88,24 @@ public class QiangHua : MonoBehaviour
         mQianghuaButtonBg.SetActive(true);
     }
 
+    /// <summary>
+    /// msg: "item type id#slot#stone", the equipment strengthened (the player's item in that slot)
+    /// and the picker's stone for it.
+    /// </summary>
     public void GetCurEquipData(string msg)
     {
         mLevelLabel.text = msg;
+        string[] data = msg.Split('#');
+        int slot = int.Parse(data[1]);
+        Dictionary<int, InterItem> items = Global.mInterClient.mMainCharacter.mItems;
+        lock (items)
+        {
+            if (!items.TryGetValue(slot, out It.Item))
+            {
+                It.Item = new InterItem { mTypeID = int.Parse(data[0]), mPosition = slot };
+            }
+        }
+        GuildTipsPos = int.Parse(data[2]);
     }
 
     public void Update_StoneIcon(string url)

@@ -57,7 +57,8 @@ public class SuitSkillAnime : MonoBehaviour
         {
             if (SkillParam.data[i, 0] == mInterSkill.mTypeID && SkillParam.data[i, 1] == 0)//判断该技能是否是自动技能
             {
-                if (SkillParam.ButtonPos != -1)
+                // 12: the skill already has its slot (CheckVacancy), no slot to fill.
+                if (SkillParam.ButtonPos != -1 && SkillParam.ButtonPos != 12)
                 {
                     //-跳转coldeffect添加，将效果跳转至对应按钮-//
                     Rotary.ShowAddSkillEffect(SkillParam.ButtonPos, mSkilltype, SkillTex.transform.position);

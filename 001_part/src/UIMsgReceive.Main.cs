@@ -93,7 +93,7 @@ public partial class UIMsgReceive : MonoBehaviour
     Attribute _Attribute;
     Wing WingPanelObj;
     KaiFu kaifuController;
-    SignIn mSignIn;
+    EveryDay mSignIn;
     Mount mount;
     Medal mMedal;
     Equip mBonusDepot, EquipPanelObj, mSellPanel, localDepot;
@@ -497,7 +497,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 CzJlPanel = obj;
                 break;
             case UiMsgType.UIMSG_OPEN_SIGNIN:
-                mSignIn = obj.GetComponent<SignIn>();
+                mSignIn = obj.GetComponent<EveryDay>();
                 break;
             case UiMsgType.UIMSG_OPEN_JYGIFT:
                 JYPanel = obj;
@@ -652,23 +652,17 @@ public partial class UIMsgReceive : MonoBehaviour
         GuildTipsFlag = false;
     }
 
-    /// <summary>
-    /// The panels the guides open come from their asset bundles; the opening message rides along.
-    /// </summary>
-    void OpenGuidePanel(string bundle, Msgparam msg)
-    {
-        AssetInfo job = new AssetInfo(Global.ASSERT_PATH + bundle + ".assetbundle", loadGUIDEPANEL, msg);
-        job.tasktype = TaskType.PANEL;
-        GameObject.Find("AF_Recieve").SendMessage("AddAssetJobs", job);
-    }
+    // the panels loaded by loadGUIDEPANEL, closed by the close button a guide points at
+    List<GameObject> mGuidePanels = new List<GameObject>();
 
+    /// <summary>
+    /// A panel a guide opens, from its asset bundle; the opening message rides along.
+    /// </summary>
     void loadGUIDEPANEL(UnityEngine.Object asset, object param)
     {
         Msgparam msg = (Msgparam)param;
-        GameObject panel = (GameObject)Instantiate(asset);
-        panel.transform.parent = transform;
-        panel.transform.localPosition = Vector3.zero;
-        panel.transform.localScale = Vector3.one;
+        GameObject panel = ShowTip(asset);
+        mGuidePanels.Add(panel);
         switch ((eMsg)msg.msgType)
         {
             case eMsg.eMsg_UI_Event_0:
@@ -676,6 +670,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 break;
             case eMsg.eMsg_UI_Event_1:
                 everydayPanel = panel;
+                mSignIn = panel.GetComponent<EveryDay>();
                 break;
             case eMsg.eMsg_UI_Event_3:
                 fuliPanel = panel;
@@ -702,6 +697,19 @@ public partial class UIMsgReceive : MonoBehaviour
     }
 
     /// <summary>
+    /// The close button (_GamePanelOut) a guide points at: closes the panels loadGUIDEPANEL opened.
+    /// </summary>
+    public void GuidePanelOut()
+    {
+        foreach (GameObject panel in mGuidePanels)
+        {
+            Destroy(panel);
+        }
+        mGuidePanels.Clear();
+        Resources.UnloadUnusedAssets();
+    }
+
+    /// <summary>
     /// The messages of the guides, the skill notices and the seats; false for any other id.
     /// </summary>
     bool uiTouiGuide(Msgparam msg)
@@ -709,25 +717,25 @@ public partial class UIMsgReceive : MonoBehaviour
         switch (msg.msgType)
         {
             case (int)eMsg.eMsg_UI_Event_0:
-                OpenGuidePanel("equippanel", msg);
+                loadAssetBundle("equippanel", loadGUIDEPANEL, msg);
                 return true;
             case (int)eMsg.eMsg_UI_Event_1:
-                OpenGuidePanel("everydaypanel", msg);
+                loadAssetBundle("everydaypanel", loadGUIDEPANEL, msg);
                 return true;
             case (int)eMsg.eMsg_UI_Event_3:
-                OpenGuidePanel("fulipanel", msg);
+                loadAssetBundle("fulipanel", loadGUIDEPANEL, msg);
                 return true;
             case (int)eMsg.eMsg_UI_Event_5:
-                OpenGuidePanel("skillpanel", msg);
+                loadAssetBundle("skillpanel", loadGUIDEPANEL, msg);
                 return true;
             case (int)eMsg.eMsg_UI_Event_6:
-                OpenGuidePanel("guildpanel", msg);
+                loadAssetBundle("guildpanel", loadGUIDEPANEL, msg);
                 return true;
             case (int)eMsg.eMsg_UI_Event_22:
-                OpenGuidePanel("portableshop", msg);
+                loadAssetBundle("portableshop", loadGUIDEPANEL, msg);
                 return true;
             case (int)eMsg.eMsg_UI_ShowAndHide_smelter:
-                OpenGuidePanel("smelter", msg);
+                loadAssetBundle("smelter", loadGUIDEPANEL, msg);
                 return true;
             case (int)eMsg.eMsg_PlayerSkill_ShowAndHide_ShortcutBar:
                 mShortcutBar.ShowPanel(msg.msgDirection);
@@ -759,7 +767,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 changItemTipsPanel = null;
                 return true;
             case (int)UIMessageDef.UI_OPEN_RIGHTAWARDWINDOW:
-                OpenGuidePanel("rightawardwindow", msg);
+                loadAssetBundle("rightawardwindow", loadGUIDEPANEL, msg);
                 return true;
         }
         return false;

@@ -247,12 +247,19 @@ public class GuideTests : Fixture
         return RunUntil(() => g.Kuang.transform.position == new Vector3(3, 4, 0), 10) && g.TipsLabel.text == prompt;
     }
 
+    /// <summary>A window notice of the server, as the client hands it to the UI.</summary>
+    void Window(int window, int talk, string msg)
+    {
+        mUI.interToui(new InterSource.Msgparam { msgType = (int)eMsg.eMsg_Net_NPC_TALK_WINDOW, param = new Dictionary<object, object> { { "windowid", window }, { "talkid", talk }, { "srcid", 7u }, { "msg", msg } } });
+        Engine.RunFrame(0.02f);
+    }
+
     [Fact]
     public void SignInGuideOpensThePanelPointsAtClaimThenCloseAndReports()
     {
         GuildTips g = Guide(GuildTips.GuildType.SignInGuild);
         EveryDay day = mUI.everydayPanel.GetComponent<EveryDay>();
-        day.SetData("3?1?30001");
+        Window(43, 0, "3?1?30001");
         Assert.True(PointsAt(g, day.LingQuButtonBG.transform.parent.gameObject, "点击领取"));
 
         g.Kuang_Click();
@@ -262,7 +269,7 @@ public class GuideTests : Fixture
         g.Kuang_Click();
         Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.SignInGuild);
         Engine.RunFrame(0.02f);
-        Assert.True(g == null && mUI.guildTipsPanel == null && !mUI.GuildTipsFlag);
+        Assert.True(g == null && mUI.guildTipsPanel == null && !mUI.GuildTipsFlag && mUI.everydayPanel == null);
     }
 
     [Fact]
@@ -284,14 +291,17 @@ public class GuideTests : Fixture
         Smelter smelter = mUI.smelterPanel.GetComponent<Smelter>();
         Engine.RunFrame(0.02f);
         Request((int)InterMsgId.ID_CMD_ICON_TALK, "UpgradeSystem", "", "up100");
-        smelter.OpenQiangHua();
+        Window(50, 200, "+3");
         Assert.True(RunUntil(() => smelter.ZBQHPanel != null));
         QiangHua q = smelter.ZBQHPanel.GetComponent<QiangHua>();
-        q.It.Item = new InterItem { mPosition = -4, mTypeID = 30002 };
-        q.NeededLevel = 30;
+        InterItem worn = mNet.Client.mMainCharacter.mItems[-4] = new InterItem { mPosition = -4, mTypeID = 30002 };
+        Window(50, 10, "30002#-4#3");
+        Window(50, 0, "+4#需要等级30#金币5000");
+        Assert.Same(worn, q.It.Item);
+        Assert.Equal(5000, q.NeededGold);
         Assert.True(PointsAt(g, q.BlackStoneTex[0].gameObject, "点击强化石"));
         g.Kuang_Click();
-        Assert.True(PointsAt(g, q.EightStoneTex[0].gameObject, "选择强化石"));
+        Assert.True(PointsAt(g, q.EightStoneTex[2].gameObject, "选择强化石"));
         g.Kuang_Click();
         Assert.True(PointsAt(g, q.mQianghuaButtonBg, "点击强化"));
         g.Kuang_Click();
@@ -324,6 +334,9 @@ public class GuideTests : Fixture
         Assert.Equal("xiexia_a", panel.mCurSkillOtherButtonSprite.spriteName);
         g.Kuang_Click();
         Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.OpenSkill);
+        Assert.Equal(mNet.Client.mMainCharacter.mName, PlayerPrefs.GetString("mSkillTips", null));
+        Engine.RunFrame(0.02f);
+        Assert.True(panel == null && mUI.skillPanel == null);
     }
 
     /// <summary>The notice the UI shows for a skill the server adds.</summary>
@@ -376,6 +389,12 @@ public class GuideTests : Fixture
         Assert.Equal(402, slot.ButtonID);
         Assert.Same(icon, slot.Maskbg.mainTexture);
 
+        SuitSkillAnime again = Placeholder.Create("suit2").GetComponent<SuitSkillAnime>();
+        again.Rotary = mUI.Rotary;
+        again.GetSkillActive(402);
+        Assert.True(RunUntil(() => again == null));
+        Assert.Equal(402, slot.ButtonID);
+
         Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam { msgType = 3332, param = 402, msgDirection = 2 });
         Assert.True(slot.CDMask.gameObject.activeSelf);
         RunUntil(() => false, 50);
@@ -407,10 +426,14 @@ public class GuideTests : Fixture
         fuli.LevelData("10级#2#30001?20级#1#30002?30级#0#30003");
         Assert.True(PointsAt(g, fuli.HasCouldLQ.LQButtonBG.transform.parent.gameObject, "点击领取"));
         Assert.True(Next(g, () => mUI._GamePanelOut, "点击关闭"));
+        Request((int)InterMsgId.ID_CMD_ICON_TALK, "LevelGift", "", "20级");
+        Assert.Equal(1, fuli.mObjList[1].GetComponent<Fuliobj>().mState);
+        Window(22, 1, "20级#2");
         Assert.Equal(2, fuli.mObjList[1].GetComponent<Fuliobj>().mState);
         g.Kuang_Click();
         Request((int)InterMsgId.ID_CMD_NEW_HAND_GUIDE, (int)GuildTips.GuildType.LevelGift);
         Engine.RunFrame(0.02f);
+        Assert.True(mUI.fuliPanel == null);
 
         g = Guide(GuildTips.GuildType.LeaveFB);
         Assert.True(PointsAt(g, mUI.littleMap.mLeaveButton, "点击离开"));
@@ -427,9 +450,9 @@ public class GuideTests : Fixture
         g.Kuang_Click();
         Assert.True(RunUntil(() => smelter.DJHCPanel != null));
         HeCheng fusion = smelter.DJHCPanel.GetComponent<HeCheng>();
-        HeChengRaw raw = Placeholder.Create("raw").GetComponent<HeChengRaw>();
-        raw.mTypeID = 12002;
-        fusion.HCRawList.Add(raw);
+        Window(48, 0, "12002#3#10?12003#1#5");
+        Assert.Equal(new[] { 12002, 12003 }, fusion.HCRawList.Select(r => r.mTypeID));
+        HeChengRaw raw = fusion.HCRawList[0];
         Assert.True(PointsAt(g, raw.gameObject, "点击合成"));
         Assert.True(Next(g, () => fusion.HeChengButton.gameObject, "点击合成"));
         Assert.True(raw.mSelected.activeSelf);
