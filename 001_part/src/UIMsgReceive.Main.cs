@@ -147,9 +147,11 @@ public partial class UIMsgReceive : MonoBehaviour
                 break;
             case eMsg.eMsg_Net_NPC_TALK:
                 processNPCTalk(p);
-                // the rebirth master's dialog carries the rebirth requirements
-                if (_xmlDataParse.mDialogHtml.Contains("<value>"))
+                // the rebirth (转生) or ascension (飞升) master's dialogs, its requirements or its answer, go to the rebirth panel
+                string npc = (string)((Dictionary<object, object>)p)["title"];
+                if (npc.Contains("转生师者") || npc.Contains("飞升师者"))
                 {
+                    _dialogController.Close();
                     OpenSecPanel("zhuanshengpanel", loadZhuansheng, null);
                 }
                 break;
