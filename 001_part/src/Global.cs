@@ -108,7 +108,7 @@ public class Global
     }
 
     /// <summary>
-    /// Shows a text to the player: logged, and handed to the UI root as "Alert" (no alert panel exists yet).
+    /// Shows a text to the player: logged, and shown by the UI root (UIMsgReceive.Alert, on the toast panel).
     /// </summary>
     public static void Alert(string text)
     {

@@ -411,6 +411,21 @@ public partial class UIMsgReceive : MonoBehaviour
         toastPanel.GetComponent<Toast>().setData((string)args["msg"], (uint)args["srcid"]);
     }
 
+    /// <summary>
+    /// Global.Alert's text, on the toast panel as the server's window 3 shows its text.
+    /// </summary>
+    void Alert(string text)
+    {
+        Dictionary<object, object> toast = new Dictionary<object, object>();
+        toast["windowid"] = 3;
+        toast["talkid"] = 1;
+        toast["srcid"] = 0u;
+        toast["msg"] = text;
+        Msgparam msg = new Msgparam();
+        msg.param = toast;
+        NpcTalkWindow(msg);
+    }
+
     void loadRECHARGEACTIVITY(UnityEngine.Object asset, object param)
     {
         Dictionary<object, object> args = (Dictionary<object, object>)param;

@@ -11,7 +11,6 @@ public class SkillTests : Fixture
     class UIRecorder : MonoBehaviour
     {
         public readonly List<object> Got = new List<object>();
-        void Alert(string text) { Got.Add(text); }
         void dataLoadOk(object data) { Got.Add(data); }
     }
 
@@ -97,9 +96,7 @@ public class SkillTests : Fixture
     {
         File.WriteAllText(Path.Combine(mServed, "asset/magicdefnew/magicdefver.txt"), "<html>busy</html>");
         Launch();
-        UIRecorder ui = Global.mUIReceive.AddComponent<UIRecorder>();
-        Assert.True(RunUntil(() => ui.Got.Count > 0));
-        Assert.Equal("服务器异常，请联系管理员！", ui.Got[0]);
+        Assert.True(RunUntil(() => System.Array.Exists(Global.uiMsgReceive.Windows.GetComponentsInChildren<Toast>(), t => t.mLabels[0].text == "服务器异常，请联系管理员！")));
         Assert.Empty(Global.mInterClient.mSkillDesp);
     }
 
