@@ -1135,6 +1135,20 @@ public partial class UIMsgReceive : MonoBehaviour
                     SelectItemPanelObj.GetComponent<SelectItemPanel>().init((string)tArgs["msg"]);
                 }
                 break;
+            case 61:
+                // the "I want to be stronger" list: on its panel, opened if closed
+                mIWantBeStrongList = (string)tArgs["msg"];
+                if (iWantBeStrongPanel != null)
+                {
+                    iWantBeStrongPanel.GetComponent<IWantBeStrong>().SetData(mIWantBeStrongList);
+                }
+                else
+                {
+                    Msgparam m61 = new Msgparam();
+                    m61.msgType = UiMsgType.UIMSG_OPEN_IWANTBESTRONG;
+                    uiToui(m61);
+                }
+                break;
             case 63:
                 if (smelterPanel != null)
                 {

@@ -30,7 +30,7 @@ public partial class UIMsgReceive : MonoBehaviour
         { UiMsgType.UIMSG_OPEN_FUFEICHOUJIANG, "fufeichoujiangpanel" }, { UiMsgType.UIMSG_OPEN_CHAT, "chatpanel" },
         { UiMsgType.UIMSG_OPEN_MALL, "mallpanel" }, { UiMsgType.UIMSG_OPEN_WING, "wingpanel" },
         { UiMsgType.UIMSG_OPEN_JYL, "jylpanel" }, { UiMsgType.UIMSG_OPEN_MEDAL, "medalpanel" }, { UiMsgType.UIMSG_OPEN_DEPOT, "depotpanel" },
-        { UiMsgType.UIMSG_OPEN_CHONGZHI, "chongzhipanel" },
+        { UiMsgType.UIMSG_OPEN_CHONGZHI, "chongzhipanel" }, { UiMsgType.UIMSG_OPEN_IWANTBESTRONG, "iwantbestrongpanel" },
     };
 
     Queue<object> queue = new Queue<object>();
@@ -89,7 +89,8 @@ public partial class UIMsgReceive : MonoBehaviour
     GameObject chaozhiPanel, CzJlPanel, BMPPanel, offLinePanel, JYPanel, MountPanel, SIHUOPanel, bonusPanel, medalPanel;
     GameObject BonusItemPanel, BOSSPanel, ChouJiangPanel, thlbPanel, ShowaltarPanel, FuFeiChouJiangPanel, SelectItemPanelObj, DuihuanObj;
     GameObject SellPanel, bonusdepotPanel, DepotPanel, chatPanel, mallPanel, qhlbPanel, zzhyPanel, kfylPanel, zjjnPanel, zgbqPanel;
-    GameObject qwfwPanel, tesewanfaPanel, wingPanel, rechargeActivityPanel, ZhuanshengPanel, eightDiagramsPanel, jylPanel;
+    GameObject qwfwPanel, tesewanfaPanel, wingPanel, rechargeActivityPanel, ZhuanshengPanel, eightDiagramsPanel, jylPanel, iWantBeStrongPanel;
+    string mIWantBeStrongList = "";
     Attribute _Attribute;
     Wing WingPanelObj;
     KaiFu kaifuController;
@@ -363,6 +364,7 @@ public partial class UIMsgReceive : MonoBehaviour
     /// </summary>
     public void PanelOut(bool gc_clean)
     {
+        bool closed = mSecPanelObj != null;
         Destroy(mSecPanelObj);
         mSecPanelObj = null;
         UIPanelState = 0;
@@ -372,6 +374,14 @@ public partial class UIMsgReceive : MonoBehaviour
         if (gc_clean)
         {
             Resources.UnloadUnusedAssets();
+        }
+        // a row of the "I want to be stronger" panel that opens a window set the flag to 2: the panel closes as that window
+        // opens (1), and opens again when that window closes (0)
+        if (closed && isNeedToReOpenIWantBeStrongFlag > 0 && --isNeedToReOpenIWantBeStrongFlag == 0)
+        {
+            Msgparam open = new Msgparam();
+            open.msgType = UiMsgType.UIMSG_OPEN_IWANTBESTRONG;
+            uiToui(open);
         }
     }
 
@@ -564,6 +574,10 @@ public partial class UIMsgReceive : MonoBehaviour
                 break;
             case UiMsgType.UIMSG_OPEN_CHONGZHI:
                 BMPPanel = obj;
+                break;
+            case UiMsgType.UIMSG_OPEN_IWANTBESTRONG:
+                iWantBeStrongPanel = obj;
+                obj.GetComponent<IWantBeStrong>().SetData(mIWantBeStrongList);
                 break;
         }
     }
