@@ -30,7 +30,7 @@ public partial class UIMsgReceive : MonoBehaviour
         { UiMsgType.UIMSG_OPEN_FUFEICHOUJIANG, "fufeichoujiangpanel" }, { UiMsgType.UIMSG_OPEN_CHAT, "chatpanel" },
         { UiMsgType.UIMSG_OPEN_MALL, "mallpanel" }, { UiMsgType.UIMSG_OPEN_WING, "wingpanel" },
         { UiMsgType.UIMSG_OPEN_JYL, "jylpanel" }, { UiMsgType.UIMSG_OPEN_MEDAL, "medalpanel" }, { UiMsgType.UIMSG_OPEN_DEPOT, "depotpanel" },
-        { UiMsgType.UIMSG_OPEN_CHONGZHI, "chongzhipanel" },
+        { UiMsgType.UIMSG_OPEN_CHONGZHI, "chongzhipanel" }, { UiMsgType.UIMSG_OPEN_IWANTBESTRONG, "iwantbestrongpanel" },
     };
 
     Queue<object> queue = new Queue<object>();
@@ -89,7 +89,8 @@ public partial class UIMsgReceive : MonoBehaviour
     GameObject chaozhiPanel, CzJlPanel, BMPPanel, offLinePanel, JYPanel, MountPanel, SIHUOPanel, bonusPanel, medalPanel;
     GameObject BonusItemPanel, BOSSPanel, ChouJiangPanel, thlbPanel, ShowaltarPanel, FuFeiChouJiangPanel, SelectItemPanelObj, DuihuanObj;
     GameObject SellPanel, bonusdepotPanel, DepotPanel, chatPanel, mallPanel, qhlbPanel, zzhyPanel, kfylPanel, zjjnPanel, zgbqPanel;
-    GameObject qwfwPanel, tesewanfaPanel, wingPanel, rechargeActivityPanel, ZhuanshengPanel, eightDiagramsPanel, jylPanel;
+    GameObject qwfwPanel, tesewanfaPanel, wingPanel, rechargeActivityPanel, ZhuanshengPanel, eightDiagramsPanel, jylPanel, iWantBeStrongPanel;
+    string mIWantBeStrongList = "";
     Attribute _Attribute;
     Wing WingPanelObj;
     KaiFu kaifuController;
@@ -147,9 +148,11 @@ public partial class UIMsgReceive : MonoBehaviour
                 break;
             case eMsg.eMsg_Net_NPC_TALK:
                 processNPCTalk(p);
-                // the rebirth master's dialog carries the rebirth requirements
-                if (_xmlDataParse.mDialogHtml.Contains("<value>"))
+                // the rebirth (转生) or ascension (飞升) master's dialogs, its requirements or its answer, go to the rebirth panel
+                string npc = (string)((Dictionary<object, object>)p)["title"];
+                if (npc.Contains("转生师者") || npc.Contains("飞升师者"))
                 {
+                    _dialogController.Close();
                     OpenSecPanel("zhuanshengpanel", loadZhuansheng, null);
                 }
                 break;
@@ -361,6 +364,7 @@ public partial class UIMsgReceive : MonoBehaviour
     /// </summary>
     public void PanelOut(bool gc_clean)
     {
+        bool closed = mSecPanelObj != null;
         Destroy(mSecPanelObj);
         mSecPanelObj = null;
         UIPanelState = 0;
@@ -370,6 +374,14 @@ public partial class UIMsgReceive : MonoBehaviour
         if (gc_clean)
         {
             Resources.UnloadUnusedAssets();
+        }
+        // a row of the "I want to be stronger" panel that opens a window set the flag to 2: the panel closes as that window
+        // opens (1), and opens again when that window closes (0)
+        if (closed && isNeedToReOpenIWantBeStrongFlag > 0 && --isNeedToReOpenIWantBeStrongFlag == 0)
+        {
+            Msgparam open = new Msgparam();
+            open.msgType = UiMsgType.UIMSG_OPEN_IWANTBESTRONG;
+            uiToui(open);
         }
     }
 
@@ -407,6 +419,21 @@ public partial class UIMsgReceive : MonoBehaviour
         Dictionary<object, object> args = (Dictionary<object, object>)param;
         toastPanel = ShowPanel(asset, TOAST);
         toastPanel.GetComponent<Toast>().setData((string)args["msg"], (uint)args["srcid"]);
+    }
+
+    /// <summary>
+    /// Global.Alert's text, on the toast panel as the server's window 3 shows its text.
+    /// </summary>
+    void Alert(string text)
+    {
+        Dictionary<object, object> toast = new Dictionary<object, object>();
+        toast["windowid"] = 3;
+        toast["talkid"] = 1;
+        toast["srcid"] = 0u;
+        toast["msg"] = text;
+        Msgparam msg = new Msgparam();
+        msg.param = toast;
+        NpcTalkWindow(msg);
     }
 
     void loadRECHARGEACTIVITY(UnityEngine.Object asset, object param)
@@ -547,6 +574,10 @@ public partial class UIMsgReceive : MonoBehaviour
                 break;
             case UiMsgType.UIMSG_OPEN_CHONGZHI:
                 BMPPanel = obj;
+                break;
+            case UiMsgType.UIMSG_OPEN_IWANTBESTRONG:
+                iWantBeStrongPanel = obj;
+                obj.GetComponent<IWantBeStrong>().SetData(mIWantBeStrongList);
                 break;
         }
     }
