@@ -25,21 +25,23 @@ public class ItemTipPanel : MonoBehaviour
     {
         gameObject.SetActive(true);
         StopAllCoroutines();
-        StartCoroutine(ShowTip(item, item != null ? item.mTypeID : typeId, ChangeColor, strong, targetID));
+        mTipLabel.text = itemName;
+        mIcon.material = null;
+        mIconUrl = null;
+        StartCoroutine(ShowTip(item, item != null ? item.mTypeID : typeId, itemName, ChangeColor, strong, targetID));
     }
 
-    private IEnumerator ShowTip(InterItem item, int typeId, bool ChangeColor, bool strong, int targetID)
+    /// <summary>
+    /// A type id of 0 names the item by its name alone (a reward whose definition has not come).
+    /// </summary>
+    private IEnumerator ShowTip(InterItem item, int typeId, string itemName, bool ChangeColor, bool strong, int targetID)
     {
-        InterItemDef def = null;
-        while (def == null)
+        InterItemDef def = FindDef(typeId, itemName);
+        if (def == null)
         {
-            lock (Global.mInterClient.mItemDesp2)
+            Global.mInterClient.GetItemDesp(typeId, typeId != 0 ? string.Empty : itemName, typeId != 0 ? 0 : 1);
+            while ((def = FindDef(typeId, itemName)) == null)
             {
-                Global.mInterClient.mItemDesp2.TryGetValue(typeId, out def);
-            }
-            if (def == null)
-            {
-                Global.mInterClient.GetItemDesp(typeId, string.Empty);
                 yield return new WaitForSeconds(0.5f);
             }
         }
@@ -48,6 +50,20 @@ public class ItemTipPanel : MonoBehaviour
         mTipLabel.text = text.Replace("<br>", "\n").TrimEnd('\n');
         mIconUrl = "data/i/" + ToolsID2String.tran(def.mIconID) + ".png";
         UpdataTipIcon(mIconUrl);
+    }
+
+    private static InterItemDef FindDef(int typeId, string itemName)
+    {
+        InterItemDef def;
+        lock (Global.mInterClient.mItemDesp2)
+        {
+            if (typeId == 0)
+            {
+                return Global.mInterClient.mItemDesp2.Values.FirstOrDefault(d => d.mName == itemName);
+            }
+            Global.mInterClient.mItemDesp2.TryGetValue(typeId, out def);
+        }
+        return def;
     }
 
     public void UpdataTipIcon(string url)

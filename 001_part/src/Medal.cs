@@ -264,6 +264,7 @@ public class Medal : MonoBehaviour {
         {
             SetNextMedalData(minLevel);
         }
+        SetMedalNum();
 
         mMedalItemPanel.repositionNow = true;
         mMedalItemPanel.Reposition();

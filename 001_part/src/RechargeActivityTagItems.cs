@@ -18,4 +18,18 @@ public class RechargeActivityTagItems : MonoBehaviour
     public UIGrid mItemsTransform;
     public UIWidget mCenter;
     public GameObject jiantou;
+
+    void Start()
+    {
+        UIEventListener.Get(BtnLQ).onClick = LingQu_Click;
+    }
+
+    /// <summary>
+    /// The claim button sends the tier's event, or "&lt;talkid&gt;lk&lt;mID&gt;" when it has none;
+    /// the claim reply (talkid 101) names the tier the same way.
+    /// </summary>
+    void LingQu_Click(GameObject go)
+    {
+        Global.mInterClient.IconTalk("czhd", string.Empty, string.IsNullOrEmpty(EventStr) ? talkid + "lk" + mID : EventStr);
+    }
 }

@@ -50,6 +50,6 @@ public class RewardItem : MonoBehaviour
 
     public void ShowTips()
     {
-        Global.uiMsgReceive.itemTipPanel.Init(null, mTypeID, string.Empty, true, true, -1);
+        Global.uiMsgReceive.itemTipPanel.Init(null, mTypeID, mNameLabel.text, true, true, -1);
     }
 }

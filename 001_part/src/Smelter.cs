@@ -495,8 +495,8 @@ public class Smelter : MonoBehaviour {
     }
 
     /// <summary>
-    /// Forwards an equipment icon to whichever panel is current; the combining and enchanting tabs
-    /// ignore it, and nothing happens while the panel is still loading.
+    /// Forwards an equipment icon to whichever panel is current; the combining tab ignores it, and
+    /// nothing happens while the panel is still loading.
     /// </summary>
     public void Update_RoleIcon(string url) {
         switch (PanelState) {
@@ -522,6 +522,11 @@ public class Smelter : MonoBehaviour {
                 if (ZBBLPanel != null) {
                     BoLi bl = ZBBLPanel.GetComponent<BoLi>();
                     bl.Update_EquipIcon(url);
+                }
+                break;
+            case FUMO:
+                if (FUMOPanel != null) {
+                    FUMOPanel.GetComponent<ZBFuMo>().SetTexture(url);
                 }
                 break;
         }

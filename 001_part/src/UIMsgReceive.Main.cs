@@ -233,6 +233,10 @@ public partial class UIMsgReceive : MonoBehaviour
     /// </summary>
     void ItemChange(int pos)
     {
+        if (medalPanel != null && mMedal != null)
+        {
+            mMedal.SetMedalNum();
+        }
         if (pos < 0)
         {
             if (attributePanel != null && _Attribute != null)

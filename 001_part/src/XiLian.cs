@@ -14,8 +14,12 @@ public class XiLian : MonoBehaviour
 
     public UILabel mDataLabel;
 
+    /// <summary>
+    /// The wash data; the loading indicator the Smelter left on waits for it.
+    /// </summary>
     public void RecData(string msg)
     {
         mDataLabel.text = msg;
+        Global.uiMsgReceive.JiaZai.SetActive(false);
     }
 }

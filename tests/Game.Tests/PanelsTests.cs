@@ -94,6 +94,7 @@ public class PanelsTests : Fixture
         medal.MedalDataHander(list, false);
         Assert.False(Global.uiMsgReceive.JiaZai.activeSelf);
         Assert.Equal(new[] { "MedalItem_80001", "MedalItem_80002", "MedalItem_80003" }, medal.mMedalItemPanel.GetChildList().Select(t => t.name));
+        Assert.Equal(new[] { "2", "", "" }, medal.mMedalItemPanel.GetChildList().Select(t => t.GetComponent<MedalItem>().mMedalNum.text));
         // the equipped first level is followed by the second, with its stats and best version
         Assert.Equal(new[] { "二级勋章", "80", "3 - 5", "260", "重铸此勋章时15%几率可获得极品属性:", "15%" },
             new[] { medal.mCurMedalName, medal.mHPNum, medal.mDCNum, medal.mMedalPower, medal.mMedalTips, medal.mMedalTips2 }.Select(l => l.text));
@@ -149,6 +150,9 @@ public class PanelsTests : Fixture
         smelter.ShowZBXLPanel();
         Assert.Equal(0, Count(InterMsgId.ID_CMD_ICON_TALK, "UpgradeSystem", "", "pray100"));
         Assert.True(RunUntil(() => smelter.ZBXLPanel != null) && Sent(InterMsgId.ID_CMD_ICON_TALK, "UpgradeSystem", "", "pray100"));
+        Assert.True(Global.uiMsgReceive.JiaZai.activeSelf);
+        smelter.ZBXLPanel.GetComponent<XiLian>().RecData("攻击+3");
+        Assert.False(Global.uiMsgReceive.JiaZai.activeSelf);
         Assert.True(smelter.ZBQHPanel == null && smelter.PanelState == Smelter.XILIAN);
         Assert.Equal(new[] { "biapqian_b", "biapqian_a" }, new[] { smelter.ZBQHButtonBG.spriteName, smelter.ZBXLButtonBG.spriteName });
 
@@ -174,6 +178,11 @@ public class PanelsTests : Fixture
         Assert.True(RunUntil(() => smelter.FUMOPanel != null));
         Assert.Equal(new Vector3(0, 40, 0), smelter.FUMOPanel.transform.localPosition);
         Assert.True(smelter.ZBBLPanel == null && smelter.ZBFMBtnBg.spriteName == "biapqian_a");
+        Global.uiMsgReceive.smelterPanel = smelter.gameObject;
+        UITexture equip = smelter.FUMOPanel.GetComponent<ZBFuMo>().mEquipTex;
+        smelter.FUMOPanel.GetComponent<ZBFuMo>().SetTexture("data/i/10001.png");
+        Assert.Null(equip.mainTexture);
+        Assert.True(RunUntil(() => equip.mainTexture != null));
     }
 
     [Fact]
@@ -211,6 +220,11 @@ public class PanelsTests : Fixture
         panel.Update_rechargeIcon("data/i/10001.png");
         Assert.Equal(1, items[0].mItem_Texture.material.mainTexture.width);
 
+        Click(tiers[0].BtnLQ);
+        Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "czhd", "", "1lk1"));
+        panel.BackLQSuccessButton("1#event_lk1b#再领一次?");
+        Click(tiers[0].BtnLQ);
+        Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "czhd", "", "event_lk1b"));
         panel.SetLQSuccessButton("1lk2?");
         Assert.True(tiers[1].YLQ.activeSelf && !tiers[1].BtnLQ.activeSelf);
         panel.BackLQSuccessButton("2#event_lk2b#再领一次?");
@@ -308,6 +322,15 @@ public class PanelsTests : Fixture
         tip.Init(null, 30051, "", true, true, -1);
         Assert.StartsWith("[ff8400]屠龙刀[-]\n[c8c8c8]耐久：6/6[-]", tip.mTipLabel.text);
         Assert.Contains("[e6c89b]物理攻击：[-][ffffff]10-20[-]", tip.mTipLabel.text);
+
+        // a reward known by its name alone: the last tip goes, the definition is asked for once by name
+        tip.Init(null, 0, "新剑", true, true, -1);
+        Assert.Equal("新剑", tip.mTipLabel.text);
+        Assert.True(Sent(InterMsgId.ID_CMD_GET_ITEM_DESP, 0, "新剑", 1));
+        Def(30077, "新剑", 2, 0, 3, 7);
+        Assert.True(RunUntil(() => tip.mTipLabel.text.Contains("[ffffff]3-7[-]")));
+        Assert.Equal(1, Count(InterMsgId.ID_CMD_GET_ITEM_DESP, 0, "新剑", 1));
+        Assert.Equal(0, Count(InterMsgId.ID_CMD_GET_ITEM_DESP, 0, "", 0));
         tip.CloseTip();
         Assert.False(tip.gameObject.activeSelf);
     }
