@@ -1,18 +1,10 @@
-using UnityEngine;
-
 /// <summary>
 /// One gift in the recharge-reward panel (SevenDayCz); shows its icon once downloaded.
 /// </summary>
-public class CZLB : MonoBehaviour
+public class CZLB : SevenDayObj
 {
-    public string mIconUrl = "";
-    public UITexture mIcon;
-
-    public void Update_Icon(string url)
+    protected override int IconType
     {
-        if (url == mIconUrl)
-        {
-            PanelText.Icon(mIcon, url, 1056);
-        }
+        get { return 1056; }
     }
 }

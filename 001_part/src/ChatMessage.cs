@@ -25,6 +25,23 @@ public class ChatMessage : MonoBehaviour
         mItemChangeButton.SetActive(ItemList.Count > 0);
     }
 
+    void Start()
+    {
+        UIEventListener.Get(mItemChangeButton).onClick = ItemChange_Click;
+    }
+
+    /// <summary>
+    /// The item-change button offers the first better item waiting.
+    /// </summary>
+    void ItemChange_Click(GameObject go)
+    {
+        foreach (KeyValuePair<int, int> waiting in ItemList)
+        {
+            Global.uiMsgReceive.ShowChangItemTip(waiting.Key, waiting.Value);
+            break;
+        }
+    }
+
     public GameObject newFunctionPanel;
     public UITexture mRoleTex;
 

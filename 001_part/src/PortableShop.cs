@@ -36,10 +36,14 @@ public class PortableShop : MonoBehaviour
         mSellGrid.Reposition();
     }
 
+    /// <summary>
+    /// The selling tab: its list (an Equip over the bag) is the UI root's sell panel while it shows.
+    /// </summary>
     public void Tab_SellPanel()
     {
         mSellPanel.SetActive(true);
         mBuyPanel.SetActive(false);
+        Global.uiMsgReceive.ShowSellList(mSellPanel);
     }
 
     public void Tab_BuyPanel()

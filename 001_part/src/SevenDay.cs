@@ -13,7 +13,7 @@ public class SevenDay : MonoBehaviour
 
     public void SetData()
     {
-        PanelText.Show(mLabels, mmsg);
+        SevenDayObj.ShowRows<SevenDayObj>(mLabels, mObjList, mmsg);
     }
 
     public void ButtonSet(string msg)

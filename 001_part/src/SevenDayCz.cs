@@ -14,7 +14,7 @@ public class SevenDayCz : MonoBehaviour
     public void Gift(string msg, int windowId)
     {
         mWindowId = windowId;
-        PanelText.Show(mLabels, msg);
+        SevenDayObj.ShowRows<CZLB>(mLabels, mObjList, msg);
     }
 
     public void SetBT(string msg)

@@ -971,6 +971,11 @@ public partial class UIMsgReceive : MonoBehaviour
 
                 break;
             case 55:
+                // A boss id (talkid other than 0) the server names for the first time starts as "0".
+                if ((int)tArgs["talkid"] != 0 && !BossState.ContainsKey(((int)tArgs["talkid"]).ToString()))
+                {
+                    BossState.Add(((int)tArgs["talkid"]).ToString(), "0");
+                }
                 // Boss state is only updated when the talkid, turned to text, matches a key
                 // already in BossState and the message holds a '?'. RCHDCount moves only on a real
                 // change: "0" to "1" adds one and "1" to "0" takes one away, so a repeated state

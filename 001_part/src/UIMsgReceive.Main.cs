@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using InterMsg;
 using InterSource;
@@ -263,22 +264,47 @@ public partial class UIMsgReceive : MonoBehaviour
     }
 
     /// <summary>
-    /// A bag item of more combat power than every equipped item of its kind is offered in the
-    /// better-item notice (one at a time; the others wait in the chat's list).
+    /// The portable shop's sell list: slot changes (LoadSell) and its icons reach it from now on.
+    /// </summary>
+    public void ShowSellList(GameObject panel)
+    {
+        SellPanel = panel;
+        mSellPanel = panel.GetComponent<Equip>();
+        mSellPanel.UpLvDepotHander();
+    }
+
+    /// <summary>
+    /// A bag item (slots 0-49) of more combat power than every equipped item of its kind is offered
+    /// in the better-item notice (one at a time; the others wait in the chat's list). Its kind is in
+    /// its definition, which is asked for and waited on when missing.
     /// </summary>
     void CheckBetterItem(int pos)
     {
         Dictionary<int, InterItem> items = Global.mInterClient.mMainCharacter.mItems;
         InterItem item;
+        InterItemDef def;
         lock (items)
         {
-            if (!items.TryGetValue(pos, out item) || item.mComat_effectiveness <= 0)
+            if (pos >= 50 || !items.TryGetValue(pos, out item) || item.mComat_effectiveness <= 0)
             {
                 return;
             }
+        }
+        lock (Global.mInterClient.mItemDesp2)
+        {
+            Global.mInterClient.mItemDesp2.TryGetValue(item.mTypeID, out def);
+        }
+        if (def == null)
+        {
+            Global.mInterClient.GetItemDesp(item.mTypeID, string.Empty);
+            StartCoroutine(WaitBetterItemDef(pos, item.mTypeID));
+            return;
+        }
+        lock (items)
+        {
             foreach (InterItem equipped in items.Values)
             {
-                if (equipped.mPosition < 0 && equipped.mSubType == item.mSubType && equipped.mComat_effectiveness >= item.mComat_effectiveness)
+                if (equipped.mPosition < 0 && equipped.mSubType == def.SubType && equipped.mComat_effectiveness >= item.mComat_effectiveness)
                 {
                     return;
                 }
@@ -286,12 +312,36 @@ public partial class UIMsgReceive : MonoBehaviour
         }
         _ChatMessage.ItemList[pos] = item.mTypeID;
         _ChatMessage.ShowItemChangePanel();
+        ShowChangItemTip(pos, item.mTypeID);
+    }
+
+    IEnumerator WaitBetterItemDef(int pos, int typeId)
+    {
+        while (true)
+        {
+            lock (Global.mInterClient.mItemDesp2)
+            {
+                if (Global.mInterClient.mItemDesp2.ContainsKey(typeId))
+                {
+                    break;
+                }
+            }
+            yield return new WaitForSeconds(0.5f);
+        }
+        CheckBetterItem(pos);
+    }
+
+    /// <summary>
+    /// Opens the better-item notice for the item in that bag slot, unless one is open.
+    /// </summary>
+    public void ShowChangItemTip(int pos, int typeId)
+    {
         if (changItemTipsPanel == null)
         {
             changItemTipsPanel = ShowTip(Res_ChangItemTips);
             Msgparam tip = new Msgparam();
             tip.param = pos;
-            tip.msgDirection = item.mTypeID;
+            tip.msgDirection = typeId;
             ChangItemTips tips = changItemTipsPanel.GetComponent<ChangItemTips>();
             tips._UIMsgReceive = this;
             tips.AddChangItemTip(tip);
@@ -332,6 +382,9 @@ public partial class UIMsgReceive : MonoBehaviour
                 break;
             case 13062:
                 OpenGuildTips((GuildTips.GuildType)Enum.Parse(typeof(GuildTips.GuildType), (string)msg.param));
+                break;
+            case UiMsgType.UIMSG_OPEN_EVENT_WINDOW:
+                OpenSecPanel(sBundles[msg.msgType], loadEventWindow, msg.param);
                 break;
             case 4883:
                 if (activityTipsPanel == null)
@@ -552,6 +605,18 @@ public partial class UIMsgReceive : MonoBehaviour
             case UiMsgType.UIMSG_OPEN_CHONGZHI:
                 BMPPanel = obj;
                 break;
+        }
+    }
+
+    /// <summary>
+    /// The events panel; opened by the server's window 14, it shows that window's text.
+    /// </summary>
+    void loadEventWindow(UnityEngine.Object asset, object param)
+    {
+        loadPanel(asset, UiMsgType.UIMSG_OPEN_EVENT_WINDOW);
+        if (param != null)
+        {
+            tesewanfaPanel.GetComponent<TesewanfaPanel>().LoadBossUpdateTime((string)((Dictionary<object, object>)param)["msg"]);
         }
     }
 
