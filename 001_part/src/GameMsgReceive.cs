@@ -53,17 +53,8 @@ public class GameMsgReceive : MonoBehaviour
 
     void Update()
     {
-        while (true)
+        UIMsgReceive.DrainQueue(queue, msg =>
         {
-            Msgparam msg;
-            lock (queue)
-            {
-                if (queue.Count == 0)
-                {
-                    return;
-                }
-                msg = queue.Dequeue();
-            }
             switch ((eMsg)msg.msgType)
             {
                 case eMsg.eMsg_Net_MAP_ENTER:
@@ -89,7 +80,7 @@ public class GameMsgReceive : MonoBehaviour
                     processInjury((Dictionary<object, object>)msg.param, msg.msgType == (int)eMsg.eMsg_Net_DIE);
                     break;
             }
-        }
+        });
     }
 
     static DisplayObjectPlayer Find(Dictionary<string, object> d)

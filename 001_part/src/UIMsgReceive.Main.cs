@@ -123,9 +123,17 @@ public partial class UIMsgReceive : MonoBehaviour
             StartCoroutine(OnEnterGame());
             StartCoroutine(CloseShortcutBar());
         }
+        DrainQueue(queue, obj => Dispatch((Msgparam)obj));
+    }
+
+    /// <summary>
+    /// Hands each message the network threads queued to handle, on the main thread.
+    /// </summary>
+    public static void DrainQueue<T>(Queue<T> queue, Action<T> handle)
+    {
         while (true)
         {
-            object obj;
+            T obj;
             lock (queue)
             {
                 if (queue.Count == 0)
@@ -134,7 +142,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 }
                 obj = queue.Dequeue();
             }
-            Dispatch((Msgparam)obj);
+            handle(obj);
         }
     }
 
@@ -450,7 +458,10 @@ public partial class UIMsgReceive : MonoBehaviour
         return obj;
     }
 
-    GameObject ShowTip(UnityEngine.Object prefab)
+    /// <summary>
+    /// Puts a loaded panel or tip under Windows.
+    /// </summary>
+    public GameObject ShowTip(UnityEngine.Object prefab)
     {
         GameObject obj = (GameObject)Instantiate(prefab);
         obj.transform.parent = Windows.transform;

@@ -38,16 +38,11 @@ public class PanelsTests : Fixture
         base.Dispose();
     }
 
-    /// <summary>A panel from its asset bundle, loaded by AF_Recieve and put under the UI root.</summary>
+    /// <summary>A panel from its asset bundle, loaded by AF_Recieve and put under the UI root's Windows.</summary>
     T Open<T>(string bundle) where T : Component
     {
         T panel = null;
-        GameObject.Find("AF_Recieve").SendMessage("AddAssetJobs", new AssetInfo(Global.ASSERT_PATH + bundle + ".assetbundle", (prefab, p) =>
-        {
-            GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-            go.transform.parent = Global.mUIReceive.transform;
-            panel = go.GetComponent<T>();
-        }, null));
+        Global.uiMsgReceive.loadAssetBundle(bundle, (prefab, p) => panel = Global.uiMsgReceive.ShowTip(prefab).GetComponent<T>(), null);
         Assert.True(RunUntil(() => panel != null));
         return panel;
     }
