@@ -158,7 +158,7 @@ namespace UnityEngine
                     if (c.Ready) c.Step();
                 foreach (InvokeEntry i in mb.mInvokes.ToArray())
                 {
-                    if (i.Due > Time.time || !mb.gameObject.activeInHierarchy) continue;
+                    if (i.Due > Time.time) continue;
                     if (i.Repeat > 0) i.Due += i.Repeat;
                     else mb.mInvokes.Remove(i);
                     mb.CallMessage(i.Method, null);
