@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Component and Behaviour.
-using System;
 
 namespace UnityEngine
 {
@@ -24,13 +23,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-
-        public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
-
         public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
     }
@@ -49,8 +42,6 @@ namespace UnityEngine
                 OnEnabledChanged(value);
             }
         }
-
-        public bool isActiveAndEnabled { get { return mEnabled && gameObject != null && gameObject.activeInHierarchy; } }
 
         internal virtual void OnEnabledChanged(bool value) { }
     }

@@ -32,11 +32,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return mTransform; } }
 
         public GameObject gameObject { get { return this; } }
@@ -113,8 +108,6 @@ namespace UnityEngine
             return (T)(object)found;
         }
 
-        public Component GetComponentInChildren(Type type) { return (Component)(object)FindInChildren(type, false); }
-
         Component FindInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return null;
@@ -172,8 +165,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         /// <summary>Calls the method of that name, public or not, on every MonoBehaviour of this object.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)

@@ -79,14 +79,6 @@ namespace UnityEngine
                 if (c.mMethodName == methodName) c.Stop();
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in mCoroutines.ToArray())
-                if (c.mRoot == routine) c.Stop();
-        }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in mCoroutines.ToArray()) c.Stop();
@@ -121,7 +113,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour mOwner;
-        internal readonly IEnumerator mRoot;
         internal string mMethodName;
         readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
         Func<bool> mWait;
@@ -131,7 +122,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             mOwner = owner;
-            mRoot = routine;
             mMethodName = methodName;
             mStack.Push(routine);
         }

@@ -50,8 +50,6 @@ namespace UnityEngine
             Engine.DestroyNow(obj);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
-
         internal virtual void OnDestroyed() { mDestroyed = true; }
 
         /// <summary>Called on a component or asset made as a placeholder, after its fields are filled: a plugin part fills
@@ -62,17 +60,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone.Copy(original, parent); }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Clone.Copy(original, null);
-            Transform t = copy is GameObject go ? go.transform : (copy as Component)?.transform;
-            if (t != null) t.position = position;
-            return copy;
-        }
-
         public static Object Instantiate(Object original) { return Clone.Copy(original, null); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate<Object>(original, position, rotation); }
 
         public static T FindObjectOfType<T>() where T : Object
         {

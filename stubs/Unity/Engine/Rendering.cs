@@ -48,10 +48,7 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
@@ -114,7 +111,6 @@ namespace UnityEngine
         public readonly List<AudioClip> Played = new List<AudioClip>();
         public void Play() { isPlaying = true; Played.Add(clip); }
         public void PlayOneShot(AudioClip c) { Played.Add(c); }
-        public void PlayOneShot(AudioClip c, float v) { Played.Add(c); }
     }
 
     public class Collider : Component

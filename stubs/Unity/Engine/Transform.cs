@@ -19,8 +19,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, mParent)) return;
@@ -66,8 +64,6 @@ namespace UnityEngine
         }
 
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         /// <summary>A child by name or path "a/b"; on a placeholder a missing child is made as a placeholder.</summary>
         public Transform Find(string n)

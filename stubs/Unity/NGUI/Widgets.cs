@@ -28,13 +28,13 @@ public partial class UIAtlas : Object
 
 public static class NGUIText
 {
-    public enum Alignment { Automatic, Left, Center, Right, Justified }
+    public enum Alignment { Automatic, Left, Center }
 }
 
 public partial class UILabel : UIWidget
 {
-    public enum Effect { None, Shadow, Outline, Outline8 }
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+    public enum Effect { None, Outline }
+    public enum Overflow { ShrinkContent, ResizeFreely }
 
     public string text = "";
     public int fontSize = 20;
@@ -204,13 +204,6 @@ public static class NGUITools
         GameObject go = Object.Instantiate(prefab);
         go.transform.SetParent(parent.transform, false);
         go.layer = parent.layer;
-        return go;
-    }
-
-    public static GameObject AddChild(GameObject parent)
-    {
-        GameObject go = new GameObject("GameObject");
-        go.transform.SetParent(parent.transform, false);
         return go;
     }
 }

@@ -29,11 +29,7 @@ public partial class iTween : MonoBehaviour
 
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, Clean(args), false); }
 
-    public static void MoveTo(GameObject target, Vector3 position, float time) { MoveTo(target, Hash("position", position, "time", time)); }
-
     public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, Clean(args), true); }
-
-    public static void ScaleTo(GameObject target, Vector3 scale, float time) { ScaleTo(target, Hash("scale", scale, "time", time)); }
 
     static void Launch(GameObject target, Hashtable args, bool scale)
     {

@@ -32,8 +32,6 @@ public partial class tk2dSprite : MonoBehaviour
 
     public int GetSpriteIdByName(string n) { return Collection == null ? -1 : Collection.GetSpriteIdByName(n); }
 
-    public void SetSprite(int id) { spriteId = id; }
-
     public void SetSprite(string n) { spriteId = GetSpriteIdByName(n); }
 
     public void SetSprite(tk2dSpriteCollectionData collection, string n)
