@@ -82,7 +82,7 @@ public partial class UIMsgReceive : MonoBehaviour
     public SelectItemPanel SelectItemPanel;
     public GameObject Res_ActivityTips;
     public GameObject Res_ChangItemTips;
-    public GameObject Res_zhuanshengsucess;
+    public zhuanshengsucess Res_zhuanshengsucess;
 
     // open panels (null while closed) and their components
     GameObject toastPanel, spiritPanel, attributePanel, livenessPanel, sevendayPanel, shenqiPanel, jijinPanel, shouchongPanel;
@@ -222,7 +222,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 OpenGuildTips((GuildTips.GuildType)(int)p);
                 break;
             case eMsg.eMsg_Net_REBORN:
-                ShowTip(Res_zhuanshengsucess);
+                ShowTip(Res_zhuanshengsucess.gameObject);
                 break;
         }
     }

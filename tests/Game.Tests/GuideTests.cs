@@ -173,10 +173,8 @@ public class GuideTests : Fixture
         mUI.impHegemonyPanel = ih.gameObject;
         for (int i = 0; i < ih.mCharacters.Count; i++)
         {
-            ih.mCharacters[i].imperialHegemony = ih;
             ih.mCharacters[i].charType = (IHCharacter.CharType)i;
         }
-        ih.helpPanel.SetActive(false);
         Engine.RunFrame(0.02f);
         InterGhost ghost = new InterGhost { mName = "张三", mGhostGender = 200 };
         ghost.mInfoItems[-6] = new InterItem { mTypeID = 30001, mPosition = -6 };

@@ -26,7 +26,6 @@ public class PanelsTests : Fixture
     public PanelsTests()
     {
         StartGame(Server);
-        Global.uiMsgReceive.JiaZai.SetActive(false);
         Alerts = Global.mUIReceive.AddComponent<AlertLog>();
         Me = Global.mInterClient.mMainCharacter;
     }
@@ -316,9 +315,6 @@ public class PanelsTests : Fixture
     public void RebirthWindowShowsRequirementsAndRebornsOnlyNearTheNpc()
     {
         Zhuanshengshizhe window = Open<Zhuanshengshizhe>("zhuanshengpanel");
-        // as in the prefab: the help text sits in the help panel, which starts hidden
-        window.HelpLabel.transform.parent = window.helpPenal.transform;
-        window.helpPenal.SetActive(false);
         XmlDataParse npc = Global.mGameReceive.GetComponent<XmlDataParse>();
         npc.mCurNpcID = 7;
         npc.mDialogHtml = "转生需要以下条件<value>80,250000000,3,5,1,1</value><item>smw_30001,zsd_30002</item><loccal save>1. 等级达到80级<br>2. 消耗金币</loccal save>";
