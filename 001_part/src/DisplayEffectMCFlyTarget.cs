@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// An animation that flies from where its sprite starts (the caster) to the target: the object paramID, or else the
-/// tile (paramX, paramY). It arrives with its last frame, which completes it.
+/// tile (paramX, paramY). It arrives with the last frame shown; the next one completes it.
 /// </summary>
 public class DisplayEffectMCFlyTarget : DisplayEffectMC
 {
@@ -36,7 +36,9 @@ public class DisplayEffectMCFlyTarget : DisplayEffectMC
         {
             to = target.transform.localPosition;
         }
-        Vector3 at = Vector3.Lerp(mFrom, to, (float)mCurrentFrame / mAnim.mFrameCount);
+        // The tick that draws the last frame (mFrameCount - 1) also completes the flight and hides it, so the last
+        // frame shown is mFrameCount - 2: the flight arrives there.
+        Vector3 at = Vector3.Lerp(mFrom, to, (float)mCurrentFrame / Mathf.Max(1, mAnim.mFrameCount - 2));
         Draw(null, (int)at.x, (int)at.y);
     }
 }

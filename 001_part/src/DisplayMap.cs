@@ -74,6 +74,14 @@ public class DisplayMap : MonoBehaviour
 
     void OnDestroy()
     {
+        // the effects still playing end with the map (a fire wall's cells go back to the pool)
+        foreach (DisplayEffect eff in mPlayingEffects.ToArray())
+        {
+            if (mPlayingEffects.Contains(eff))
+            {
+                eff.DestroyTheEnd();
+            }
+        }
         mTarget = null;
         mLayerMid = null;
         mPlayingEffects.Clear();

@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// The game side of the server's notices, on the root object "Game" (Global.mGameReceive). The notices come on the
 /// network and timer threads and wait in a queue for Update, which plays them on the map: characters enter (the
-/// local player's entry makes a new map), leave, move, attack and cast, change hp, die and mount. It also keeps the
+/// local player's entry makes a new map; others that come before it wait for it), leave, move, attack and cast, change hp, die and mount. It also keeps the
 /// pool of attack-effect objects.
 /// </summary>
 public class GameMsgReceive : MonoBehaviour
@@ -24,6 +24,9 @@ public class GameMsgReceive : MonoBehaviour
 
     static List<GameObject> sAttackEffects = new List<GameObject>();
     Queue<Msgparam> queue = new Queue<Msgparam>();
+    // Entries of other characters that come before the local player's own (there is no map yet): kept up to date by
+    // their moves, hp changes and leaves, and placed on the map that the player's entry makes.
+    Dictionary<uint, Dictionary<string, object>> mEarlyEntries = new Dictionary<uint, Dictionary<string, object>>();
 
     void Awake()
     {
@@ -97,10 +100,27 @@ public class GameMsgReceive : MonoBehaviour
         return DisplayEffect.FindPlayer((uint)(int)d["id"]);
     }
 
+    void KeepEarly(Dictionary<string, object> d, params string[] keys)
+    {
+        Dictionary<string, object> entry;
+        if (mEarlyEntries.TryGetValue((uint)(int)d["id"], out entry))
+        {
+            foreach (string key in keys)
+            {
+                entry[key] = d[key];
+            }
+        }
+    }
+
     void processEnter(Dictionary<string, object> d)
     {
         uint id = (uint)(int)d["id"];
         bool me = id == Global.mInterClient.mMainCharacter.mID;
+        if (!me && DisplayMap.mTarget == null)
+        {
+            mEarlyEntries[id] = d;
+            return;
+        }
         if (me || DisplayMap.mLayerMid == null)
         {
             if (DisplayMap.mLayerMid != null)
@@ -145,6 +165,15 @@ public class GameMsgReceive : MonoBehaviour
         }
         p.CheckMedalLevel(id);
         p.CheckSetStarLevel();
+        if (me)
+        {
+            List<Dictionary<string, object>> early = new List<Dictionary<string, object>>(mEarlyEntries.Values);
+            mEarlyEntries.Clear();
+            foreach (Dictionary<string, object> entry in early)
+            {
+                processEnter(entry);
+            }
+        }
     }
 
     void processLeave(Dictionary<string, object> d)
@@ -154,6 +183,7 @@ public class GameMsgReceive : MonoBehaviour
         {
             p.DestroyTheEnd(true);
         }
+        mEarlyEntries.Remove((uint)(int)d["id"]);
     }
 
     void processMove(Dictionary<string, object> d)
@@ -161,6 +191,7 @@ public class GameMsgReceive : MonoBehaviour
         DisplayObjectPlayer p = Find(d);
         if (p == null)
         {
+            KeepEarly(d, "x", "y", "dir");
             return;
         }
         if ((int)d["action"] == (int)ActionType.RUN)
@@ -210,6 +241,7 @@ public class GameMsgReceive : MonoBehaviour
         DisplayObjectPlayer p = Find(d);
         if (p == null)
         {
+            KeepEarly(d, "hp", "maxhp");
             return;
         }
         if ((int)d["change"] > 0)

@@ -102,18 +102,18 @@ public class MapTests : Fixture
     }
 
     [Theory]
-    [InlineData(402, "DisplayEffectMCOwner", 0)]
-    [InlineData(401, "DisplayEffectOwnerFlyTarget", 7)]
-    [InlineData(4101, "DisplayEffectOwnerFlyTarget", 7)]
-    [InlineData(107, "DisplayEffectFly", 7)]
-    [InlineData(409, "DisplayEffectFireWall", 0)]
-    [InlineData(404, "DisplayEffectHallFire", 0)]
-    [InlineData(403, "DisplayEffectOwnerPosition", 0)]
-    [InlineData(501, "DisplayEffectOwnerTarget", 7)]
-    [InlineData(514, "DisplayEffectWaitFlyPosition", 0)]
-    [InlineData(602, "DisplayEffectLevelUp", 0)]
-    [InlineData(10000, "DisplayEffectLaunchedMount", 0)]
-    public void SkillEffectIsBuiltPlaysOverFramesAndEnds(int skill, string effect, int target)
+    [InlineData(402, "DisplayEffectMCOwner", 0, 15)]
+    [InlineData(401, "DisplayEffectOwnerFlyTarget", 7, 31)]
+    [InlineData(4101, "DisplayEffectOwnerFlyTarget", 7, 31)]
+    [InlineData(107, "DisplayEffectFly", 7, 15)]
+    [InlineData(409, "DisplayEffectFireWall", 0, 431)]
+    [InlineData(404, "DisplayEffectHallFire", 0, 16)]
+    [InlineData(403, "DisplayEffectOwnerPosition", 0, 31)]
+    [InlineData(501, "DisplayEffectOwnerTarget", 7, 30)]
+    [InlineData(514, "DisplayEffectWaitFlyPosition", 0, 32)]
+    [InlineData(602, "DisplayEffectLevelUp", 0, 30)]
+    [InlineData(10000, "DisplayEffectLaunchedMount", 0, 22)]
+    public void SkillEffectIsBuiltPlaysOverFramesAndEnds(int skill, string effect, int target, int expectedFrames)
     {
         DisplayObjectPlayer me = Player(1);
         Enter(7, (int)E_OBJECT_TYPE.MONSTER, "wolf", 14, 10);
@@ -136,10 +136,66 @@ public class MapTests : Fixture
         finally { System.Console.SetError(old); }
         Assert.DoesNotContain("Exception", err.ToString());
         Assert.Empty(DisplayMap.mPlayingEffects);
-        Assert.InRange(frames, 10, 999);
+        Assert.Equal(expectedFrames, frames);
         Assert.Contains(drawn, n => n.StartsWith("e/" + skill + "/"));
         Assert.Empty(me.mEffects);
         Assert.DoesNotContain(Object.FindObjectsOfType<DisplayEffectMapFly>(), m => m.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void FlightArrivesAtItsTargetWithItsLastFrame()
+    {
+        DisplayObjectPlayer wolf = Enter(7, (int)E_OBJECT_TYPE.MONSTER, "wolf", 14, 10);
+        Cast(1, 107, 7, 14, 10);
+        Assert.True(RunUntil(() => DisplayMap.mPlayingEffects.Count > 0));
+        Vector3 last = Vector3.zero;
+        while (DisplayMap.mPlayingEffects.Count > 0)
+        {
+            Engine.RunFrame(0.02f);
+            foreach (DisplayEffectMapFly fly in Object.FindObjectsOfType<DisplayEffectMapFly>())
+                if (fly.gameObject.activeSelf) last = fly.transform.localPosition;
+        }
+        Assert.Equal((At(wolf).x, At(wolf).y), (last.x, last.y));
+    }
+
+    [Fact]
+    public void OthersEnteringBeforeTheLocalPlayerWaitForItsMapWithTheirLaterMovesAndHits()
+    {
+        Send(InterMsgId.ID_CMD_MAP_LEAVE, 1);
+        Assert.True(RunUntil(() => DisplayMap.mTarget == null));
+        StringWriter err = new StringWriter();
+        TextWriter old = System.Console.Error;
+        System.Console.SetError(err);
+        try
+        {
+            Send(InterMsgId.ID_CMD_MAP_ENTER, 7, 501, "rival", 12, 10, 6, 100, 100, 200, 1, 0, 0, 0, 0, "", "", 0, 0, 0);
+            Send(InterMsgId.ID_CMD_MAP_ENTER, 8, 501, "passer", 13, 10, 6, 100, 100, 200, 1, 0, 0, 0, 0, "", "", 0, 0, 0);
+            Send(InterMsgId.ID_CMD_MAP_HP, 7, 80, 100, -20, 1, (int)ServerCode.SERVER_NOTIFY_POWERHIT);
+            Send(InterMsgId.ID_CMD_MAP_HP, 7, 80, 100, 0, 1, (int)ServerCode.SR_MISS);
+            Send(InterMsgId.ID_CMD_MAP_MOVE, 7, (int)ActionType.WALK, 2, 11, 9);
+            Send(InterMsgId.ID_CMD_MAP_LEAVE, 8);
+            RunUntil(() => false, 20);
+            Enter(1, 501, "me again", 10, 10);
+        }
+        finally { System.Console.SetError(old); }
+        Assert.DoesNotContain("Exception", err.ToString());
+        DisplayObjectPlayer rival = Player(7);
+        Assert.Equal((80, 11, 9, 2), (rival.mCurHp, rival.mLogicPositionX, rival.mLogicPositionY, rival.mPlayer.Direction));
+        Assert.Null(Player(8));
+        Assert.Same(Player(1), DisplayMap.mTarget);
+    }
+
+    [Fact]
+    public void MapChangeEndsTheEffectsAndTheFireWallCellsGoBackToThePool()
+    {
+        Cast(1, 409, 0, 12, 10);
+        Assert.True(RunUntil(() => Object.FindObjectsOfType<DisplayEffectMapFly>().Count(m => m.gameObject.activeSelf) == 5));
+        Enter(1, 501, "me on a new map", 30, 30);
+        Assert.Empty(DisplayMap.mPlayingEffects);
+        Assert.DoesNotContain(Object.FindObjectsOfType<DisplayEffectMapFly>(), m => m.gameObject.activeSelf);
+        Cast(1, 409, 0, 32, 30);
+        Assert.True(RunUntil(() => Object.FindObjectsOfType<DisplayEffectMapFly>().Count(m => m.gameObject.activeSelf) == 5));
+        Assert.Equal(5, Object.FindObjectsOfType<DisplayEffectMapFly>().Length);
     }
 
     [Fact]
