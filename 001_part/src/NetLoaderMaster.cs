@@ -37,6 +37,11 @@ public class NetLoaderMaster : MonoBehaviour
 
     IEnumerator Download(string url, int type, string path)
     {
+        // an icon asked for at launch (the wheel's saved slots) waits until a server is chosen
+        while (Global.GetBestIP() == null)
+        {
+            yield return null;
+        }
         WWW www = new WWW("http://" + Global.GetBestIP() + "/" + url);
         yield return www;
         mLoading.Remove(url);

@@ -73,13 +73,13 @@ public class RotaryButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the cooldown: the mask shrinks from full to empty over the given seconds.
+    /// Shows the cooldown: the mask shrinks from full to empty over the given seconds (none for 0).
     /// </summary>
     public void ShowCD(int seconds)
     {
         mCDTime = mCDLeft = seconds;
         CDMask.fillAmount = 1;
-        CDMask.gameObject.SetActive(true);
+        CDMask.gameObject.SetActive(seconds > 0);
     }
 
     void Update()

@@ -14,11 +14,15 @@ public class StartTests : Fixture
     }
 
     [Fact]
-    public void StartPicksTheFirstServerThatAnswers()
+    public void StartPicksTheFirstServerThatAnswersAndTheSavedWheelSlotsGetTheirIconsFromIt()
     {
+        PlayerPrefs.SetString("RotarySet", "401|0|-1|0,0|0|0|0");
         Launch(DeadAddress() + " 1", Web + " 2");
         Assert.True(RunUntil(() => Global.GetBestIP() != null));
         Assert.Equal(Web, Global.GetBestIP());
+        RotaryButton slot = Global.uiMsgReceive.Rotary.ButtonTrans[0];
+        Assert.Equal(401, slot.ButtonID);
+        Assert.True(RunUntil(() => slot.Maskbg.mainTexture != null, 300));
     }
 
     [Fact]
