@@ -79,7 +79,7 @@ namespace InterMsg
 
         /// <summary>
         /// Runs until the socket is closed or replaced; the server closing it raises
-        /// NOTIFY_DISCONNECT.
+        /// NOTIFY_DISCONNECT, Closed() does not.
         /// </summary>
         void ReceiveLoop(object state)
         {
@@ -101,7 +101,12 @@ namespace InterMsg
             catch (SocketException)
             {
             }
-            if (sock == mSock)
+            // Closed() closes the socket and clears mSock under sendMutex: taking it tells a socket that Closed()
+            // (or Connect) ended from one the server closed.
+            sendMutex.WaitOne();
+            bool lost = sock == mSock;
+            sendMutex.ReleaseMutex();
+            if (lost)
             {
                 InterClientEvent.Call_NOTIFY_DISCONNECT("receive");
                 pingTimer.Stop();
