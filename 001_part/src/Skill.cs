@@ -48,6 +48,7 @@ public class Skill : MonoBehaviour
                 {
                     detail.mIsActive = true;
                     detail.mSkillLevel = ((InterSkill)Global.mInterClient.mMainCharacter.mSkills[id]).mLevel;
+                    detail.mCurExp = ((InterSkill)Global.mInterClient.mMainCharacter.mSkills[id]).mExp;
                 }
             }
             detail.mMaxExp = GetTrain(id, detail.mSkillLevel);

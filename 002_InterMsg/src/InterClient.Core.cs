@@ -429,7 +429,7 @@ namespace InterMsg
         }
 
         /// <summary>
-        /// count, then (type id, level) per skill; replaces the main character's skills.
+        /// count, then (type id, level, exp) per skill; replaces the main character's skills.
         /// </summary>
         void netNotifySkillList(ByteArray msg)
         {
@@ -442,6 +442,7 @@ namespace InterMsg
                     InterSkill skill = new InterSkill();
                     skill.mTypeID = msg.readInt();
                     skill.mLevel = msg.readInt();
+                    skill.mExp = msg.readInt();
                     _mMainCharacter.mSkills[skill.mTypeID] = skill;
                 }
             }

@@ -30,7 +30,7 @@ namespace InterPacket
         ID_CMD_SHOW_GIFT_LIST = 16435,
         ID_CMD_WORLDLEVEL_EFFECT = 16437,
         ID_CMD_MAIN_CHARACTER = 16439,
-        ID_CMD_SKILL_LIST = 16441,
+        ID_CMD_SKILL_LIST = 16441, // count, then (type id, level, exp) per skill
         ID_CMD_SUIT_SET_DESP = 16443,
         ID_CMD_MAP_ENTER = 16445, ID_CMD_MAP_LEAVE = 16447, ID_CMD_MAP_MOVE = 16449, ID_CMD_MAP_SKILL = 16451, ID_CMD_MAP_HP = 16453, ID_CMD_MAP_MOUNT = 16455,
 

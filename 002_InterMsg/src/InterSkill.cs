@@ -7,5 +7,6 @@ namespace InterMsg
     {
         public int mTypeID;
         public int mLevel;
+        public int mExp;
     }
 }

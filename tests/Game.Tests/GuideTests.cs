@@ -86,6 +86,9 @@ public class GuideTests : Fixture
     public void SkillRowsShowLevelAndExpOrHowTheSkillIsLearnt()
     {
         SkillTables();
+        Dictionary<object, object> skills = mNet.Client.mMainCharacter.mSkills;
+        mNet.Send(InterMsgId.ID_CMD_SKILL_LIST, 3, 100, 1, 0, 401, 2, 50, 402, 1, 0);
+        Assert.True(RunUntil(() => { lock (skills) return skills.ContainsKey(401) && ((InterSkill)skills[401]).mExp == 50; }));
         Cached("data/s/skill401.jpg");
         Skill panel = Placeholder.Create("skill").GetComponent<Skill>();
         Engine.RunFrame(0.02f);
@@ -93,7 +96,7 @@ public class GuideTests : Fixture
         Assert.Equal(new[] { "1_100", "2_401", "3_402", "4_404", "5_414" }, panel.ItemArr.Select(i => i.name));
         skillItem fire = panel.ItemArr[1];
         Assert.Equal("Lv.2", fire.uLevel.text);
-        Assert.Equal("0/200", fire.uExpNum.text);
+        Assert.Equal(("50/200", 0.25f), (fire.uExpNum.text, fire.Exp.value));
         Assert.True(fire.Exp.gameObject.activeSelf);
         Assert.Equal("[00ff00]Lv.1 已经达到最高级[-]", panel.ItemArr[0].uLevel.text);
         Assert.False(panel.ItemArr[2].Exp.gameObject.activeSelf);
@@ -104,10 +107,6 @@ public class GuideTests : Fixture
         Assert.NotNull(fire.spr.mainTexture);
         Assert.False(fire.mLoading.activeSelf);
         Assert.True(panel.ItemArr[3].mLoading.activeSelf);
-
-        fire.init(new SkillDetail { mSkillID = 401, mSkillName = "小炎球术", mIsActive = true, mSkillType = 1, mSkillLevel = 2, mCurExp = 50, mMaxExp = 200 }, panel.transform);
-        Assert.Equal(0.25f, fire.Exp.value);
-        Assert.Equal("50/200", fire.uExpNum.text);
 
         fire.gameObject.SendMessage("OnClick");
         Assert.Equal("小炎球术", panel.mCurSkillName.text);
