@@ -918,14 +918,31 @@ namespace InterMsg
                     InterClientEvent.Call_OTHER_PLAYER((uint)msg.readInt());
                     break;
                 case InterMsgId.ID_CMD_PLAYER_INFO:
-                    InterGhost ghost = new InterGhost();
-                    ghost.mID = (uint)msg.readInt();
-                    ghost.mName = readString(msg);
-                    ghost.mGhostJob = msg.readInt();
-                    ghost.mGhostGender = msg.readInt();
-                    ghost.mLevel = msg.readInt();
+                    // the inspected player, kept in mMiniGhosts: its worn items (the wing at -62) replace the earlier ones
+                    uint playerId = (uint)msg.readInt();
+                    InterGhost ghost;
                     lock (mMap.mMiniGhosts)
-                        mMap.mMiniGhosts[ghost.mID] = ghost;
+                    {
+                        if (!mMap.mMiniGhosts.TryGetValue(playerId, out ghost))
+                            mMap.mMiniGhosts[playerId] = ghost = new InterGhost();
+                        ghost.mID = playerId;
+                        ghost.mName = readString(msg);
+                        ghost.mGhostJob = msg.readInt();
+                        ghost.mGhostGender = msg.readInt();
+                        ghost.mLevel = msg.readInt();
+                        ghost.mRebornLevel = msg.readInt();
+                        ghost.mInfoMounts = new InterMountDef();
+                        ghost.mInfoMounts.mTypeId = msg.readInt();
+                        ghost.mInfoMounts.mIndexId = msg.readInt();
+                        ghost.mInfoItems.Clear();
+                        for (int count = msg.readInt(); count > 0; count--)
+                        {
+                            InterItem worn = new InterItem();
+                            worn.mPosition = msg.readInt();
+                            worn.mTypeID = msg.readInt();
+                            ghost.mInfoItems[worn.mPosition] = worn;
+                        }
+                    }
                     d["player_id"] = ghost.mID;
                     d["name"] = ghost.mName;
                     InterClientEvent.Call_PLAYER_INFO(d);
