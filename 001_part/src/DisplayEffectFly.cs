@@ -42,6 +42,13 @@ public class DisplayEffectFly : DisplayEffect
     }
     public override void DestroyTheEnd()
     {
+        // Ended before it arrived (the map changed): its pooled object goes back too.
+        if (Effect != null)
+        {
+            Effect.SetActive(false);
+            GameMsgReceive.AttackEffetAddPoor(Effect);
+            Effect = null;
+        }
         mFly.DestroyTheEnd();
         mFly = null;
 

@@ -7,8 +7,8 @@ using UnityEngine;
 /// <summary>
 /// The game side of the server's notices, on the root object "Game" (Global.mGameReceive). The notices come on the
 /// network and timer threads and wait in a queue for Update, which plays them on the map: characters enter (the
-/// local player's entry makes a new map; others that come before it wait for it), leave, move, attack and cast, change hp, die and mount. It also keeps the
-/// pool of attack-effect objects.
+/// local player's entry makes a new map; others that come before it wait for it), leave, move, attack and cast,
+/// change hp, die and mount. It also keeps the pool of attack-effect objects.
 /// </summary>
 public class GameMsgReceive : MonoBehaviour
 {

@@ -186,16 +186,20 @@ public class MapTests : Fixture
     }
 
     [Fact]
-    public void MapChangeEndsTheEffectsAndTheFireWallCellsGoBackToThePool()
+    public void MapChangeEndsTheEffectsAndTheFireWallCellsAndTheFlightGoBackToThePool()
     {
+        Enter(7, (int)E_OBJECT_TYPE.MONSTER, "wolf", 14, 10);
         Cast(1, 409, 0, 12, 10);
         Assert.True(RunUntil(() => Object.FindObjectsOfType<DisplayEffectMapFly>().Count(m => m.gameObject.activeSelf) == 5));
+        Cast(7, 107, 1);
+        Assert.True(RunUntil(() => Object.FindObjectsOfType<DisplayEffectMapFly>().Count(m => m.gameObject.activeSelf) == 6));
+        DisplayEffectMapFly[] used = Object.FindObjectsOfType<DisplayEffectMapFly>();
         Enter(1, 501, "me on a new map", 30, 30);
         Assert.Empty(DisplayMap.mPlayingEffects);
         Assert.DoesNotContain(Object.FindObjectsOfType<DisplayEffectMapFly>(), m => m.gameObject.activeSelf);
         Cast(1, 409, 0, 32, 30);
         Assert.True(RunUntil(() => Object.FindObjectsOfType<DisplayEffectMapFly>().Count(m => m.gameObject.activeSelf) == 5));
-        Assert.Equal(5, Object.FindObjectsOfType<DisplayEffectMapFly>().Length);
+        Assert.Subset(new HashSet<DisplayEffectMapFly>(used), new HashSet<DisplayEffectMapFly>(Object.FindObjectsOfType<DisplayEffectMapFly>()));
     }
 
     [Fact]
