@@ -79,7 +79,7 @@ namespace InterMsg
 
         /// <summary>
         /// Runs until the socket is closed or replaced; the server closing it raises
-        /// NOTIFY_DISCONNECT.
+        /// NOTIFY_DISCONNECT, Closed() does not.
         /// </summary>
         void ReceiveLoop(object state)
         {
@@ -101,7 +101,12 @@ namespace InterMsg
             catch (SocketException)
             {
             }
-            if (sock == mSock)
+            // Closed() closes the socket and clears mSock under sendMutex: taking it tells a socket that Closed()
+            // (or Connect) ended from one the server closed.
+            sendMutex.WaitOne();
+            bool lost = sock == mSock;
+            sendMutex.ReleaseMutex();
+            if (lost)
             {
                 InterClientEvent.Call_NOTIFY_DISCONNECT("receive");
                 pingTimer.Stop();
@@ -424,7 +429,7 @@ namespace InterMsg
         }
 
         /// <summary>
-        /// count, then (type id, level) per skill; replaces the main character's skills.
+        /// count, then (type id, level, exp) per skill; replaces the main character's skills.
         /// </summary>
         void netNotifySkillList(ByteArray msg)
         {
@@ -437,6 +442,7 @@ namespace InterMsg
                     InterSkill skill = new InterSkill();
                     skill.mTypeID = msg.readInt();
                     skill.mLevel = msg.readInt();
+                    skill.mExp = msg.readInt();
                     _mMainCharacter.mSkills[skill.mTypeID] = skill;
                 }
             }
@@ -912,14 +918,31 @@ namespace InterMsg
                     InterClientEvent.Call_OTHER_PLAYER((uint)msg.readInt());
                     break;
                 case InterMsgId.ID_CMD_PLAYER_INFO:
-                    InterGhost ghost = new InterGhost();
-                    ghost.mID = (uint)msg.readInt();
-                    ghost.mName = readString(msg);
-                    ghost.mGhostJob = msg.readInt();
-                    ghost.mGhostGender = msg.readInt();
-                    ghost.mLevel = msg.readInt();
+                    // the inspected player, kept in mMiniGhosts: its worn items (the wing at -62) replace the earlier ones
+                    uint playerId = (uint)msg.readInt();
+                    InterGhost ghost;
                     lock (mMap.mMiniGhosts)
-                        mMap.mMiniGhosts[ghost.mID] = ghost;
+                    {
+                        if (!mMap.mMiniGhosts.TryGetValue(playerId, out ghost))
+                            mMap.mMiniGhosts[playerId] = ghost = new InterGhost();
+                        ghost.mID = playerId;
+                        ghost.mName = readString(msg);
+                        ghost.mGhostJob = msg.readInt();
+                        ghost.mGhostGender = msg.readInt();
+                        ghost.mLevel = msg.readInt();
+                        ghost.mRebornLevel = msg.readInt();
+                        ghost.mInfoMounts = new InterMountDef();
+                        ghost.mInfoMounts.mTypeId = msg.readInt();
+                        ghost.mInfoMounts.mIndexId = msg.readInt();
+                        ghost.mInfoItems.Clear();
+                        for (int count = msg.readInt(); count > 0; count--)
+                        {
+                            InterItem worn = new InterItem();
+                            worn.mPosition = msg.readInt();
+                            worn.mTypeID = msg.readInt();
+                            ghost.mInfoItems[worn.mPosition] = worn;
+                        }
+                    }
                     d["player_id"] = ghost.mID;
                     d["name"] = ghost.mName;
                     InterClientEvent.Call_PLAYER_INFO(d);
