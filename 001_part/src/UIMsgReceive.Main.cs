@@ -763,6 +763,14 @@ public partial class UIMsgReceive : MonoBehaviour
         GuildTipsFlag = false;
     }
 
+    // the panels the guides open, by bundle
+    static readonly Dictionary<int, string> sGuideBundles = new Dictionary<int, string>
+    {
+        { (int)eMsg.eMsg_UI_Event_0, "equippanel" }, { (int)eMsg.eMsg_UI_Event_1, "everydaypanel" }, { (int)eMsg.eMsg_UI_Event_3, "fulipanel" },
+        { (int)eMsg.eMsg_UI_Event_5, "skillpanel" }, { (int)eMsg.eMsg_UI_Event_6, "guildpanel" }, { (int)eMsg.eMsg_UI_Event_22, "portableshop" },
+        { (int)eMsg.eMsg_UI_ShowAndHide_smelter, "smelter" }, { (int)UIMessageDef.UI_OPEN_RIGHTAWARDWINDOW, "rightawardwindow" },
+    };
+
     // the panels loaded by loadGUIDEPANEL, closed by the close button a guide points at
     List<GameObject> mGuidePanels = new List<GameObject>();
 
@@ -825,29 +833,13 @@ public partial class UIMsgReceive : MonoBehaviour
     /// </summary>
     bool uiTouiGuide(Msgparam msg)
     {
+        if (sGuideBundles.ContainsKey(msg.msgType))
+        {
+            loadAssetBundle(sGuideBundles[msg.msgType], loadGUIDEPANEL, msg);
+            return true;
+        }
         switch (msg.msgType)
         {
-            case (int)eMsg.eMsg_UI_Event_0:
-                loadAssetBundle("equippanel", loadGUIDEPANEL, msg);
-                return true;
-            case (int)eMsg.eMsg_UI_Event_1:
-                loadAssetBundle("everydaypanel", loadGUIDEPANEL, msg);
-                return true;
-            case (int)eMsg.eMsg_UI_Event_3:
-                loadAssetBundle("fulipanel", loadGUIDEPANEL, msg);
-                return true;
-            case (int)eMsg.eMsg_UI_Event_5:
-                loadAssetBundle("skillpanel", loadGUIDEPANEL, msg);
-                return true;
-            case (int)eMsg.eMsg_UI_Event_6:
-                loadAssetBundle("guildpanel", loadGUIDEPANEL, msg);
-                return true;
-            case (int)eMsg.eMsg_UI_Event_22:
-                loadAssetBundle("portableshop", loadGUIDEPANEL, msg);
-                return true;
-            case (int)eMsg.eMsg_UI_ShowAndHide_smelter:
-                loadAssetBundle("smelter", loadGUIDEPANEL, msg);
-                return true;
             case (int)eMsg.eMsg_PlayerSkill_ShowAndHide_ShortcutBar:
                 mShortcutBar.ShowPanel(msg.msgDirection);
                 return true;
@@ -876,9 +868,6 @@ public partial class UIMsgReceive : MonoBehaviour
             case 4869:
                 Destroy(changItemTipsPanel);
                 changItemTipsPanel = null;
-                return true;
-            case (int)UIMessageDef.UI_OPEN_RIGHTAWARDWINDOW:
-                loadAssetBundle("rightawardwindow", loadGUIDEPANEL, msg);
                 return true;
         }
         return false;
