@@ -207,11 +207,11 @@ public class MapTests : Fixture
     {
         UIRecorder ui = Global.mUIReceive.AddComponent<UIRecorder>();
         for (int i = 0; i < SkillParam.data.GetLength(0); i++)
-            if (SkillParam.data[i, 0] == 412) SkillParam.data[i, 2] = 1;
+            if (SkillParam.data[i, 0] == 412) SkillParam.data[i, 2] = 3;
         DisplayObjectPlayer me = Player(1);
         Cast(1, 412, 0);
         Assert.True(RunUntil(() => ui.Got.Count > 0));
-        Assert.Equal((3332, 412, 1), (ui.Got[0].msgType, (int)ui.Got[0].param, ui.Got[0].msgDirection));
+        Assert.Equal((3332, 412, 3), (ui.Got[0].msgType, (int)ui.Got[0].param, ui.Got[0].msgDirection));
         Assert.True(me.mMofadunbegin);
         Assert.True(me.MoFaDunEffect.activeSelf);
         Assert.True(CDTimeManager.CDList.ContainsKey(412));
