@@ -880,10 +880,12 @@ public class GuildTips : MonoBehaviour
         TipsFontBG.transform.position = Kuang.gameObject.transform.position = new Vector3();
 
         Global.OpenCloseSound();
-        // The frame over the close button: the tap closes the panels as that button would.
+        // The frame over the close button: the tap sends that button's close message.
         if (Temp == _UIMsgReceive._GamePanelOut.transform)
         {
-            _UIMsgReceive.GuidePanelOut();
+            InterSource.Msgparam close = new InterSource.Msgparam();
+            close.msgType = UiMsgType.UIMSG_1_WINDOW_CLOSE;
+            _UIMsgReceive.uiToui(close);
         }
         InterSource.Msgparam msgParam = new InterSource.Msgparam();
         switch (mType)

@@ -376,6 +376,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 break;
             case UiMsgType.UIMSG_1_WINDOW_CLOSE:
             case 15873:
+                GuidePanelOut();
                 PanelOut(true);
                 break;
             case 8192:
@@ -771,7 +772,7 @@ public partial class UIMsgReceive : MonoBehaviour
         { (int)eMsg.eMsg_UI_ShowAndHide_smelter, "smelter" }, { (int)UIMessageDef.UI_OPEN_RIGHTAWARDWINDOW, "rightawardwindow" },
     };
 
-    // the panels loaded by loadGUIDEPANEL, closed by the close button a guide points at
+    // the panels loaded by loadGUIDEPANEL, closed by the close message
     List<GameObject> mGuidePanels = new List<GameObject>();
 
     /// <summary>
@@ -816,16 +817,15 @@ public partial class UIMsgReceive : MonoBehaviour
     }
 
     /// <summary>
-    /// The close button (_GamePanelOut) a guide points at: closes the panels loadGUIDEPANEL opened.
+    /// Closes the panels loadGUIDEPANEL opened; the close message's part, beside PanelOut.
     /// </summary>
-    public void GuidePanelOut()
+    void GuidePanelOut()
     {
         foreach (GameObject panel in mGuidePanels)
         {
             Destroy(panel);
         }
         mGuidePanels.Clear();
-        Resources.UnloadUnusedAssets();
     }
 
     /// <summary>
