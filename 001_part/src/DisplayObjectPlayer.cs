@@ -7,13 +7,10 @@ using InterSource;
 public class DisplayObjectPlayer : DisplayPixesObject
 {
     /// <summary>
-    /// The skill this player casts by default.
+    /// The skill this player casts by default; its callers set DisplayMap.mOneSkill, the one the map reads.
     /// </summary>
-    public int mDefaultSkill;
-
     public void SetDefaultSkill(int skillId)
     {
-        mDefaultSkill = skillId;
     }
 
     public const int STATE_IDLE = 0;

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using InterMsg;
@@ -117,15 +116,9 @@ public class Global
     }
 
     /// <summary>
-    /// The names of the functions the server has opened to the player.
+    /// A function the server has opened to the player; nothing in this part reads the list.
     /// </summary>
-    public static List<string> mFunctionOpen = new List<string>();
-
     public static void AddFunctionOpen(string name)
     {
-        if (!mFunctionOpen.Contains(name))
-        {
-            mFunctionOpen.Add(name);
-        }
     }
 }

@@ -8,12 +8,10 @@ public class OtherPlayer : MonoBehaviour
 {
     public GameObject ConfirmPanel;
     public UILabel mConfirmLabel;
-    public uint mTargetId;
     public List<string> mTransactionList = new List<string>();
 
     public void loadMsg(uint id)
     {
-        mTargetId = id;
         gameObject.SetActive(true);
     }
 

@@ -10,14 +10,10 @@ public class Recieve : MonoBehaviour
     private Queue<AssetInfo> mJobs = new Queue<AssetInfo>();
 
     /// <summary>
-    /// Set once the player has entered the game.
+    /// The player has entered the game; no job waits for it in this part.
     /// </summary>
-    [System.NonSerialized]
-    public bool mInGame;
-
     public void OnEnterGame()
     {
-        mInGame = true;
     }
 
     void AddAssetJobs(AssetInfo job)

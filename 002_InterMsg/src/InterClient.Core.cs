@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Net.Sockets;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Timers;
@@ -479,7 +479,7 @@ namespace InterMsg
         }
         #endregion
 
-        // The pieces of the item tooltips: NGUI colour-tagged text, lines joined by "&lt;br&gt;", each piece "" when there is nothing to show.
+        // The pieces of the item tooltips: NGUI colour-tagged text, lines joined by "<br>", each piece "" when there is nothing to show.
         static Dictionary<string, string> mSpanColor = new Dictionary<string, string>()
         {
             { "i_name", "e6c89b" }, { "i_value_base", "ffffff" }, { "i_value_add", "00b1ff" },
@@ -840,7 +840,6 @@ namespace InterMsg
         void DispatchUI(int cmd, ByteArray msg)
         {
             Dictionary<object, object> d = new Dictionary<object, object>();
-            Dictionary<string, object> s = new Dictionary<string, object>();
             switch ((InterMsgId)cmd)
             {
                 case InterMsgId.ID_CMD_NPC_TALK_WINDOW:
@@ -879,11 +878,7 @@ namespace InterMsg
                     InterClientEvent.Call_NAME_ADD((uint)msg.readInt());
                     break;
                 case InterMsgId.ID_CMD_NEW_FUNCTION:
-                    s["flag"] = msg.readInt();
-                    s["Icon"] = readString(msg);
-                    s["msg"] = readString(msg);
-                    s["msgDetail"] = readString(msg);
-                    InterClientEvent.Call_NEW_FUNCTION(s);
+                    InterClientEvent.Call_NEW_FUNCTION(ReadFields(msg, "flag", "$Icon", "$msg", "$msgDetail"));
                     break;
                 case InterMsgId.ID_CMD_SEVENDAY_WINDOW:
                     InterClientEvent.Call_SEVENDAY_WINDOW(msg.readInt());
@@ -892,11 +887,7 @@ namespace InterMsg
                     InterClientEvent.Call_OPEN_GUI_PANEL(msg.readInt());
                     break;
                 case InterMsgId.ID_CMD_ACTIVITY_LEVEL:
-                    s["allpoint"] = msg.readInt();
-                    s["addtype"] = readString(msg);
-                    s["addpoint"] = msg.readInt();
-                    s["addCnt"] = msg.readInt();
-                    InterClientEvent.Call_ACTIVITY_LEVEL(s);
+                    InterClientEvent.Call_ACTIVITY_LEVEL(ReadFields(msg, "allpoint", "$addtype", "addpoint", "addCnt"));
                     break;
                 case InterMsgId.ID_CMD_MAIN_POWER:
                     d["oldAllce"] = _mMainCharacter.mAllce;
@@ -958,9 +949,8 @@ namespace InterMsg
                     InterClientEvent.Call_CHINA_LIMIT(mChinaLimitTime = msg.readInt());
                     break;
                 case InterMsgId.ID_CMD_VIP_INFO:
-                    s["vip"] = _mMainCharacter.mVip = msg.readInt();
-                    s["timelimit"] = msg.readInt();
-                    InterClientEvent.Call_VIP_INFO(s);
+                    _mMainCharacter.mVip = msg.readInt();
+                    InterClientEvent.Call_VIP_INFO(ReadFields(msg, "timelimit"));
                     break;
                 case InterMsgId.ID_CMD_SLOT_ADD:
                     InterClientEvent.Call_SLOT_ADD(null);

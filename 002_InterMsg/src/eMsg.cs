@@ -30,7 +30,7 @@ namespace InterMsg
         eMsg_Net_TRADE_INFO = 0x250B,
         eMsg_Net_MAP_ENTER = 0x250C, eMsg_Net_MAP_LEAVE = 0x250D, eMsg_Net_MAP_MOVE = 0x250E, eMsg_Net_MAP_SKILL = 0x250F, eMsg_Net_MAP_HP = 0x2510, eMsg_Net_MAP_MOUNT = 0x2511,
 
-        // the UI's notices (InterClient.UI.cs)
+        // the UI's notices (InterClient.Core.cs, DispatchUI)
         eMsg_Net_NPC_TALK_WINDOW = 0x2540, eMsg_Net_NPC_TALK, eMsg_Net_PLAYER_TALK, eMsg_Net_TASK, eMsg_Net_NAME_ADD, eMsg_Net_NEW_FUNCTION,
         eMsg_Net_SEVENDAY_WINDOW, eMsg_Net_OPEN_GUI_PANEL, eMsg_Net_ACTIVITY_LEVEL, eMsg_Net_MAIN_POWER, eMsg_Net_SUIT_SKILL, eMsg_Net_ADD_ROTARY,
         eMsg_Net_OTHER_PLAYER, eMsg_Net_PLAYER_INFO, eMsg_Net_TRADE_INVITE, eMsg_Net_CHINA_LIMIT, eMsg_Net_VIP_INFO, eMsg_Net_SLOT_ADD,

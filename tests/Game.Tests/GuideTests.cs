@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using GameServerStub;
 using InterMsg;
@@ -29,24 +30,9 @@ public class GuideTests : Fixture
 
     readonly UiLog mLog;
 
-    /// <summary>Records what reaches the UI root by message: the alerts and the messages between panels.</summary>
-    class UiLog : MonoBehaviour
-    {
-        public List<string> Alerts = new List<string>();
-        public List<InterSource.Msgparam> Messages = new List<InterSource.Msgparam>();
-
-        void Alert(string text) { Alerts.Add(text); }
-
-        void uiToui(object msg) { Messages.Add((InterSource.Msgparam)msg); }
-
-        public bool Got(int type, object param) { return Messages.Exists(m => m.msgType == type && Equals(m.param, param)); }
-    }
-
-    static readonly byte[] Png = System.Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
-
     static void Cached(string url)
     {
-        Global.WriteBytes(Global.APP_Path + "/cache/" + url, Png);
+        Global.WriteBytes(Global.APP_Path + "/cache/" + url, File.ReadAllBytes(Path.Combine(Repo, "001_part/www/data/i/10001.png")));
     }
 
     public override void Dispose()

@@ -11,34 +11,15 @@ using Xunit;
 /// <summary>The map's jobs, from the server stand-in's messages to a client the start connected; the local player is 1.</summary>
 public class MapTests : Fixture
 {
-    class UIRecorder : MonoBehaviour
-    {
-        public readonly List<Msgparam> Got = new List<Msgparam>();
-        void uiToui(object msg) { Got.Add((Msgparam)msg); }
-    }
-
-    readonly TcpGameServer mGame = new TcpGameServer();
-
     public MapTests()
     {
         DisplayMap.mUsePlayerLast = false;
         SkillParam.data = null;
         SkillParam.SkillRelations.Clear();
-        StartGame(mGame);
+        StartGame();
         Assert.True(RunUntil(() => SkillParam.data != null && SkillParam.SkillRelations.ContainsKey(4101)));
         Send(InterMsgId.ID_CMD_MAIN_CHARACTER, 1, "me", 1, 200, 30, 0, 500, 500, 100, 100, 0, 0, 0, 0, 0);
         Enter(1, 501, "me", 10, 10);
-    }
-
-    public override void Dispose()
-    {
-        base.Dispose();
-        mGame.Stop();
-    }
-
-    void Send(InterMsgId cmd, params object[] fields)
-    {
-        mGame.Send((int)cmd, fields);
     }
 
     DisplayObjectPlayer Enter(int id, int type, string name, int x, int y, int hp = 100, int gender = 200, int cloth = 1, int weapon = 0,
@@ -121,10 +102,7 @@ public class MapTests : Fixture
         Assert.True(RunUntil(() => DisplayMap.mPlayingEffects.Exists(e => e.GetType().Name == effect)));
         HashSet<string> drawn = new HashSet<string>();
         int frames = 0;
-        StringWriter err = new StringWriter();
-        TextWriter old = System.Console.Error;
-        System.Console.SetError(err);
-        try
+        Assert.DoesNotContain("Exception", Errors(() =>
         {
             while (DisplayMap.mPlayingEffects.Count > 0 && frames++ < 1000)
             {
@@ -132,9 +110,7 @@ public class MapTests : Fixture
                 foreach (tk2dSprite s in Object.FindObjectsOfType<tk2dSprite>())
                     if (s.Collection != null && s.Collection.name.StartsWith("e/")) drawn.Add(s.Collection.name);
             }
-        }
-        finally { System.Console.SetError(old); }
-        Assert.DoesNotContain("Exception", err.ToString());
+        }));
         Assert.Empty(DisplayMap.mPlayingEffects);
         Assert.Equal(expectedFrames, frames);
         Assert.Contains(drawn, n => n.StartsWith("e/" + skill + "/"));
@@ -163,10 +139,7 @@ public class MapTests : Fixture
     {
         Send(InterMsgId.ID_CMD_MAP_LEAVE, 1);
         Assert.True(RunUntil(() => DisplayMap.mTarget == null));
-        StringWriter err = new StringWriter();
-        TextWriter old = System.Console.Error;
-        System.Console.SetError(err);
-        try
+        Assert.DoesNotContain("Exception", Errors(() =>
         {
             Send(InterMsgId.ID_CMD_MAP_ENTER, 7, 501, "rival", 12, 10, 6, 100, 100, 200, 1, 0, 0, 0, 0, "", "", 0, 0, 0);
             Send(InterMsgId.ID_CMD_MAP_ENTER, 8, 501, "passer", 13, 10, 6, 100, 100, 200, 1, 0, 0, 0, 0, "", "", 0, 0, 0);
@@ -176,9 +149,7 @@ public class MapTests : Fixture
             Send(InterMsgId.ID_CMD_MAP_LEAVE, 8);
             RunUntil(() => false, 20);
             Enter(1, 501, "me again", 10, 10);
-        }
-        finally { System.Console.SetError(old); }
-        Assert.DoesNotContain("Exception", err.ToString());
+        }));
         DisplayObjectPlayer rival = Player(7);
         Assert.Equal((80, 11, 9, 2), (rival.mCurHp, rival.mLogicPositionX, rival.mLogicPositionY, rival.mPlayer.Direction));
         Assert.Null(Player(8));
@@ -205,13 +176,13 @@ public class MapTests : Fixture
     [Fact]
     public void OwnCastStartsTheCooldownWhichReachesTheUIAndEndsClearingTheShield()
     {
-        UIRecorder ui = Global.mUIReceive.AddComponent<UIRecorder>();
+        UiLog ui = Global.mUIReceive.AddComponent<UiLog>();
         for (int i = 0; i < SkillParam.data.GetLength(0); i++)
             if (SkillParam.data[i, 0] == 412) SkillParam.data[i, 2] = 3;
         DisplayObjectPlayer me = Player(1);
         Cast(1, 412, 0);
-        Assert.True(RunUntil(() => ui.Got.Count > 0));
-        Assert.Equal((3332, 412, 3), (ui.Got[0].msgType, (int)ui.Got[0].param, ui.Got[0].msgDirection));
+        Assert.True(RunUntil(() => ui.Messages.Count > 0));
+        Assert.Equal((3332, 412, 3), (ui.Messages[0].msgType, (int)ui.Messages[0].param, ui.Messages[0].msgDirection));
         Assert.True(me.mMofadunbegin);
         Assert.True(me.MoFaDunEffect.activeSelf);
         Assert.True(CDTimeManager.CDList.ContainsKey(412));
@@ -264,8 +235,8 @@ public class MapTests : Fixture
     {
         DisplayObjectPlayer me = Player(1);
         Send(InterMsgId.ID_CMD_MAP_MOUNT, 1, 5, 2, 0);
-        Assert.True(RunUntil(() => mGame.WaitFor(16375, 1, 0).Count > 0));
-        Assert.Equal(TcpGameServer.Encode(1, 2, 5), mGame.WaitFor(16375)[0].Body);
+        Assert.True(RunUntil(() => Server.WaitFor(16375, 1, 0).Count > 0));
+        Assert.Equal(TcpGameServer.Encode(1, 2, 5), Server.WaitFor(16375)[0].Body);
         Assert.True(me.IsOnMount());
         Assert.Contains(DisplayMap.mPlayingEffects, e => e is DisplayEffectLaunchedMount);
         Assert.True(RunUntil(() => DisplayMap.mPlayingEffects.Count == 0));
@@ -273,7 +244,7 @@ public class MapTests : Fixture
         Assert.True(RunUntil(() => me.mSetectMount));
 
         Cast(1, 402, 0);
-        Assert.True(RunUntil(() => mGame.WaitFor(16375, 1, 0).Exists(f => f.Body.SequenceEqual(TcpGameServer.Encode(2, 2, 5)))));
+        Assert.True(RunUntil(() => Server.WaitFor(16375, 1, 0).Exists(f => f.Body.SequenceEqual(TcpGameServer.Encode(2, 2, 5)))));
         Assert.True(RunUntil(() => me.mPlayer.Action == DisplayGameObject.actionid_magic));
         Assert.Contains(DisplayMap.mPlayingEffects, e => e is DisplayEffectLaunchedMount);
         Assert.False(me.Mount_sprite.gameObject.activeSelf);

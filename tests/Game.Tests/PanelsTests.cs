@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using GameServerStub;
 using InterMsg;
 using InterPacket;
 using InterSource;
@@ -13,28 +12,14 @@ using Xunit;
 /// windows send; the requests are read off the server stand-in.</summary>
 public class PanelsTests : Fixture
 {
-    class AlertLog : MonoBehaviour
-    {
-        public readonly System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
-        void Alert(string text) { Texts.Add(text); }
-    }
-
-    readonly TcpGameServer Server = new TcpGameServer();
     readonly InterCharacter Me;
-    readonly AlertLog Alerts;
+    readonly UiLog Log;
 
     public PanelsTests()
     {
-        StartGame(Server);
-        Alerts = Global.mUIReceive.AddComponent<AlertLog>();
+        StartGame();
+        Log = Global.mUIReceive.AddComponent<UiLog>();
         Me = Global.mInterClient.mMainCharacter;
-    }
-
-    public override void Dispose()
-    {
-        Global.mInterClient.Closed();
-        Server.Stop();
-        base.Dispose();
     }
 
     /// <summary>A panel from its asset bundle, loaded by AF_Recieve and put under the UI root's Windows.</summary>
@@ -44,25 +29,6 @@ public class PanelsTests : Fixture
         Global.uiMsgReceive.loadAssetBundle(bundle, (prefab, p) => panel = Global.uiMsgReceive.ShowTip(prefab).GetComponent<T>(), null);
         Assert.True(RunUntil(() => panel != null));
         return panel;
-    }
-
-    /// <summary>An item definition as the server sends it; waits until the client has it.</summary>
-    void Def(int id, string name, int quality = 1, int power = 0, int dc = 0, int dcMax = 0, int hp = 0, int doAction = 0)
-    {
-        Server.Send((int)InterMsgId.ID_CMD_ITEM_DESP, id, name, quality, 5000, power, 0, 0, 0, 0, dc, dcMax, 0, 0, 0, 0, 0, 0, hp, 0, 0, id, 0, doAction, 0, 0, 0, 0, "");
-        Assert.True(RunUntil(() => { lock (Global.mInterClient.mItemDesp2) return Global.mInterClient.mItemDesp2.ContainsKey(id); }));
-    }
-
-    int Count(InterMsgId cmd, params object[] fields)
-    {
-        byte[] body = TcpGameServer.Encode(fields);
-        lock (Server) return Server.Received.Count(f => f.Cmd == (int)cmd && f.Body.SequenceEqual(body));
-    }
-
-    /// <summary>Runs frames (up to 12 s of game time) until the request has come.</summary>
-    bool Sent(InterMsgId cmd, params object[] fields)
-    {
-        return RunUntil(() => Count(cmd, fields) > 0, 600);
     }
 
     static void Click(Component c) { c.gameObject.SendMessage("OnClick"); }
@@ -165,7 +131,7 @@ public class PanelsTests : Fixture
 
         Me.mRebornLevel = 1;
         smelter.ShowZBFMPanel();
-        Assert.Equal("角色二转之后才可开启【装备附魔】！", Alerts.Texts.Last());
+        Assert.Equal("角色二转之后才可开启【装备附魔】！", Log.Alerts.Last());
         Assert.Equal(Smelter.BOLI, smelter.PanelState);
         Me.mRebornLevel = 2;
         smelter.ShowZBFMPanel();
@@ -345,12 +311,12 @@ public class PanelsTests : Fixture
         window.Reborn();
         Assert.False(window.helpPenal.activeSelf);
 
-        Server.Send((int)InterMsgId.ID_CMD_MAIN_CHARACTER, 1, "me", 100, 200, 80, 1, 500, 500, 100, 100, 0, 0, 0, 0, 0);
+        Send(InterMsgId.ID_CMD_MAIN_CHARACTER, 1, "me", 100, 200, 80, 1, 500, 500, 100, 100, 0, 0, 0, 0, 0);
         foreach (int[] at in new[] { new[] { 1, 501, 10 }, new[] { 7, 2, 16 }, new[] { 8, 2, 15 } })
-            Server.Send((int)InterMsgId.ID_CMD_MAP_ENTER, at[0], at[1], "npc", at[2], 10, 4, 100, 100, 200, 1, 0, 0, 0, 0, "", "", 0, 0, 0);
+            Send(InterMsgId.ID_CMD_MAP_ENTER, at[0], at[1], "npc", at[2], 10, 4, 100, 100, 200, 1, 0, 0, 0, 0, "", "", 0, 0, 0);
         Assert.True(RunUntil(() => DisplayMap.mLayerMid != null && DisplayMap.mLayerMid.find_object(8) != null && DisplayMap.mTarget != null));
         window.Reborn();
-        Assert.Equal("距离太远了！", Alerts.Texts.Last());
+        Assert.Equal("距离太远了！", Log.Alerts.Last());
         npc.mCurNpcID = 8;
         window.Reborn();
         Assert.True(Sent(InterMsgId.ID_CMD_NPC_TALK, 8, "reborn"));
