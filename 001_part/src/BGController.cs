@@ -18,11 +18,12 @@ public class BGController : MonoBehaviour
     public float innerBGTopY;
     public int innerBGWidth;
     public int innerBGHeight;
-    public int mInnerBGType;
 
+    /// <summary>
+    /// The inner frame's type; the frame is laid out from the fields alone.
+    /// </summary>
     public void SetInnerBG(int type)
     {
-        mInnerBGType = type;
     }
 
     /// <summary>

@@ -27,7 +27,6 @@ public class JYLPanel : MonoBehaviour
     public static JYLPanelParam MakeJYLPanelParam(Dictionary<object, object> args, string text)
     {
         JYLPanelParam p = new JYLPanelParam();
-        p.mArgs = args;
         p.mText = text;
         return p;
     }

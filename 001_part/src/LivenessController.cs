@@ -10,11 +10,8 @@ public class LivenessController : MonoBehaviour
     public UILabel[] mRewardLabels;
     public UILabel[] mButtonLabels;
     public UILabel[] mHdLabels;
-    public string mRewardData = "";
-
     public void SetRewardData(string msg)
     {
-        mRewardData = msg;
         PanelText.Show(mRewardLabels, msg);
     }
 
@@ -34,10 +31,9 @@ public class LivenessController : MonoBehaviour
     }
 
     /// <summary>
-    /// A reward icon has arrived: the rewards are shown again.
+    /// A reward icon has arrived; the rewards show as text, which stays as it is.
     /// </summary>
     public void UpdataReward()
     {
-        PanelText.Show(mRewardLabels, mRewardData);
     }
 }

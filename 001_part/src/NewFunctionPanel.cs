@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
@@ -10,14 +9,12 @@ public class NewFunctionPanel : MonoBehaviour
 {
     public UILabel mNameLabel;
     public UILabel mTextLabel;
-    public List<string> mNotices = new List<string>();
 
     public void AddNotice(string xml)
     {
         XmlDocument doc = new XmlDocument();
         doc.LoadXml(xml);
-        mNotices.Add(xml);
-        mNameLabel.text = doc.SelectSingleNode("//name").InnerText;
-        mTextLabel.text = doc.SelectSingleNode("//lable").Attributes["text"].Value;
+        mNameLabel.text = Global.SelectNodeFromXmlDocument(doc, "name").InnerText;
+        mTextLabel.text = Global.SelectNodeFromXmlDocument(doc, "lable").Attributes["text"].Value;
     }
 }

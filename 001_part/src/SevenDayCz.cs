@@ -8,12 +8,10 @@ public class SevenDayCz : MonoBehaviour
 {
     public UILabel[] mLabels;
     public UILabel[] mButtonLabels;
-    public int mWindowId;
     public List<GameObject> mObjList = new List<GameObject>();
 
     public void Gift(string msg, int windowId)
     {
-        mWindowId = windowId;
         SevenDayObj.ShowRows<CZLB>(mLabels, mObjList, msg);
     }
 

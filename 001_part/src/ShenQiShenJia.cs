@@ -8,11 +8,11 @@ public class ShenQiShenJia : MonoBehaviour
     public UILabel[] mTopLabels;
     public UILabel[] mLeftLabels;
     public UILabel[] mRightLabels;
-    public string[] mTexNames = new string[0];
-
+    /// <summary>
+    /// The names of its pictures, '?'-separated; the panel's pictures are its own.
+    /// </summary>
     public void LoadAllTex(string msg)
     {
-        mTexNames = msg.Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
     }
 
     public void Topinit(string msg)

@@ -5,13 +5,14 @@ using UnityEngine;
 /// </summary>
 public class TreasureItem : MonoBehaviour
 {
-    public string mVersion = "";
     public UILabel[] mLabels;
     public UITexture mIcon;
 
+    /// <summary>
+    /// The list's version ("version?..."); nothing here depends on it.
+    /// </summary>
     public void GetVersion(string msg)
     {
-        mVersion = msg.Split('?')[0];
     }
 
     public void GetNetData(string msg)

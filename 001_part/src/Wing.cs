@@ -7,11 +7,9 @@ public class Wing : MonoBehaviour
 {
     public UILabel[] mLabels;
     public UITexture mIcon;
-    public int mTalkId;
 
     public void RefreshData(int talkid, string msg)
     {
-        mTalkId = talkid;
         PanelText.Show(mLabels, msg);
     }
 

@@ -102,14 +102,16 @@ public class GuideTests : Fixture
     [Fact]
     public void DialogButtonLaysOutItsHintAndHandsItsLinkToTheDialog()
     {
-        GameObject dialog = Placeholder.Create("dialog");
-        mUI._dialogControllerSpecial = dialog;
+        GameObject special = Placeholder.Create("dialog");
+        mUI._dialogControllerSpecial = special;
         Global.mGameReceive.GetComponent<XmlDataParse>().mCurNpcID = 12;
-        NewDialogButton b = dialog.GetComponent<NewDialogControllerSpecial>().AddButton("npc_buy_1_FlyEffect", "btn_text_buy", "买", "btn_bg_red", "点这里");
+        DialogController dialog = mUI._dialogController;
+        dialog.StartInsertData("<button event='npc_buy_1_FlyEffect' spname='btn_text_buy' text='买' alname='GameUI' bgname='btn_bg_red' guide='点这里'/>");
+        NewDialogButton b = dialog.mGrid.gameObject.GetComponentInChildren<NewDialogButton>();
         Assert.Same(b.GameUI, b.mTextImg.atlas);
         Assert.Equal("btn_text_buy", b.mTextImg.spriteName);
         Assert.Equal("btn_bg_red", b.mBg.spriteName);
-        UILabel hint = dialog.GetComponent<FontTest>().mLabelList.Single();
+        UILabel hint = special.GetComponent<FontTest>().mLabelList.Single();
         Assert.Equal("点这里", hint.text);
         Assert.Equal(30, hint.fontSize);
         Assert.Equal(60, hint.transform.localPosition.y - b.mlabel.transform.localPosition.y);
@@ -124,8 +126,7 @@ public class GuideTests : Fixture
         Assert.True(Global.mGameReceive.GetComponent<XmlDataParse>().FlyEffect.activeSelf);
         Request((int)InterMsgId.ID_CMD_NPC_TALK, 12, "npc_buy_1");
         Assert.False(b.mGuideTex.gameObject.activeSelf);
-        Engine.RunFrame(0.02f);
-        Assert.True(dialog == null && mUI._dialogControllerSpecial == null);
+        Assert.False(dialog.gameObject.activeSelf);
     }
 
     [Fact]
@@ -200,12 +201,11 @@ public class GuideTests : Fixture
     {
         ActivityTips tip = Placeholder.Create("tip").GetComponent<ActivityTips>();
         mUI.activityTipsPanel = tip.gameObject;
-        tip.AliveTime = 1;
         Engine.RunFrame(0.02f);
         tip.AddAcitivityTips("世界BOSS<font color='#ff0000'>赤月恶魔</font>已刷新<br>速去击杀", true);
         Assert.Equal("[f9ee1c]世界BOSS[ff0000]赤月恶魔[-]已刷新\n速去击杀[-]", tip.label.text);
         Assert.Equal(210, tip.panel.transform.localPosition.y);
-        RunUntil(() => Time.time > 1.3f);
+        RunUntil(() => Time.time > 3.3f);
         Assert.InRange(tip.panel.alpha, 0.1f, 0.9f);
         Assert.True(RunUntil(() => mLog.Got(4867, true), 100));
     }

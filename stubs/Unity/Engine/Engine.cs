@@ -204,7 +204,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
@@ -214,12 +213,11 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
-            realtimeSinceStartup += dt;
         }
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0;
+            deltaTime = unscaledDeltaTime = time = 0;
             timeScale = 1f;
         }
     }

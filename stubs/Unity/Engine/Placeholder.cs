@@ -115,7 +115,7 @@ namespace UnityEngine
                     Component a = p.gameObject.GetComponentNoPlaceholder(t);
                     if (a != null) return a;
                 }
-            if (PastLimit(t) || (t != typeof(GameObject) && t != typeof(Transform) && !CanAdd(t))) return null;
+            if (PastLimit(t) || !OnObject(t)) return null;
             GameObject go;
             if (Array.IndexOf(layout, "prefab") > 0) go = Prefab(name);
             else
@@ -127,6 +127,9 @@ namespace UnityEngine
             if (Array.IndexOf(layout, "hidden") > 0) go.SetActive(false);
             return On(go, t);
         }
+
+        /// <summary>Whether the placeholder for that type is an object: the object, its transform or a component added to it.</summary>
+        static bool OnObject(Type t) { return t == typeof(GameObject) || t == typeof(Transform) || CanAdd(t); }
 
         static Object On(GameObject go, Type t)
         {
@@ -165,7 +168,7 @@ namespace UnityEngine
         /// <summary>A placeholder for a field of that type: a child object, a component on one, or a blank asset.</summary>
         public static Object Make(Type t, GameObject owner, string name)
         {
-            if (t == typeof(GameObject) || t == typeof(Transform) || CanAdd(t)) return On(Child(owner, name), t);
+            if (OnObject(t)) return On(Child(owner, name), t);
             if (typeof(Component).IsAssignableFrom(t)) return null;
             if (t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
                 return null;

@@ -52,18 +52,16 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         public Texture mainTexture;
         public int renderQueue = 2000;
         readonly Dictionary<string, Color> mColors = new Dictionary<string, Color>();
 
         public Material() { }
 
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
 
         public Material(Material source)
         {
-            shader = source.shader;
             mainTexture = source.mainTexture;
             renderQueue = source.renderQueue;
         }
@@ -101,16 +99,14 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Sound is a device: calls are recorded, nothing is played.</summary>
+    /// <summary>Sound is a device: nothing is played.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public bool isPlaying;
-        public readonly List<AudioClip> Played = new List<AudioClip>();
-        public void Play() { isPlaying = true; Played.Add(clip); }
-        public void PlayOneShot(AudioClip c) { Played.Add(c); }
+        public void Play() { }
+        public void PlayOneShot(AudioClip c) { }
     }
 
     public class Collider : Component

@@ -31,7 +31,6 @@ public abstract partial class UITweener : MonoBehaviour
     public Style style = Style.Once;
     public float duration = 1f;
     public float delay;
-    public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     float mFactor;
@@ -51,7 +50,7 @@ public abstract partial class UITweener : MonoBehaviour
 
     void Update()
     {
-        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        float dt = Time.unscaledDeltaTime;
         if (mDelayLeft > 0) { mDelayLeft -= dt; return; }
         mFactor += mDirection * (duration > 0 ? dt / duration : 1);
         bool finished = false;
