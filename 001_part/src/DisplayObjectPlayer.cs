@@ -7,10 +7,13 @@ using InterSource;
 public class DisplayObjectPlayer : DisplayPixesObject
 {
     /// <summary>
-    /// The skill this player casts by default; its callers set DisplayMap.mOneSkill, the one the map reads.
+    /// The skill this player casts by default.
     /// </summary>
+    public int mDefaultSkill;
+
     public void SetDefaultSkill(int skillId)
     {
+        mDefaultSkill = skillId;
     }
 
     public const int STATE_IDLE = 0;

@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// One gift row of the welfare panel: a level or online-time gift and its claim button.
+/// One gift row of the welfare panel: a level or online-time gift and its claim button; shows
+/// its icon once downloaded.
 /// </summary>
-public class Fuliobj : MonoBehaviour
+public class Fuliobj : SevenDayObj
 {
     public UILabel mTitle;
-    public UITexture mIcon;
     public GameObject LQButtonBG;
     public GameObject YLQ;
 
@@ -15,7 +15,10 @@ public class Fuliobj : MonoBehaviour
     /// </summary>
     public int mState;
 
-    string mIconUrl;
+    protected override int IconType
+    {
+        get { return 1047; }
+    }
 
     public void SetData(string title, int state)
     {
@@ -43,13 +46,5 @@ public class Fuliobj : MonoBehaviour
     {
         mIconUrl = "data/i/" + ToolsID2String.tran(iconId) + ".png";
         Update_Icon(mIconUrl);
-    }
-
-    public void Update_Icon(string url)
-    {
-        if (url == mIconUrl)
-        {
-            PanelText.Icon(mIcon, url, 1047);
-        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using InterMsg;
@@ -116,9 +117,15 @@ public class Global
     }
 
     /// <summary>
-    /// A function the server has opened to the player; nothing in this part reads the list.
+    /// The names of the functions the server has opened to the player.
     /// </summary>
+    public static List<string> mFunctionOpen = new List<string>();
+
     public static void AddFunctionOpen(string name)
     {
+        if (!mFunctionOpen.Contains(name))
+        {
+            mFunctionOpen.Add(name);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
@@ -9,11 +10,13 @@ public class NewFunctionPanel : MonoBehaviour
 {
     public UILabel mNameLabel;
     public UILabel mTextLabel;
+    public List<string> mNotices = new List<string>();
 
     public void AddNotice(string xml)
     {
         XmlDocument doc = new XmlDocument();
         doc.LoadXml(xml);
+        mNotices.Add(xml);
         mNameLabel.text = Global.SelectNodeFromXmlDocument(doc, "name").InnerText;
         mTextLabel.text = Global.SelectNodeFromXmlDocument(doc, "lable").Attributes["text"].Value;
     }

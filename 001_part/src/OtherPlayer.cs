@@ -8,10 +8,12 @@ public class OtherPlayer : MonoBehaviour
 {
     public GameObject ConfirmPanel;
     public UILabel mConfirmLabel;
+    public uint mTargetId;
     public List<string> mTransactionList = new List<string>();
 
     public void loadMsg(uint id)
     {
+        mTargetId = id;
         gameObject.SetActive(true);
     }
 

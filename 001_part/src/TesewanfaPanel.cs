@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,17 +8,16 @@ public class TesewanfaPanel : MonoBehaviour
 {
     public UILabel[] mLabels;
     public GameObject mRewardImg;
+    public Dictionary<int, string> mBossTime = new Dictionary<int, string>();
 
     public void LoadBossUpdateTime(string msg)
     {
         PanelText.Show(mLabels, msg);
     }
 
-    /// <summary>
-    /// One boss's refresh time; the panel shows the times of LoadBossUpdateTime.
-    /// </summary>
     public void SetBossUpdateTime(string time, int bossId)
     {
+        mBossTime[bossId] = time;
     }
 
     public void UpdateRewardImg()

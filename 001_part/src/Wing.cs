@@ -7,9 +7,11 @@ public class Wing : MonoBehaviour
 {
     public UILabel[] mLabels;
     public UITexture mIcon;
+    public int mTalkId;
 
     public void RefreshData(int talkid, string msg)
     {
+        mTalkId = talkid;
         PanelText.Show(mLabels, msg);
     }
 

@@ -102,16 +102,14 @@ public class GuideTests : Fixture
     [Fact]
     public void DialogButtonLaysOutItsHintAndHandsItsLinkToTheDialog()
     {
-        GameObject special = Placeholder.Create("dialog");
-        mUI._dialogControllerSpecial = special;
+        GameObject dialog = Placeholder.Create("dialog");
+        mUI._dialogControllerSpecial = dialog;
         Global.mGameReceive.GetComponent<XmlDataParse>().mCurNpcID = 12;
-        DialogController dialog = mUI._dialogController;
-        dialog.StartInsertData("<button event='npc_buy_1_FlyEffect' spname='btn_text_buy' text='买' alname='GameUI' bgname='btn_bg_red' guide='点这里'/>");
-        NewDialogButton b = dialog.mGrid.gameObject.GetComponentInChildren<NewDialogButton>();
+        NewDialogButton b = dialog.GetComponent<NewDialogControllerSpecial>().AddButton("npc_buy_1_FlyEffect", "btn_text_buy", "买", "btn_bg_red", "点这里");
         Assert.Same(b.GameUI, b.mTextImg.atlas);
         Assert.Equal("btn_text_buy", b.mTextImg.spriteName);
         Assert.Equal("btn_bg_red", b.mBg.spriteName);
-        UILabel hint = special.GetComponent<FontTest>().mLabelList.Single();
+        UILabel hint = dialog.GetComponent<FontTest>().mLabelList.Single();
         Assert.Equal("点这里", hint.text);
         Assert.Equal(30, hint.fontSize);
         Assert.Equal(60, hint.transform.localPosition.y - b.mlabel.transform.localPosition.y);
@@ -126,7 +124,8 @@ public class GuideTests : Fixture
         Assert.True(Global.mGameReceive.GetComponent<XmlDataParse>().FlyEffect.activeSelf);
         Request((int)InterMsgId.ID_CMD_NPC_TALK, 12, "npc_buy_1");
         Assert.False(b.mGuideTex.gameObject.activeSelf);
-        Assert.False(dialog.gameObject.activeSelf);
+        Engine.RunFrame(0.02f);
+        Assert.True(dialog == null && mUI._dialogControllerSpecial == null);
     }
 
     [Fact]
