@@ -25,15 +25,15 @@ namespace InterMsg
             {
                 case "生命上限":
                     if (min == 0)
-                        domain = "最大物理防御：";
+                        domain = "最大生命：";
                     else
-                        domain = "最小物理防御：";
+                        domain = "最小生命：";
                     break;
                 case "魔法上限":
                     if (min == 0)
-                        domain = "最大物理防御：";
+                        domain = "最大魔法：";
                     else
-                        domain = "最小物理防御：";
+                        domain = "最小魔法：";
                     break;
                 default:
                     if (min == 0)
@@ -48,17 +48,17 @@ namespace InterMsg
                 {
                     if (max == -1)
                     {
-                        ret = makespan("i_name", "[强化+" + level + "] " + domain + ":") + param[level] + "&";
+                        ret += makespan("i_name", "[强化+" + level + "] " + domain + ":") + param[level] + "&";
                     }
                     else if (min == 0)
                     {
-                        ret = makespan("i_name", "[强化+" + level + "] " + domain + ":")
+                        ret += makespan("i_name", "[强化+" + level + "] " + domain + ":")
                             + min + "+" + param[level];
 
                     }
                     else
                     {
-                        ret = makespan("i_name", "[强化+" + level + "] " + domain + ":")
+                        ret += makespan("i_name", "[强化+" + level + "] " + domain + ":")
                             + param[level] + "+" + max;
                     }
                 }
@@ -67,19 +67,19 @@ namespace InterMsg
 
                     if (max == -1)
                     {
-                        ret = makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":")
+                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":")
                              + param[level] + "&";
                     }
                     else if (min == 0)
                     {
-                        ret = makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":"
+                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":"
                             + min + "+" + param[level]);
 
                     }
                     else
                     {
-                        ret = makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":"
-                            + param[level] + "+" + min);
+                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":"
+                            + param[level] + "+" + max);
                     }
                 }
             }

@@ -126,6 +126,11 @@ namespace InterMsg
                     item.magicAttach5 = msgMagicAttach5;
                     item.magicflag6 = msgMagicFlag6;
                     item.magicAttach6 = msgMagicAttach6;
+                    // A type id of zero or less marks the slot as emptied, as for the sale slots.
+                    if (item.mTypeID <= 0)
+                    {
+                        mMainCharacter.mConsignBuyItems.Remove(index);
+                    }
                 }
                 else
                 {
