@@ -64,7 +64,12 @@ public class CDTime
     //计时器 
     public void CDOverEvent(object sender, System.Timers.ElapsedEventArgs e)
     {
-        TimerOver();
+        // Runs on a timer thread: CDList and the flags are changed under the lock the main thread
+        // takes in CDTimeManager.
+        lock (CDTimeManager.CDList)
+        {
+            TimerOver();
+        }
     }
     //计时器开始
 
@@ -95,9 +100,11 @@ public class CDTime
         obj.mTaozhuangdunbegin = false;
         }
         obj = null;
-        // Removes the entry by skill type, which could also remove an entry for the same skill
-        // registered after this one.
-        CDTimeManager.Remove(skillType);
+        // Removes the entry only while it is this one, so a late elapse cannot remove an entry for
+        // the same skill registered after this one.
+        CDTime current;
+        if (CDTimeManager.CDList.TryGetValue(skillType, out current) && current == this)
+            CDTimeManager.Remove(skillType);
     }
     #endregion
 }

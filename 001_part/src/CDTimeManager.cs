@@ -11,7 +11,9 @@ public class CDTimeManager
     {
         CDTime cdTime = new CDTime(type);  //添加类型CD
 
-        // The constructor never returns null, so this check always passes.
+        // The constructor never returns null, so this check always passes. The lock keeps a cooldown
+        // that ends on its timer thread from changing CDList meanwhile.
+        lock (CDList)
         if (cdTime != null)
         {
             if (CDList.ContainsKey(type))
@@ -26,6 +28,7 @@ public class CDTimeManager
 	public static void SetMoFaDunBegain(int type,uint ownid)
 	{
 		// Does nothing if the skill has no cooldown entry, for example when its cooldown is zero.
+		lock (CDList)
 		if (CDList.ContainsKey(type))
 		{
 			CDList [type].SetOBJ(ownid);
@@ -49,6 +52,7 @@ public class CDTimeManager
     public static void ResetCDs(int skillid)
     {
         if (CDList != null)
+            lock (CDList)
             if (CDList.ContainsKey(skillid) && CDList[skillid].IsEnterCD)
             {
                 CDList[skillid].ResetCD();
