@@ -26,9 +26,8 @@ public class MedalEffect : MonoBehaviour {
     }
 	// Update is called once per frame
 	void Update () {
-        // Divides by timeScale so the animation runs in unscaled time. A timeScale of 0 makes this
-        // infinite.
-        mMedalTime += Time.deltaTime / Time.timeScale;
+        // Unscaled time, so the animation runs at its own pace whatever the timeScale.
+        mMedalTime += Time.unscaledDeltaTime;
         if (mMedalTime > mUpdateTime)
         {
             mMedalTime = 0;

@@ -43,4 +43,16 @@ public class EffectTests : Fixture
         Assert.False(go.activeSelf);
         Assert.Equal(new[] { "0000", "0001", "0002", "0003", "0004", "0005", "0006", "0007", "0008", "0009", "00010", "00011", "00012" }, shown);
     }
+
+    [Fact]
+    public void MedalEffectStillEndsAfterAPause()
+    {
+        GameObject go = Placeholder.Create("medal effect");
+        go.GetComponent<MedalEffect>();
+        Time.timeScale = 0f;
+        Engine.RunFrame(0.03f);
+        Time.timeScale = 1f;
+        for (int i = 0; i < 40 && go.activeSelf; i++) Engine.RunFrame(0.03f);
+        Assert.False(go.activeSelf);
+    }
 }
