@@ -57,7 +57,7 @@ public class FbSuccessPanel : MonoBehaviour {
 
         for (int i = 0; i < item.Length; i++)
         {
-            // rewObj keeps only the last instance made; DestoryObj works on that reference alone.
+            // rewObj keeps only the last instance made; DestoryObj takes every instance off.
             rewObj = (GameObject)Instantiate(rewarmPref);
             rewObj.transform.parent = transform;
             rewObj.transform.localScale = Vector3.one;
@@ -76,6 +76,7 @@ public class FbSuccessPanel : MonoBehaviour {
 	
 	public void OnClickSure()
 	{
+		StopAllCoroutines();
 		Global.uiMsgReceive.littleMap.SureLeaveFB();
 		Global.mInterClient.IconTalk("UndercityAward",string.Empty, m_Event);
 		// Repeats every 0.1s after 0.2s, and cancels itself once rewObj reads as null.
@@ -87,7 +88,8 @@ public class FbSuccessPanel : MonoBehaviour {
 		if(rewObj!=null)
 		{
 		    time.text = string.Empty;
-		    GameObject.Destroy(rewObj);
+		    foreach (RewardItem item in gameObject.GetComponentsInChildren<RewardItem>(true))
+		        if (item.gameObject != rewarmPref) GameObject.Destroy(item.gameObject);
 		    Resources.UnloadUnusedAssets();
 		    System.GC.Collect();
 		}
@@ -97,6 +99,7 @@ public class FbSuccessPanel : MonoBehaviour {
 	
 	public void OnClickTwo()
 	{
+		StopAllCoroutines();
 		Global.uiMsgReceive.littleMap.SureLeaveFB();
 		Global.mInterClient.IconTalk("UndercityAward",string.Empty, m_EventTwo);
 	}

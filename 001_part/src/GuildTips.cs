@@ -840,6 +840,7 @@ public class GuildTips : MonoBehaviour
         StartChangeArrow = StartChangeKuangSize = true;
         KuangSizeup = false;
         KuangSizedown = true;
+        TipsFontBG.gameObject.SetActive(true);
         // An empty description keeps the previous label text.
         if (!string.IsNullOrEmpty(Desp))
         {

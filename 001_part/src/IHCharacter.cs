@@ -186,7 +186,7 @@ public class IHCharacter : MonoBehaviour {
 
 	/// <summary>
 	/// Resets every layer state before scanning, so layers the new player does not wear stay at -1
-	/// and cannot block CloseLoadingIfDone.
+	/// and cannot block CloseLoadingIfDone, and takes the previous player's weapon, hat and wing off.
 	/// </summary>
 	void LoadCharacter(object player, System.Action charLoadCompleted) {
 		InterGhost ghost = player as InterGhost;
@@ -198,6 +198,10 @@ public class IHCharacter : MonoBehaviour {
 		ClothInfo = -1;
 		HatInfo = -1;
 		WingInfo = -1;
+		LoadWing = false;
+		wing.SetActive(false);
+		weapon.GetComponent<UITexture>().mainTexture = null;
+		hat.GetComponent<UITexture>().mainTexture = null;
 		
 		loading.SetActive(true);
 		emptyCharacter.SetActive(false);
@@ -279,6 +283,7 @@ public class IHCharacter : MonoBehaviour {
 					break;	
 				case -62:
 					LoadWing = true;
+					wing.SetActive(true);
 					// The wing animation is reloaded only when the icon id changes, and WingInfo
 					// is held at 0 until drawWing sees the new sprite collection.
 					if(WingIconID != Global.mInterClient.mItemDesp2[itemObject.mTypeID].mIconID)

@@ -126,11 +126,11 @@ public class SelectItemPanel : MonoBehaviour {
 
                 IsOne = true;
 
-                // index ends on the last item with a matching type id. OnClickSure uses it to pick
-                // the function name, so names must follow item order.
+                // index is the clicked item's place. OnClickSure uses it to pick the function name,
+                // so names must follow item order.
                 for (int i = 0; i < xuanzhongList.Count;i++ )
                 {
-                    if (id == xuanzhongList[i].mTypeID)
+                    if (Item == xuanzhongList[i])
                     { index = i;
                         XuanZhong.transform.parent = xuanzhongList[i].transform;
                         XuanZhong.transform.localPosition = new Vector3(48, -48, 0);

@@ -209,7 +209,7 @@ public partial class UIMsgReceive : MonoBehaviour
 
 	/// <summary>
 	/// Casts only a skill of the player's own job, and only while a target exists. It casts on a
-	/// match with 412 or 505, or when a SkillRelations entry maps to one of them.
+	/// match with 412 or 505, or when its SkillRelations entry maps to one of them.
 	/// </summary>
 	private void UseSkillBySuitChange(int skillId)
 	{
@@ -234,11 +234,10 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			else if (SkillParam.SkillRelations.ContainsValue(array[i]))
 			{
-				// UseSkillMoren is handed the incoming skillId, not the matched key. As a result,
-				// a hit on any key casts skillId once for each key that maps to the listed value.
+				// skillId is cast only when it is itself a key that maps to the listed value.
 				foreach (int current in SkillParam.SkillRelations.Keys)
 				{
-					if (SkillParam.SkillRelations[current] == array[i])
+					if (current == skillId && SkillParam.SkillRelations[current] == array[i])
 					{
 						this.UseSkillMoren(skillId);
 					}
@@ -371,9 +370,10 @@ public partial class UIMsgReceive : MonoBehaviour
 				this._GamePanelController.Msg = text3;
 				this._GamePanelController.mBigNews.spriteName = "wbf";
 				this._GamePanelController.mBigNews.gameObject.SetActive(true);
-				// The big-news banner is hidden 60 s later. A later message starts another timer,
-				// so an earlier timer can hide the newer banner.
-				base.StartCoroutine(this.WaitNewsBig());
+				// The big-news banner is hidden 60 s after the latest message; its earlier timer is
+				// stopped.
+				base.StopCoroutine("WaitNewsBig");
+				base.StartCoroutine("WaitNewsBig");
 			}
 		}
 	}

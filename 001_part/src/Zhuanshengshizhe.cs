@@ -142,6 +142,8 @@ public class Zhuanshengshizhe : MonoBehaviour
     {
         //现实转生丹神妙丸前需要先清空物品ID
         ItemID.Clear();
+        mItemTextures.Clear();
+        mItemEffect.Clear();
         // This tests the field as it was before the call, not the parameter; the field is only
         // replaced a few lines below.
         if (message != null)
@@ -205,9 +207,9 @@ public class Zhuanshengshizhe : MonoBehaviour
                     // index 1 by zhuanshengdanInfo.
                     ItemID.Add(id);
                     // The i-th item takes the i-th texture and frame, so the message must not list
-                    // more items than mTextures and mEffects hold.
-                    mItemTextures.Add(id, mTextures[i]);
-                    mItemEffect.Add(id, mEffects[i]);
+                    // more items than mTextures and mEffects hold. An id listed twice keeps the later.
+                    mItemTextures[id] = mTextures[i];
+                    mItemEffect[id] = mEffects[i];
                     // mItemDesp2 is locked on every read here and in WaitItemDef and
                     // SetItemTexture.
                     lock (Global.mInterClient.mItemDesp2)

@@ -164,11 +164,14 @@ public class GuideTests : Fixture
         InterGhost ghost = new InterGhost { mName = "张三", mGhostGender = 200 };
         ghost.mInfoItems[-6] = new InterItem { mTypeID = 30001, mPosition = -6 };
         ghost.mInfoItems[-4] = new InterItem { mTypeID = 30002, mPosition = -4 };
+        ghost.mInfoItems[-8] = new InterItem { mTypeID = 30003, mPosition = -8 };
         mNet.Client.mMap.mMiniGhosts[10023] = ghost;
         mNet.Client.mItemDesp2[30001] = new InterItemDef { mTypeID = 30001, mInnerID = 5 };
         mNet.Client.mItemDesp2[30002] = new InterItemDef { mTypeID = 30002, mInnerID = 6 };
+        mNet.Client.mItemDesp2[30003] = new InterItemDef { mTypeID = 30003, mIconID = 7 };
         string cloth = "data/in/" + ToolsID2String.tran(5) + ".png", weapon = "data/in/" + ToolsID2String.tran(6) + ".png";
         Cached(cloth);
+        Cached("data/in/" + ToolsID2String.tran(7) + ".png");
 
         ih.UpdateMainUI("张三??");
         ih.UpdatePlayerShow("张三", 10023);
@@ -193,6 +196,14 @@ public class GuideTests : Fixture
         mNet.Client.mMainCharacter.mName = "张三";
         ih.mCharacters[1].gameObject.SendMessage("OnClick");
         Assert.True(mLog.Got((int)UIMessageDef.UI_OPEN_RIGHTAWARDWINDOW, "FromIH"));
+
+        // the next player in the seat wears nothing
+        Assert.NotNull(lord.hat.GetComponent<UITexture>().mainTexture);
+        mNet.Client.mMap.mMiniGhosts[10024] = new InterGhost { mName = "李四", mGhostGender = 200 };
+        lord.LoadCharacter("李四", 10024u);
+        Assert.False(lord.loading.activeSelf);
+        Assert.Null(lord.weapon.GetComponent<UITexture>().mainTexture);
+        Assert.Null(lord.hat.GetComponent<UITexture>().mainTexture);
     }
 
     [Fact]
@@ -246,6 +257,7 @@ public class GuideTests : Fixture
 
         g.Kuang_Click();
         Assert.True(PointsAt(g, mUI._GamePanelOut, "点击关闭"));
+        Assert.True(g.TipsFontBG.gameObject.activeSelf);
         Request(16292);
 
         g.Kuang_Click();

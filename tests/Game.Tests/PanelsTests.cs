@@ -228,6 +228,19 @@ public class PanelsTests : Fixture
     }
 
     [Fact]
+    public void SelectItemPanelSendsTheFunctionOfTheClickedOneOfTwoAlikeItems()
+    {
+        Def(20001, "屠龙刀", 4);
+        Def(20002, "倚天剑", 4);
+        SelectItemPanel panel = (UnityEngine.Object.Instantiate(Placeholder.Prefab("SelectItemPanel").GetComponent<SelectItemPanel>().gameObject) as GameObject).GetComponent<SelectItemPanel>();
+        panel.init("1*屠龙刀#1*倚天剑#2*屠龙刀&chooseA#chooseB#chooseC?|20001|");
+        RewardItem[] items = panel.ItemTrList.GetComponentsInChildren<RewardItem>();
+        Assert.Equal(items[0].transform, panel.XuanZhong.transform.parent);
+        Click(panel.BtnSure);
+        Assert.True(Sent(InterMsgId.ID_CMD_ITEM_TALK, 20001, 0, "chooseA"));
+    }
+
+    [Fact]
     public void FbSuccessPanelShowsRewardsAndLeavesWhenTheCountdownEnds()
     {
         FbSuccessPanel two = Placeholder.Create("FbSuccessPanel").GetComponent<FbSuccessPanel>();
@@ -248,6 +261,16 @@ public class PanelsTests : Fixture
         Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "UndercityAward", "", "leavefb"));
         Assert.False(Global.uiMsgReceive.littleMap.mLeaveButton.activeSelf);
         Assert.True(RunUntil(() => one.GetComponentsInChildren<RewardItem>().Length == 0 && one.time.text == ""));
+    }
+
+    [Fact]
+    public void FbSuccessPanelLeavesOnceWhenAButtonIsClickedBeforeTheCountdownEnds()
+    {
+        FbSuccessPanel two = Placeholder.Create("FbSuccessPanel").GetComponent<FbSuccessPanel>();
+        two.init("award1_领取奖励#award2_双倍领取@500#10x金币_2x强化石");
+        two.OnClickTwo();
+        Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "UndercityAward", "", "award2"));
+        Assert.False(Sent(InterMsgId.ID_CMD_ICON_TALK, "UndercityAward", "", "award1"));
     }
 
     [Fact]
@@ -305,6 +328,9 @@ public class PanelsTests : Fixture
         window.setMessage(npc);
         Assert.Equal(new[] { "[ffff00]2E5000W[-]", "[ff0000]3[-][00ff00] / 5[-]", "[00ff00]1[-][00ff00] / 1[-]" },
             new[] { window.GoldLabel.text, window.ShenmiaowanLabel.text, window.ZhuanshengdanLabel.text });
+        npc.mDialogHtml = npc.mDialogHtml.Replace(",3,5,", ",5,5,");
+        window.setMessage(npc);
+        Assert.Equal("[00ff00]5[-][00ff00] / 5[-]", window.ShenmiaowanLabel.text);
         Assert.True(Sent(InterMsgId.ID_CMD_GET_ITEM_DESP, 30001, "", 0));
         window.Help();
         Assert.Equal("1. 等级达到80级\n2. 消耗金币", window.HelpLabel.text);
