@@ -246,10 +246,10 @@ public class Medal : MonoBehaviour {
                 }
             }
         }
-        // Slot -16 holds the equipped medal. If it is present and a next level exists, the medal
-        // tab selects the next level and the recast tab selects the equipped level itself.
-        // Otherwise the lowest level is selected.
-        if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(-16) && mMedalItemList.ContainsKey(GetCurMedalType() + 1))
+        // Slot -16 holds the equipped medal. If it is present and the level to select is listed,
+        // the medal tab selects the next level and the recast tab selects the equipped level
+        // itself. Otherwise the lowest level is selected.
+        if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(-16) && mMedalItemList.ContainsKey(GetCurMedalType() + (isMedal ? 1 : 0)))
         {
             if (isMedal == true)
             {
@@ -460,7 +460,7 @@ public class Medal : MonoBehaviour {
         int numTemp = 0;
         lock (Global.mInterClient.mMainCharacter.mItems)
         {
-            for (int i = 0; i < 49; i++)
+            for (int i = 0; i < 50; i++)
             {
                 //合并物品
                 if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(i))
@@ -760,7 +760,11 @@ public class Medal : MonoBehaviour {
                         mat.mainTexture = itemTexture;
                         mCurMedalIcon.material = mat;
                         mCurMedalIcon1.material = mat;
-                        mCurMedalIcon2.material = mat;
+                        // The best-variant slot keeps its own icon once that has been applied.
+                        if (mIconUpdateBestIconID != 0)
+                        {
+                            mCurMedalIcon2.material = mat;
+                        }
                         mNextMedalIcon.material = mat;
                         mIconUpdateIconID = 0;
                     }

@@ -86,6 +86,11 @@ public class PanelsTests : Fixture
         Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "xunzhang", "", "601"));
         Click(medal.mMedalItemPanel.GetChildList()[2]);
         Assert.Equal("三级勋章", medal.mCurMedalName.text);
+
+        // a recast list that lacks the equipped level but holds the next selects its lowest level
+        medal.MedalDataHander("<xzitem><i typeid=\"80002\" jpgl=\"0.15\" jpid=\"81002\"/><i typeid=\"80003\" jpgl=\"0\" jpid=\"0\"/></xzitem>?_||xunzhang", true);
+        Assert.Equal("二级勋章", medal.mCurMedalName.text);
+        Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "xunzhang", "", "602"));
     }
 
     [Fact]
