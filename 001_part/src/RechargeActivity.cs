@@ -91,9 +91,8 @@ public class RechargeActivity : MonoBehaviour
             // LoadingBuffer delay after each tab load.
             if (mContent.activeSelf == false)
             {
-                // Dividing by timeScale keeps the spinner speed real-time when the game is slowed;
-                // a timeScale of zero would give infinity here.
-                LoadingTime += Time.deltaTime / Time.timeScale;
+                // Unscaled time keeps the spinner speed real-time when the game is slowed or paused.
+                LoadingTime += Time.unscaledDeltaTime;
                 if (LoadingTime >= 0.01f)
                 {
                     if (mLoading.gameObject.activeSelf == false)
@@ -367,10 +366,10 @@ public class RechargeActivity : MonoBehaviour
     {
         int result;
         string[] BackMsg = msg.Split(new char[] { '?' }, System.StringSplitOptions.RemoveEmptyEntries);
-        // The cut stops one character before "_|", so the character just ahead of it is dropped;
-        // IndexOf returns -1 when "_|" is missing, and the Substring then throws.
+        // The cut stops at "_|"; the '#' just ahead of it leaves an empty entry that the split
+        // removes. IndexOf returns -1 when "_|" is missing, and the Substring then throws.
         int int_start = BackMsg[1].IndexOf("_|");
-        string Buttonstr = BackMsg[1].Substring(0, int_start - 1);
+        string Buttonstr = BackMsg[1].Substring(0, int_start);
         BackMsg = BackMsg[0].Split(new char[] {'$'},System.StringSplitOptions.RemoveEmptyEntries);
         string[] BackArr = Buttonstr.Split(new char[] {'#'},System.StringSplitOptions.RemoveEmptyEntries);
         Label_Explanation.text = BackMsg[0];
@@ -399,9 +398,9 @@ public class RechargeActivity : MonoBehaviour
             UIDraggable_Explanation.enabled = false;
         }
 
-        // This indexes BackMsg[1] whatever the result of the check above, so a reply with no '$'
-        // part throws here.
-        BackMsg = BackMsg[1].Split(new char[] {'#'},System.StringSplitOptions.RemoveEmptyEntries);
+        int TagNum = 0;
+        // A reply with no '$' part has no tiers.
+        BackMsg = BackMsg.Length > 1 ? BackMsg[1].Split(new char[] {'#'},System.StringSplitOptions.RemoveEmptyEntries) : new string[0];
         for (int i = 0; i < BackMsg.Length; i++)
         {
             if(BackMsg[i] == string.Empty)
@@ -423,7 +422,7 @@ public class RechargeActivity : MonoBehaviour
                 }
 
                 
-                Tag.name = j + "_Tag";
+                Tag.name = TagNum + "_Tag";
                 Tag.transform.parent = TagsItemGrid.transform;
                 Tag.transform.localScale = Vector3.one;
                 Tag.transform.localPosition = Vector3.zero;
@@ -431,9 +430,9 @@ public class RechargeActivity : MonoBehaviour
                 RechargeActivityTagItems activityTagItems = Tag.GetComponent<RechargeActivityTagItems>();
                 TagItemsArr.Add(activityTagItems);
 
-                // Button entries line up with tiers by index j, so BackArr needs at least as many
-                // entries as pairs.
-                string[] buttonMsg = BackArr[j].Split(new char[] {'&'},System.StringSplitOptions.RemoveEmptyEntries);
+                // Button entries line up with the tiers of all groups in order, so BackArr needs
+                // at least as many entries as tiers.
+                string[] buttonMsg = BackArr[TagNum++].Split(new char[] {'&'},System.StringSplitOptions.RemoveEmptyEntries);
                 activityTagItems.mID = buttonMsg[1];
                 activityTagItems.talkid = id;
                 if (buttonMsg[0].Contains("_"))
@@ -573,14 +572,13 @@ public class RechargeActivity : MonoBehaviour
                         ItemsArr.Add(activityItem);
                     }
 
-                    // More than eight items wrap into two rows: 9 items gives 4 per line, so they
-                    // span three rows.
+                    // More than eight items wrap into two rows: 9 items gives 5 per line.
                     if (ItemData.Length > 8)
                     {
                         ObjItem.transform.localScale = Vector3.one;
                         activityTagItems.mItemsTransform.cellWidth = 100;
                         activityTagItems.mItemsTransform.cellHeight = 110;
-                        activityTagItems.mItemsTransform.maxPerLine = ItemData.Length / 2;
+                        activityTagItems.mItemsTransform.maxPerLine = (ItemData.Length + 1) / 2;
                         activityTagItems.mCenter.height = 290;
                         activityTagItems.mCenter.transform.localPosition = new Vector3(90, -60, 0);
                         activityTagItems.mCenter.GetComponent<BoxCollider>().size = new Vector3(790, 290, 0);
@@ -685,13 +683,14 @@ public class RechargeActivity : MonoBehaviour
                         }
                     }
                 }
+                activityTagItems.jiantou.SetActive(Sprilt != 0);
                 Itemslist.Clear();
             }
-            // Restarts the delay, so a quick reload does not show the content before it is laid
-            // out.
-            StopCoroutine("LoadingBuffer");
-            StartCoroutine("LoadingBuffer");
         }
+        // Restarts the delay, so a quick reload does not show the content before it is laid
+        // out.
+        StopCoroutine("LoadingBuffer");
+        StartCoroutine("LoadingBuffer");
     }
 
     IEnumerator LoadingBuffer()
@@ -699,21 +698,13 @@ public class RechargeActivity : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         mContent.SetActive(true);
         Label_Explanation.ResizeCollider();
-        // Sprilt holds the value from the last tier parsed, so it decides the grid layout and
-        // arrow for every tier.
-        if (Sprilt == 0)
+        // InitTagData shows the arrow of each exchange tier, whose items it placed by hand; the
+        // grid lays out the other tiers.
+        for (int i = 0; i < TagItemsArr.Count; i++)
         {
-            for (int i = 0; i < TagItemsArr.Count; i++)
+            if (TagItemsArr[i].jiantou.activeSelf == false)
             {
                 TagItemsArr[i].mItemsTransform.Reposition();
-                TagItemsArr[i].jiantou.SetActive(false);
-            }
-        }
-        else
-        {
-            for (int i = 0; i < TagItemsArr.Count; i++)
-            {
-                TagItemsArr[i].jiantou.SetActive(true);
             }
         }
 

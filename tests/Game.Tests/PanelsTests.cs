@@ -208,6 +208,26 @@ public class PanelsTests : Fixture
         RechargeActivityTagItems exchange = panel.TagsItemGrid.GetComponentsInChildren<RechargeActivityTagItems>().Single();
         Assert.Equal("剩余3次", exchange.textNum.text);
         Assert.Equal(new[] { 0f, 100f, 300f }, exchange.GetComponentsInChildren<RechargeActivityItem>().Select(i => i.transform.localPosition.x));
+
+        // one tier a '#' group: each takes its own button entry
+        Click(panel.ButtonItemArr[1]);
+        panel.Init(2, "累计充值说明$累计100*10001&1#累计500*10001&2?领取&1&E#领取_每日限1次&2&D#_|");
+        Assert.Equal(new[] { "累计100 1 anniu_a -", "累计500 2 lingqu_b 每日限1次" }, panel.TagsItemGrid.GetComponentsInChildren<RechargeActivityTagItems>()
+            .Select(t => t.mTitle.text + " " + t.mID + " " + t.BtnLQ.GetComponent<UISprite>().spriteName + " " + (t.BottomText.gameObject.activeSelf ? t.BottomText.text : "-")).OrderBy(x => x));
+
+        // an exchange tier keeps its gap and arrow beside a normal tier laid out by the grid
+        Click(panel.ButtonItemArr[2]);
+        panel.Init(3, "兑换与充值$兑换屠龙*10001&10|10002&5%20001&1_剩余3次*充值100元宝*10001&1|10002&5?兑换&1&E#领取&2&E#_|");
+        Assert.True(RunUntil(() => panel.mContent.activeSelf));
+        Assert.Equal(new[] { "充值100元宝 False 0,100", "兑换屠龙 True 0,100,300" }, panel.TagsItemGrid.GetComponentsInChildren<RechargeActivityTagItems>()
+            .Select(t => t.mTitle.text + " " + t.jiantou.activeSelf + " " + string.Join(",", t.GetComponentsInChildren<RechargeActivityItem>().Select(i => i.transform.localPosition.x).OrderBy(x => x))).OrderBy(x => x));
+
+        // a tab with no tiers shows its explanation
+        Click(panel.ButtonItemArr[0]);
+        panel.Init(1, "本期奖励已全部领取?_|");
+        Assert.True(RunUntil(() => panel.mContent.activeSelf));
+        Assert.Equal("本期奖励已全部领取", panel.Label_Explanation.text);
+        Assert.Empty(panel.TagsItemGrid.GetComponentsInChildren<RechargeActivityTagItems>());
     }
 
     [Fact]
