@@ -27,11 +27,14 @@ public class DisplayEffectFly : DisplayEffect
 
         Effect = GameMsgReceive.AttackEffectGetPoor();
         Effect.transform.parent = Global.mGameReceive.transform;
-        // The flight starts at the caster's position; if the owner is not found, player is null
-        // and this line throws.
-        Effect.transform.localPosition = player.gameObject.transform.localPosition;
+        // The flight starts at the caster's position; a caster that has left the map leaves it where the pooled
+        // object is.
+        if (player != null)
+        {
+            Effect.transform.localPosition = player.gameObject.transform.localPosition;
 
-        TargetTransform = player.gameObject.transform.localPosition;
+            TargetTransform = player.gameObject.transform.localPosition;
+        }
 
         tk2dSprite Pos = Effect.GetComponent<tk2dSprite>();
         mMapFly = Effect.GetComponent<DisplayEffectMapFly>();

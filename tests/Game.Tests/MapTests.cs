@@ -135,6 +135,18 @@ public class MapTests : Fixture
     }
 
     [Fact]
+    public void FlightOfACasterThatLeftDuringItsCastEndsAndGoesBackToThePool()
+    {
+        Enter(7, (int)E_OBJECT_TYPE.MONSTER, "wolf", 14, 10);
+        Cast(7, 401, 1);
+        Assert.True(RunUntil(() => DisplayMap.mPlayingEffects.Count > 0));
+        Send(InterMsgId.ID_CMD_MAP_LEAVE, 7);
+        Assert.True(RunUntil(() => Player(7) == null));
+        Assert.DoesNotContain("Exception", Errors(() => Assert.True(RunUntil(() => DisplayMap.mPlayingEffects.Count == 0, 300))));
+        Assert.DoesNotContain(Object.FindObjectsOfType<DisplayEffectMapFly>(), m => m.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void OthersEnteringBeforeTheLocalPlayerWaitForItsMapWithTheirLaterMovesAndHits()
     {
         Send(InterMsgId.ID_CMD_MAP_LEAVE, 1);
