@@ -80,6 +80,7 @@ public class DisplayEffectFireWall : DisplayEffect
             ObjAct.AddComponent<AudioSource>();
             ObjAct.GetComponent<AudioSource>().clip = Global.mGameReceive.GetComponent<GameMsgReceive>()._SkillSound._10217;
             ObjAct.GetComponent<AudioSource>().loop = true;
+            ObjAct.GetComponent<AudioSource>().Play();
         }
     }
     public override void DestroyTheEnd()

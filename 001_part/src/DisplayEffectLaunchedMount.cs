@@ -35,9 +35,9 @@ public class DisplayEffectLaunchedMount : DisplayEffectMC
     }
     public override void TheUpdate()
     {
-        // Dividing by timeScale turns scaled frame time back into real time, so the animation
-        // speed ignores slow motion or fast forward. A timeScale of 0 would divide by zero.
-        Sp_time += UnityEngine.Time.deltaTime / Time.timeScale;
+        // Unscaled frame time is real time, so the animation speed ignores slow motion, fast
+        // forward or a pause.
+        Sp_time += UnityEngine.Time.unscaledDeltaTime;
 
         // Runs one animation step for every 0.03 s of real time that has passed, so a slow frame
         // steps several times and a fast frame may step none.

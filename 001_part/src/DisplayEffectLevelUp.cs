@@ -37,7 +37,7 @@ public class DisplayEffectLevelUp : DisplayEffectMC
     {
        // Real time is used here as well; each 0.04 s of elapsed time advances one frame, so a 0.1
        // s hitch advances three.
-       Sp_time += UnityEngine.Time.deltaTime / Time.timeScale;
+       Sp_time += UnityEngine.Time.unscaledDeltaTime;
 
        while ((mTick < Sp_time))
        {

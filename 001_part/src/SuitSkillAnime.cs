@@ -106,6 +106,7 @@ public class SuitSkillAnime : MonoBehaviour
 	                if (bytes != null)
 	                {
 	                    Texture2D skillIcon = new Texture2D(4, 4, Global.TextureFormatMode, false); // 获取图片
+	                    Destroy(skillIcon);
 	                    skillIcon = Global.byte2texture(bytes);
 	                    if (skillIcon != null)
 	                    {

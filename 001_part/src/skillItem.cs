@@ -161,9 +161,8 @@ public class skillItem : MonoBehaviour
         {
             if (spr.mainTexture == null)
             {
-                // Dividing by timeScale keeps the spinner speed independent of the game speed.
-                // This would divide by zero if timeScale were 0.
-                mLoadingTime += Time.deltaTime / Time.timeScale;
+                // Unscaled time keeps the spinner speed independent of the game speed.
+                mLoadingTime += Time.unscaledDeltaTime;
                 // The threshold is below one frame at normal rates, so the spinner in practice
                 // rotates 8 degrees every frame until the icon texture is set.
                 if (mLoadingTime >= 0.01f)
