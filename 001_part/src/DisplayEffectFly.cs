@@ -24,17 +24,18 @@ public class DisplayEffectFly : DisplayEffect
     public override void TheInit()
     {
         DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;
+        // The flight starts at the caster's position; a caster that has left the map has none, and start ends
+        // the flight at once.
+        if (player == null)
+        {
+            return;
+        }
 
         Effect = GameMsgReceive.AttackEffectGetPoor();
         Effect.transform.parent = Global.mGameReceive.transform;
-        // The flight starts at the caster's position; a caster that has left the map leaves it where the pooled
-        // object is.
-        if (player != null)
-        {
-            Effect.transform.localPosition = player.gameObject.transform.localPosition;
+        Effect.transform.localPosition = player.gameObject.transform.localPosition;
 
-            TargetTransform = player.gameObject.transform.localPosition;
-        }
+        TargetTransform = player.gameObject.transform.localPosition;
 
         tk2dSprite Pos = Effect.GetComponent<tk2dSprite>();
         mMapFly = Effect.GetComponent<DisplayEffectMapFly>();
@@ -68,6 +69,11 @@ public class DisplayEffectFly : DisplayEffect
     }
     public override void start()
     {
+        if (Effect == null)
+        {
+            dispatchComplete(null);
+            return;
+        }
         mFly.start();
         base.start();
     }
