@@ -359,6 +359,8 @@ public class SkillDefLoader
         if (www.error != null)
         {
             Debug.Log(www.error + "\nURL = " + url);
+            if (File.Exists(vdaSavePath + vdaEFile))
+                File.Delete(vdaSavePath + vdaEFile);
         }
         else
         {
@@ -418,9 +420,10 @@ public class SkillDefLoader
     private int GetLocalVer()
     {
         int localver = 0;
-        // A version counts only if the main JSON is cached too. Otherwise it stays 0, so any
-        // positive server version forces a download.
-        if (File.Exists(LocalSavePath + VerFileName) && File.Exists(LocalSavePath + JsonFileName))
+        // A version counts only if the main JSON, the other tables and e.vda are cached too. Otherwise
+        // it stays 0, so any positive server version forces a download.
+        if (File.Exists(LocalSavePath + VerFileName) && File.Exists(LocalSavePath + JsonFileName)
+            && JsonFileNames.All(f => File.Exists(LocalSavePath + f)) && File.Exists(vdaSavePath + vdaEFile))
         {
             try
             {
@@ -510,6 +513,9 @@ public class SkillDefLoader
         if (www.error != null)
         {
             Debug.Log(www.error + "\nURL = " + url);
+            // The old copy goes, so GetLocalVer does not count the new version as cached.
+            if (File.Exists(LocalSavePath + jsonFileName))
+                File.Delete(LocalSavePath + jsonFileName);
         }
         else
         {

@@ -92,6 +92,27 @@ public class SkillTests : Fixture
     }
 
     [Fact]
+    public void ATableThatFailedOnAnUpdateIsFetchedAgainOnTheNextStart()
+    {
+        Launch();
+        Assert.True(Loaded());
+        string served = Path.Combine(mServed, "asset/magicdefnew/");
+        File.WriteAllText(served + "magicdefver.txt", "2");
+        File.Move(served + "Skilldata.json", served + "Skilldata.off");
+        Launch();
+        Assert.True(RunUntil(() => { lock (mWeb.Requests) return Global.mInterClient != null && Global.mInterClient.mSkillDesp.ContainsKey(412)
+            && Global.netload.mLoadOk && mWeb.Requests.Contains("GET /asset/magicdefnew/Skilldata.json"); }));
+        RunUntil(() => false, 100);
+        Assert.Null(SkillParam.data);
+
+        File.Move(served + "Skilldata.off", served + "Skilldata.json");
+        Launch();
+        Assert.True(Loaded());
+        Assert.Contains("GET /asset/magicdefnew/Skilldata.json", mWeb.Requests);
+        Assert.Equal(412, SkillParam.data[3, 0]);
+    }
+
+    [Fact]
     public void AVersionThatIsNoNumberRaisesTheAlertAndLoadsNothing()
     {
         File.WriteAllText(Path.Combine(mServed, "asset/magicdefnew/magicdefver.txt"), "<html>busy</html>");
