@@ -60,10 +60,9 @@ public class SkillDefLoader
 		string rawDesc = GetRawDesc(skillDef, skillLevel);
 		
 		int[] skillParams = GetSkillParam(skillDef, skillLevel);
-		// Placeholders are replaced in order P1, P2, and so on. With ten or more params, replacing
-		// "P1" first also rewrites the start of "P10", so "P10" becomes the P1 value followed by
-		// "0".
-		for(int i=0;i<skillParams.Length;i++)
+		// Placeholders are replaced from the last to P1, so "P10" is replaced before "P1" could
+		// rewrite its start.
+		for(int i=skillParams.Length-1;i>=0;i--)
 		{
 			string replace = "P"+(i+1);
 			int val = skillParams[i];
@@ -293,7 +292,7 @@ public class SkillDefLoader
 		int[] retVal = new int[array.Length];
 		for(int i=0;i<array.Length;i++)
 		{
-			retVal[i] = (int)float.Parse(array[i]);
+			retVal[i] = (int)float.Parse(array[i], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		return retVal;
