@@ -67,6 +67,7 @@ public sealed class SDKApi
 
             }
         }
+        www.Dispose();
 
         // The update prompt goes to the library only when version, link and description were all
         // read.
@@ -135,9 +136,10 @@ public sealed class SDKApi
 	{
 		using (AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			AndroidJavaObject activity = cls.GetStatic<AndroidJavaObject>("currentActivity");
-
-			activity.Call(method, args);
+			using (AndroidJavaObject activity = cls.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				activity.Call(method, args);
+			}
 		}
 	}
 
@@ -145,9 +147,10 @@ public sealed class SDKApi
 	{
 		using (AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			AndroidJavaObject activity = cls.GetStatic<AndroidJavaObject>("currentActivity");
-
-			return activity.Call<T>(method, args);
+			using (AndroidJavaObject activity = cls.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				return activity.Call<T>(method, args);
+			}
 		}
 	}
 }
