@@ -31,9 +31,8 @@ public class ActivateTips : MonoBehaviour
 	{
 		if(isopen)
 		{
-			// Dividing by timeScale keeps the delay in real seconds while the game is slowed; a
-			// timeScale of zero would make this divide by zero.
-			time += Time.deltaTime/Time.timeScale;
+			// Unscaled time keeps the delay in real seconds while the game is slowed or paused.
+			time += Time.unscaledDeltaTime;
 			if(time>1.5f)
 			{
 				// Cleared before StartAnim so the shrink tween starts only once.
@@ -85,7 +84,7 @@ public class ActivateTips : MonoBehaviour
 					mInterSkill = mskill;
 					mSkilltype = skilltype;
 					if(data != null){
-						Texture2D t = new Texture2D(4,4,Global.TextureFormatMode,false);
+						Texture2D t = null;
 						t =	Global.byte2texture(data);
 						if(t != null){
 							SkillTex.mainTexture = t;
@@ -112,7 +111,7 @@ public class ActivateTips : MonoBehaviour
 	{
 		// Closes right away instead of waiting for the timer, then leaves the notice shrunk.
 		CloseActivate();
-		iTween.Stop();
+		iTween.Stop(gameObject);
 		this.gameObject.transform.localScale = new Vector3(0.001f,0.001f,1);
 	}
 	
@@ -127,7 +126,7 @@ public class ActivateTips : MonoBehaviour
 			byte[] data=null;
 			data = Global.netload.LoadData(url, 1033);
 			if(data != null){
-				Texture2D t = new Texture2D(4,4,Global.TextureFormatMode,false);
+				Texture2D t = null;
 				t =	Global.byte2texture(data);
 				if(t != null){
 					SkillTex.mainTexture = t;
