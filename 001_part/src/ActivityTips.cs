@@ -28,8 +28,8 @@ public class ActivityTips : MonoBehaviour
         }
         else
         {
-            // Queued messages are only stored; nothing in this class shows them. Start creates the
-            // queue, so enqueuing before Start throws.
+            // Queued messages are shown in turn once the current one has faded out. Start creates
+            // the queue, so enqueuing before Start throws.
             messages.Enqueue(msg);
         }
     }
@@ -42,16 +42,24 @@ public class ActivityTips : MonoBehaviour
 
     void Update()
     {
-        time += Time.deltaTime / Time.timeScale;
+        time += Time.unscaledDeltaTime;
         if (time > AliveTime)
         {
             // Alpha falls by 1 per disappearTime seconds of scaled time, e.g. 0.5 s takes it from
             // 1 to 0.
             panel.alpha -= 1 / disappearTime * Time.deltaTime;
-            // The close request repeats every frame until the notice is destroyed.
+            // The next queued message is shown, else the close request repeats every frame until
+            // the notice is destroyed.
             if (time > AliveTime + disappearTime)
             {
-                CloseActivity(true);
+                if (messages.Count > 0)
+                {
+                    ShowAcitivityTips(messages.Dequeue());
+                }
+                else
+                {
+                    CloseActivity(true);
+                }
             }
         }
     }
@@ -68,8 +76,9 @@ public class ActivityTips : MonoBehaviour
         {
             label.alignment = NGUIText.Alignment.Center;
         }
-        // Restarts the display time; it does not reset the panel's alpha.
+        // Restarts the display time and the panel's alpha.
         time = 0;
+        panel.alpha = 1;
     }
     public void CloseActivity(bool gc_clean = true)
     {
