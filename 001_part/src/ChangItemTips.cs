@@ -144,7 +144,7 @@ public class ChangItemTips : MonoBehaviour {
 				_SevenDayItem.Pos=typeID;
 				Items=_SevenDayItem;
 				
-				Texture2D t = new Texture2D(4,4,Global.TextureFormatMode,false);
+				Texture2D t = null;
 				NAME.text = Global.mInterClient.mItemDesp2[typeID].mName;
 				ZHANDOULI.text = "+" + Global.mInterClient.mItemDesp2[typeID].mComatEffectiveness;
 
@@ -231,6 +231,7 @@ public class ChangItemTips : MonoBehaviour {
 						if(ItemMat.ContainsKey(TexPath))
 						{
 						    _SevenDayItem.ItemTex.material = ItemMat[TexPath];
+						    Destroy(t);
 						}
 						else
 						{
@@ -266,7 +267,7 @@ public class ChangItemTips : MonoBehaviour {
 	/// </summary>
 	public void Update_RoleIcon(string url) 
 	{
-		Texture2D t = new Texture2D(4,4,Global.TextureFormatMode,false);
+		Texture2D t = null;
 		byte[] data;
 		string iconURL;
 		lock(Global.mInterClient.mItemDesp2)
@@ -285,6 +286,7 @@ public class ChangItemTips : MonoBehaviour {
                         if (ItemMat.ContainsKey(iconURL))
                         {
                             Items.ItemTex.material = ItemMat[iconURL];
+                            Destroy(t);
                         }
                         else
                         {
@@ -329,7 +331,7 @@ public class ChangItemTips : MonoBehaviour {
 				_SevenDayItem.Pos=typeid;
 				Items=_SevenDayItem;
 				
-				Texture2D t = new Texture2D(4,4,Global.TextureFormatMode,false);
+				Texture2D t = null;
 				
 				NAME.text = Global.mInterClient.mItemDesp2[typeid].mName;
 				ZHANDOULI.text = "+" + Global.mInterClient.mItemDesp2[typeid].mComatEffectiveness;
@@ -412,6 +414,7 @@ public class ChangItemTips : MonoBehaviour {
 						if(ItemMat.ContainsKey(TexPath))
 						{
 						    _SevenDayItem.ItemTex.material = ItemMat[TexPath];
+						    Destroy(t);
 						}
 						else
 						{
