@@ -728,7 +728,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         {
             if (mTextMsg == null)
             {
-                mTextMsg = new UILabel();
+                mTextMsg = gameObject.AddComponent<UILabel>();
             }
             mTextMsg.text = value;
             mTextMsgShow = true;
