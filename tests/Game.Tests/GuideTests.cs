@@ -204,6 +204,7 @@ public class GuideTests : Fixture
         Assert.False(lord.loading.activeSelf);
         Assert.Null(lord.weapon.GetComponent<UITexture>().mainTexture);
         Assert.Null(lord.hat.GetComponent<UITexture>().mainTexture);
+        Assert.False(lord.wing.activeSelf);
     }
 
     [Fact]
