@@ -105,8 +105,7 @@ public class SuitSkillAnime : MonoBehaviour
 	                mSkilltype = mskillID;
 	                if (bytes != null)
 	                {
-	                    Texture2D skillIcon = new Texture2D(4, 4, Global.TextureFormatMode, false); // 获取图片
-	                    Destroy(skillIcon);
+	                    Texture2D skillIcon = null; // 获取图片
 	                    skillIcon = Global.byte2texture(bytes);
 	                    if (skillIcon != null)
 	                    {
