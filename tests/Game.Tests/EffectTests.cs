@@ -34,25 +34,14 @@ public class EffectTests : Fixture
         GameObject go = Placeholder.Create("medal effect");
         MedalEffect e = go.GetComponent<MedalEffect>();
         List<string> shown = new List<string>();
-        Time.timeScale = 0.5f;
         for (int i = 0; i < 40 && go.activeSelf; i++)
         {
+            // the first frame is paused
+            Time.timeScale = i == 0 ? 0f : 0.5f;
             Engine.RunFrame(0.03f);
             if (shown.Count == 0 || shown[shown.Count - 1] != e.mMedalSprite.spriteName) shown.Add(e.mMedalSprite.spriteName);
         }
         Assert.False(go.activeSelf);
         Assert.Equal(new[] { "0000", "0001", "0002", "0003", "0004", "0005", "0006", "0007", "0008", "0009", "00010", "00011", "00012" }, shown);
-    }
-
-    [Fact]
-    public void MedalEffectStillEndsAfterAPause()
-    {
-        GameObject go = Placeholder.Create("medal effect");
-        go.GetComponent<MedalEffect>();
-        Time.timeScale = 0f;
-        Engine.RunFrame(0.03f);
-        Time.timeScale = 1f;
-        for (int i = 0; i < 40 && go.activeSelf; i++) Engine.RunFrame(0.03f);
-        Assert.False(go.activeSelf);
     }
 }

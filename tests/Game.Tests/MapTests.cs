@@ -206,8 +206,6 @@ public class MapTests : Fixture
     [Fact]
     public void ALateEndOfARestartedCooldownLeavesTheNewCooldown()
     {
-        for (int i = 0; i < SkillParam.data.GetLength(0); i++)
-            if (SkillParam.data[i, 0] == 412) SkillParam.data[i, 2] = 3;
         CDTimeManager.Add(412, false);
         CDTime first = CDTimeManager.CDList[412];
         CDTimeManager.Add(412, false);

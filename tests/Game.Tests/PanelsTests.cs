@@ -275,6 +275,8 @@ public class PanelsTests : Fixture
         Assert.Equal(new[] { "10 金币", "2 强化石" }, two.GetComponentsInChildren<RewardItem>().Select(r => r.mNumLabel.text + " " + r.mNameLabel.text));
         two.OnClickTwo();
         Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "UndercityAward", "", "award2"));
+        // the click stopped the countdown: no second leave with the first button's event
+        Assert.False(Sent(InterMsgId.ID_CMD_ICON_TALK, "UndercityAward", "", "award1"));
         UnityEngine.Object.Destroy(two.gameObject);
 
         FbSuccessPanel one = Placeholder.Create("FbSuccessPanel").GetComponent<FbSuccessPanel>();
@@ -286,16 +288,6 @@ public class PanelsTests : Fixture
         Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "UndercityAward", "", "leavefb"));
         Assert.False(Global.uiMsgReceive.littleMap.mLeaveButton.activeSelf);
         Assert.True(RunUntil(() => one.GetComponentsInChildren<RewardItem>().Length == 0 && one.time.text == ""));
-    }
-
-    [Fact]
-    public void FbSuccessPanelLeavesOnceWhenAButtonIsClickedBeforeTheCountdownEnds()
-    {
-        FbSuccessPanel two = Placeholder.Create("FbSuccessPanel").GetComponent<FbSuccessPanel>();
-        two.init("award1_领取奖励#award2_双倍领取@500#10x金币_2x强化石");
-        two.OnClickTwo();
-        Assert.True(Sent(InterMsgId.ID_CMD_ICON_TALK, "UndercityAward", "", "award2"));
-        Assert.False(Sent(InterMsgId.ID_CMD_ICON_TALK, "UndercityAward", "", "award1"));
     }
 
     [Fact]
