@@ -870,7 +870,7 @@ namespace InterMsg
             sendMutex.WaitOne();
             try
             {
-                if (mSock != null && mSock.Connected)
+                if (mSock != null)
                 {
                     mSock.Close();
                 }
