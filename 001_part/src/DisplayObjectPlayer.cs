@@ -1236,7 +1236,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         {
             if (mAlpha !=0)
             {
-                _light = 12;
+                _light = 30;
             }
             else
             {
@@ -1378,7 +1378,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                 SetStatusColor((int)Eff.mlight_blue);
                 break;
             case 12:
-                SetStatusColor((int)Eff.mlight_null);
+                SetStatusColor((int)Eff.mlight_green);
                 SetAlpha(0.5f);
                 break;
             case 13:
@@ -1394,6 +1394,10 @@ public class DisplayObjectPlayer : DisplayPixesObject
                 break;
             case 20:
                 SetStatusColor((int)Eff.mlight_gurple);
+                break;
+            case 30:
+                SetStatusColor((int)Eff.mlight_gurple);
+                SetAlpha(0.5f);
                 break;
         }
     }
