@@ -16,7 +16,7 @@ namespace InterMsg
 		{
 			timerMutex.WaitOne();
 			uint curTime = getcurtime();
-			Boolean llx = true;
+			Boolean raiseEvent = true;
 			// i advances only when a message is kept, because RemoveRange shifts the next message
 			// into slot i.
 			for (int i=0;i<mDelayMsg.Count;)
@@ -25,7 +25,7 @@ namespace InterMsg
 				if (msg1 != null
 				    && (int)msg1["tttime"] < curTime)
 				{
-					llx = true;
+					raiseEvent = true;
 					switch ((int)msg1["msgid"])
 					{
 					case (int)InterMsgId.ID_CMD_INJURY:
@@ -47,7 +47,7 @@ namespace InterMsg
 										}
 									}
 									else
-										llx = false;
+										raiseEvent = false;
 								}
 								else
 								{
@@ -72,7 +72,7 @@ namespace InterMsg
 								}
 							}
 						}
-						if (llx) InterClientEvent.Call_INJURY (msg1);
+						if (raiseEvent) InterClientEvent.Call_INJURY (msg1);
 						break;
 					}
 					case (int)InterMsgId.ID_CMD_DIE:
