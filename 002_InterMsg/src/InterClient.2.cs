@@ -135,7 +135,7 @@ namespace InterMsg
             return tips;
         }
 
-        public bool IsItemFuMo(InterItem it)
+        public bool IsItemNotFuMo(InterItem it)
         {
             // Checks each magicAttach slot for a value of zero or less. Returns true only when
             // none of them is above zero.

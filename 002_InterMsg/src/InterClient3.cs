@@ -494,7 +494,7 @@ namespace InterMsg
             ItemResult.Add("Attribute", result);
 
             result = "";
-            if (!IsItemFuMo(item))
+            if (!IsItemNotFuMo(item))
             {
                 result += PromptString.cTipFuMoAttribute;
                 // ArriteName index: a flag below 100 maps to 0, otherwise flag / 100 - 1, so 250

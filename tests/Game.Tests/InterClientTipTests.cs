@@ -64,7 +64,7 @@ public class InterClientTipTests
     public void AnItemEnchantedOnlyInTheLastSlotShowsItsEnchantRows()
     {
         InterItem item = new InterItem { mTypeID = 20001, magicflag6 = 1203, magicAttach6 = 7000 };
-        Assert.False(mClient.IsItemFuMo(item));
+        Assert.False(mClient.IsItemNotFuMo(item));
         Assert.EndsWith("[ 3 星] 暴　　击      +7[-]<br>", mClient.ItemTip(item, Def(20001, "屠龙", 5), null, null, false, false, false)["FuMo"]);
     }
 
