@@ -151,7 +151,7 @@ namespace InterMsg
         /// is longer. For example, 7 gives 7, 15 gives 5 and 123 gives 23. The length counts the
         /// minus sign, so -5 gives -5 and -123 gives -23.
         /// </summary>
-        int SetStarNum(int FlagNum)
+        int GetStarNum(int FlagNum)
         {
             return FlagNum % (FlagNum.ToString().Length > 2 ? 100 : 10);
         }

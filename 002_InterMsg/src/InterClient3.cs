@@ -500,22 +500,22 @@ namespace InterMsg
                 // ArriteName index: a flag below 100 maps to 0, otherwise flag / 100 - 1, so 250
                 // maps to 1. The attach value drops its last three digits, for example 12345 shows
                 // as 12.
-                result = result + "[87ba55][" + AddSpace(SetStarNum(item.magicflag1))
+                result = result + "[87ba55][" + AddSpace(GetStarNum(item.magicflag1))
                     + "星] " + ArriteName[item.magicflag1 < 100 ? 0 : item.magicflag1 / 100 - 1] + "      +" + item.magicAttach1 / 1000 + "<br>";
-                result = result + "[" + AddSpace(SetStarNum(item.magicflag2)) + "星] "
+                result = result + "[" + AddSpace(GetStarNum(item.magicflag2)) + "星] "
                     + ArriteName[item.magicflag2 < 100 ? 0 : item.magicflag2 / 100 - 1] + "      +" +
                     item.magicAttach2 / 1000 + "<br>";
-                result = result + "[" + AddSpace(SetStarNum(item.magicflag3)) + "星] " +
+                result = result + "[" + AddSpace(GetStarNum(item.magicflag3)) + "星] " +
                     ArriteName[item.magicflag3 < 100 ? 0 : item.magicflag3 / 100 - 1] + "      +" +
                     item.magicAttach3 / 1000 + "<br>";
-                result = result + "[" + AddSpace(SetStarNum(item.magicflag4)) + "星] " +
+                result = result + "[" + AddSpace(GetStarNum(item.magicflag4)) + "星] " +
                     ArriteName[item.magicflag4 < 100 ? 0 : item.magicflag4 / 100 - 1] + "      +" +
                   item.magicAttach4 / 1000 + "<br>";
-                result = result + "[" + AddSpace(SetStarNum(item.magicflag5)) + "星] " +
+                result = result + "[" + AddSpace(GetStarNum(item.magicflag5)) + "星] " +
                    ArriteName[item.magicflag5 < 100 ? 0 : item.magicflag5 / 100 - 1] + "      +" +
                    item.magicAttach5 / 1000 + "<br>";
                 // Only the last row closes the colour tag opened on the first row.
-                result = result + "[" + AddSpace(SetStarNum(item.magicflag6)) + "星] " +
+                result = result + "[" + AddSpace(GetStarNum(item.magicflag6)) + "星] " +
                  ArriteName[item.magicflag6 < 100 ? 0 : item.magicflag6 / 100 - 1] + "      +" +
                  item.magicAttach6 / 1000 + "[-]<br>";
                 ItemResult.Add("FuMo", result);
