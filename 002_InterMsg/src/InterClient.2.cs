@@ -914,13 +914,13 @@ namespace InterMsg
         /// Reads three ints in server order: level, reborn level, percentage. The keys are names
         /// the event handlers look up.
         /// </summary>
-        void netNotifyWorldLevelEffect(ByteArray mMsg)
+        void netNotifyWorldLevelEffect(ByteArray msg)
         {
             var ret = new Dictionary<string, int>();
 
-            ret.Add("ilevel", mMsg.readInt());
-            ret.Add("ireborn_level", mMsg.readInt());
-            ret.Add("ipercentage", mMsg.readInt());
+            ret.Add("ilevel", msg.readInt());
+            ret.Add("ireborn_level", msg.readInt());
+            ret.Add("ipercentage", msg.readInt());
 
             InterClientEvent.Call_NOTIFY_WORLDLEVEL_EFFECT(ret);
 
