@@ -23,7 +23,6 @@ namespace InterMsg
             
             string str = "";
             string str1 = "";
-            string str2 = "";
             str += item_define.mName;
             // Wraps the name in a colour tag for qualities 1 to 5, each tag closed by "[-]". Any
             // other quality leaves the name as plain text.
@@ -99,7 +98,7 @@ namespace InterMsg
             str1 = tip_make_equip_suit(item_define, -1);
             if (str1.Length > 0)
             {
-                str = str +  str1 + str2;
+                str = str +  str1;
             }
             str1 = tip_make_equip_ShenQi(item_define);
             if (str1.Length > 0)
@@ -849,7 +848,7 @@ namespace InterMsg
             try
             {
                 Socket sock1 = (Socket)asyncSend.AsyncState;
-                int result1 = sock1.EndSend(asyncSend);
+                sock1.EndSend(asyncSend);
             }
             catch (Exception)
             {
