@@ -9,37 +9,37 @@ namespace InterMsg
         /// <summary>
         /// 强化等级达到 level 时显示颜色，未达到的为灰色
         /// </summary>
-        private string tip_make_equip_plus_LevelTip(string domain, int min, int max ,int Strengthenlevel, Dictionary<int, int> param)
+        private string tip_make_equip_plus_LevelTip(string label, int min, int max ,int Strengthenlevel, Dictionary<int, int> param)
         {
             string ret = "";
-            string space = "";
+            string valueText = "";
             if ((0 < min) || (0 < max))
             {
-                space += makespan("i_value_base", min + "-");
-                space += makespan("i_value_base", max + "");
+                valueText += makespan("i_value_base", min + "-");
+                valueText += makespan("i_value_base", max + "");
             }
-            if (space.Length == 0)
-                return space;
+            if (valueText.Length == 0)
+                return valueText;
 
-            switch (domain)
+            switch (label)
             {
                 case "生命上限":
                     if (min == 0)
-                        domain = "最大生命：";
+                        label = "最大生命：";
                     else
-                        domain = "最小生命：";
+                        label = "最小生命：";
                     break;
                 case "魔法上限":
                     if (min == 0)
-                        domain = "最大魔法：";
+                        label = "最大魔法：";
                     else
-                        domain = "最小魔法：";
+                        label = "最小魔法：";
                     break;
                 default:
                     if (min == 0)
-                        domain = "最大" + domain + "：";
+                        label = "最大" + label + "：";
                     else
-                        domain = "最小" + domain + "：";
+                        label = "最小" + label + "：";
                     break;
             };
             foreach (int level in param.Keys)
@@ -48,17 +48,17 @@ namespace InterMsg
                 {
                     if (max == -1)
                     {
-                        ret += makespan("i_name", "[强化+" + level + "] " + domain + ":") + param[level] + "&";
+                        ret += makespan("i_name", "[强化+" + level + "] " + label + ":") + param[level] + "&";
                     }
                     else if (min == 0)
                     {
-                        ret += makespan("i_name", "[强化+" + level + "] " + domain + ":")
+                        ret += makespan("i_name", "[强化+" + level + "] " + label + ":")
                             + min + "+" + param[level];
 
                     }
                     else
                     {
-                        ret += makespan("i_name", "[强化+" + level + "] " + domain + ":")
+                        ret += makespan("i_name", "[强化+" + level + "] " + label + ":")
                             + param[level] + "+" + max;
                     }
                 }
@@ -67,18 +67,18 @@ namespace InterMsg
 
                     if (max == -1)
                     {
-                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":")
+                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + label + ":")
                              + param[level] + "&";
                     }
                     else if (min == 0)
                     {
-                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":"
+                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + label + ":"
                             + min + "+" + param[level]);
 
                     }
                     else
                     {
-                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + domain + ":"
+                        ret += makespan("i_title_plus_fail", "[强化+" + level + "] " + label + ":"
                             + param[level] + "+" + max);
                     }
                 }
@@ -119,7 +119,7 @@ namespace InterMsg
         }
         /// <summary>
         /// Builds one line per non-zero stat of an activation entry. count is passed as 1 when the
-        /// entry's required plus level is reached, and left at 0 otherwise. AddInfo and FalseResult
+        /// entry's required plus level is reached, and left at 0 otherwise. AddInfo and critSuffix
         /// carry the matching succ or fail colour.
         /// </summary>
         private string tip_make_upgrade_activate(InterItem item, InterItemDef item_define, InterItemPlusDef ipd)
@@ -129,11 +129,11 @@ namespace InterMsg
             string Plus_Title = "";
             string AddInfo = "";
             bool flag = false;
-            string FalseResult = "";
+            string critSuffix = "";
 
             // The crit suffix is built uncoloured first and then wrapped in a colour by whichever
             // branch below matches.
-            FalseResult = "(暴击+" + ipd.mCriteRate + ")";
+            critSuffix = "(暴击+" + ipd.mCriteRate + ")";
             Plus_Title = "强化+" + ipd.mNeedParam1 + ":";
             // Below plus 6, only entries needing plus 6 or more are listed, all in the fail
             // colour. Entries needing less than 6 produce no output at all.
@@ -141,7 +141,7 @@ namespace InterMsg
                 && (6 <= ipd.mNeedParam1))
             {
                 AddInfo += makespan("i_title_plus_fail", Plus_Title);
-                FalseResult = makespan("i_title_plus_fail", FalseResult);
+                critSuffix = makespan("i_title_plus_fail", critSuffix);
                 flag = true;
             }
             else if ((6 <= item.mLevel) && (8 > item.mLevel))
@@ -152,14 +152,14 @@ namespace InterMsg
                 if (6 == ipd.mNeedParam1)
                 {
                     AddInfo += makespan("i_title_plus_succ", Plus_Title);
-                    FalseResult = makespan("i_title_plus_succ", FalseResult);
+                    critSuffix = makespan("i_title_plus_succ", critSuffix);
                     count = 1;
                     flag = true;
                 }
                 if (item.mLevel < ipd.mNeedParam1)
                 {
                     AddInfo += makespan("i_title_plus_fail", Plus_Title);
-                    FalseResult = makespan("i_title_plus_fail", FalseResult);
+                    critSuffix = makespan("i_title_plus_fail", critSuffix);
                     flag = true;
                 }
             }
@@ -168,21 +168,21 @@ namespace InterMsg
                 if (6 == ipd.mNeedParam1)
                 {
                     AddInfo += makespan("i_title_plus_succ", Plus_Title);
-                    FalseResult = makespan("i_title_plus_succ", FalseResult);
+                    critSuffix = makespan("i_title_plus_succ", critSuffix);
                     count = 1;
                     flag = true;
                 }
                 if (8 == ipd.mNeedParam1)
                 {
                     AddInfo += makespan("i_title_plus_succ", Plus_Title);
-                    FalseResult = makespan("i_title_plus_succ", FalseResult);
+                    critSuffix = makespan("i_title_plus_succ", critSuffix);
                     count = 1;
                     flag = true;
                 }
                 if (item.mLevel < ipd.mNeedParam1)
                 {
                     AddInfo += makespan("i_title_plus_fail", Plus_Title);
-                    FalseResult = makespan("i_title_plus_fail", FalseResult);
+                    critSuffix = makespan("i_title_plus_fail", critSuffix);
                     flag = true;
                 }
             }
@@ -191,21 +191,21 @@ namespace InterMsg
                 if (6 == ipd.mNeedParam1)
                 {
                     AddInfo += makespan("i_title_plus_succ", Plus_Title);
-                    FalseResult = makespan("i_title_plus_succ", FalseResult);
+                    critSuffix = makespan("i_title_plus_succ", critSuffix);
                     count = 1;
                     flag = true;
                 }
                 if (8 == ipd.mNeedParam1)
                 {
                     AddInfo += makespan("i_title_plus_succ", Plus_Title);
-                    FalseResult = makespan("i_title_plus_succ", FalseResult);
+                    critSuffix = makespan("i_title_plus_succ", critSuffix);
                     count = 1;
                     flag = true;
                 }
                 if (10 == ipd.mNeedParam1)
                 {
                     AddInfo += makespan("i_title_plus_succ", Plus_Title);
-                    FalseResult = makespan("i_title_plus_succ", FalseResult);
+                    critSuffix = makespan("i_title_plus_succ", critSuffix);
                     count = 1;
                     flag = true;
                 }
@@ -221,7 +221,7 @@ namespace InterMsg
                     ipd.mACMax, count, "");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr2(
@@ -230,7 +230,7 @@ namespace InterMsg
                     ipd.mMACMax, count, "");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr2(
@@ -239,7 +239,7 @@ namespace InterMsg
                     ipd.mDCMax, count, "");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr2(
@@ -249,7 +249,7 @@ namespace InterMsg
 
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr2(
@@ -259,7 +259,7 @@ namespace InterMsg
 
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr(
@@ -267,7 +267,7 @@ namespace InterMsg
 
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr(
@@ -275,7 +275,7 @@ namespace InterMsg
 
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr(
@@ -283,7 +283,7 @@ namespace InterMsg
                     ipd.Accuracy, count, "");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr(
@@ -291,7 +291,7 @@ namespace InterMsg
                     ipd.Dodge, count, "");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 // The raw anti-magic value is shown as a percentage of mMaxMagicAnti.
@@ -300,7 +300,7 @@ namespace InterMsg
                     ipd.AntiMagic / mMaxMagicAnti * 100, count, "%");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 // Poison resistance is stored in tenths, so multiplying by 10 turns it into a
@@ -310,7 +310,7 @@ namespace InterMsg
                     ipd.AntiPosion * 10, count, "%");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr(
@@ -318,7 +318,7 @@ namespace InterMsg
                     ipd.MaxHP, count, "");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr(
@@ -326,7 +326,7 @@ namespace InterMsg
                     ipd.MaxMP, count, "");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr(
@@ -334,7 +334,7 @@ namespace InterMsg
                     ipd.MaxHPPres, count, "%");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
                 tmp = tip_make_equip_plus_attr(
@@ -342,7 +342,7 @@ namespace InterMsg
                     ipd.MaxMPPres, count, "%");
                 if (tmp.Length > 0)
                 {
-                    result += "<br>" + AddInfo + tmp + FalseResult;
+                    result += "<br>" + AddInfo + tmp + critSuffix;
                 }
 
             }
