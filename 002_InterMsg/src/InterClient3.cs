@@ -601,7 +601,7 @@ namespace InterMsg
 
             bool magic = false;
             bool ghost = false;
-            bool all = false;
+            bool jobMatches = false;
             int suitNum = 0;
             // These equipment slot keys are the only ones counted toward a set. A slot that isn't
             // listed never adds to suitNum.
@@ -610,13 +610,13 @@ namespace InterMsg
                               -36, -38, -39, -40, -41,-42,-44,-46,-48};
             string[] sAttribs;
             string color = "";
-            string color2 = "";
+            string label = "";
             // Set descriptions are keyed by SubType minus 100000, for example SubType 100123 looks
             // up 123. With no entry, the tip is empty.
-            int m_nDetailID = interItemDef.SubType - 100000;
-            if (!mSuitSetDesp.ContainsKey(m_nDetailID))
+            int suitId = interItemDef.SubType - 100000;
+            if (!mSuitSetDesp.ContainsKey(suitId))
                 return tips;
-            suitSetDesp = (Dictionary<string, object>)mSuitSetDesp[m_nDetailID];
+            suitSetDesp = (Dictionary<string, object>)mSuitSetDesp[suitId];
             // A targetId of -1 or the player's own id counts the player's items. Any other id
             // counts a nearby character's info items, and an unknown id returns an empty string.
             if (targetId == mMainCharacter.mID || targetId == -1)
@@ -664,52 +664,52 @@ namespace InterMsg
                     switch (sAttribs[j])
                     {
                         case "dc":
-                            color2 = PromptString.cItemTipDC;
+                            label = PromptString.cItemTipDC;
                             break;
                         case "mdc":
-                            color2 = PromptString.cItemTipMaxDC;
+                            label = PromptString.cItemTipMaxDC;
                             break;
                         case "mc":
-                            color2 = PromptString.cItemTipMC;
+                            label = PromptString.cItemTipMC;
                             break;
                         case "mmc":
-                            color2 = PromptString.cItemTipMaxMC;
+                            label = PromptString.cItemTipMaxMC;
                             break;
                         case "sc":
-                            color2 = PromptString.cItemTipSC;
+                            label = PromptString.cItemTipSC;
                             break;
                         case "msc":
-                            color2 = PromptString.cItemTipMaxSC;
+                            label = PromptString.cItemTipMaxSC;
                             break;
                         case "hp":
-                            color2 = PromptString.cItemTipMaxHp;
+                            label = PromptString.cItemTipMaxHp;
                             break;
                         case "mp":
-                            color2 = PromptString.cItemTipMaxMp;
+                            label = PromptString.cItemTipMaxMp;
                             break;
                         case "ac":
-                            color2 = PromptString.cItemTipAC;
+                            label = PromptString.cItemTipAC;
                             break;
                         case "acm":
-                            color2 = PromptString.cItemTipMaxAC;
+                            label = PromptString.cItemTipMaxAC;
                             break;
                         case "mac":
-                            color2 = PromptString.cItemTipMAC;
+                            label = PromptString.cItemTipMAC;
                             break;
                         case "macm":
-                            color2 = PromptString.cItemTipMaxMAC;
+                            label = PromptString.cItemTipMaxMAC;
                             break;
                         case "luck":
-                            color2 = PromptString.cItemTipLuck;
+                            label = PromptString.cItemTipLuck;
                             break;
                         case "cr":
-                            color2 = PromptString.cItemCriteRate;
+                            label = PromptString.cItemCriteRate;
                             break;
                         case "acc":
-                            color2 = PromptString.cItemTipAcc;
+                            label = PromptString.cItemTipAcc;
                             break;
                         case "dod":
-                            color2 = PromptString.cItemTipDodge;
+                            label = PromptString.cItemTipDodge;
                             break;
                         // Class-specific skill bonuses are shown only when the player's job
                         // matches, and they print a skill name from mSkillSuitName instead of a
@@ -719,36 +719,36 @@ namespace InterMsg
                             {
                                 magic = true;
                                 if (mMainCharacter.mJob == 100)
-                                    all = true;
+                                    jobMatches = true;
                             }
                             break;
                         case "fs":
                             {
                                 magic = true;
                                 if (mMainCharacter.mJob == 101)
-                                    all = true;
+                                    jobMatches = true;
                             }
                             break;
                         case "ds":
                             {
                                 magic = true;
                                 if (mMainCharacter.mJob == 102)
-                                    all = true;
+                                    jobMatches = true;
                             }
                             break;
                         default:
                             break;
                     }
                     
-                    // The magic and all flags are reset before continue, so a skill entry never
+                    // The magic and jobMatches flags are reset before continue, so a skill entry never
                     // affects the next attribute in the loop.
                     if (magic)
                     {
-                        if (all)
+                        if (jobMatches)
                         {
-                            all = false;
-                            tips += string.Format("{0}", ghost ? makespan(color, "(" + param["suitNum"] + "件)" + color2 + "：" + mSkillSuitName[ivalue[j]].ToString() + "%<br>")
-                                : makespan(color, "(" + param["suitNum"] + "件)" + color2 + "：" + mSkillSuitName[ivalue[j]].ToString() + "<br>"));
+                            jobMatches = false;
+                            tips += string.Format("{0}", ghost ? makespan(color, "(" + param["suitNum"] + "件)" + label + "：" + mSkillSuitName[ivalue[j]].ToString() + "%<br>")
+                                : makespan(color, "(" + param["suitNum"] + "件)" + label + "：" + mSkillSuitName[ivalue[j]].ToString() + "<br>"));
                         }
                         magic = false;
                         continue;
@@ -756,8 +756,8 @@ namespace InterMsg
 
                     // ghost is never set to true in this method, so the branch without the percent
                     // sign is the one used.
-                    tips += string.Format("{0}", ghost ? makespan(color, "(" + param["suitNum"] + "件)" + color2 + "：+" + ivalue[j] + "%<br>")
-                        : makespan(color, "(" + param["suitNum"] + "件)" + color2 + "：+" + ivalue[j] + "<br>"));
+                    tips += string.Format("{0}", ghost ? makespan(color, "(" + param["suitNum"] + "件)" + label + "：+" + ivalue[j] + "%<br>")
+                        : makespan(color, "(" + param["suitNum"] + "件)" + label + "：+" + ivalue[j] + "<br>"));
                 }
             }
             return tips;
