@@ -771,7 +771,7 @@ namespace InterMsg
         {
             String result = "";
             String tmp;
-            float temp = 0f;
+            float rate = 0f;
             int count = 0;
             if (targetID == mMainCharacter.mID || targetID == -1)
             {
@@ -794,12 +794,12 @@ namespace InterMsg
             // + 1). For example, mDurationMax 1501 gives 0.15. That definition must exist for
             // every count of 6 or more, or the lookup fails.
             if (count >= 6)
-                temp = (((float)mItemDesp2[12000 + count].mDurationMax - 1) / 10000f);
+                rate = (((float)mItemDesp2[12000 + count].mDurationMax - 1) / 10000f);
             tmp = tip_make_equipment_base_base(PromptString.cItemTipAC,
                     item.mStrongAc,
-                    make_equipment_add(item_define.mAC, temp),
+                    make_equipment_add(item_define.mAC, rate),
                     item.mStrongAcMax,
-                    make_equipment_add(item_define.mACMax, temp));
+                    make_equipment_add(item_define.mACMax, rate));
             if (tmp.Length > 0)
             {
                 if (result.Length > 0)
@@ -812,9 +812,9 @@ namespace InterMsg
             tmp = tip_make_equipment_base_base(
                     PromptString.cItemTipMAC,
                     item.mStrongMac,
-                    make_equipment_add(item_define.mMAC, temp),
+                    make_equipment_add(item_define.mMAC, rate),
                     item.mStrongMacMax,
-                    make_equipment_add(item_define.mMACMax, temp));
+                    make_equipment_add(item_define.mMACMax, rate));
             if (tmp.Length > 0)
             {
                 if (result.Length > 0)
@@ -826,9 +826,9 @@ namespace InterMsg
             tmp = tip_make_equipment_base_base(
                     PromptString.cItemTipDC,
                     item.mStrongDc,
-                    make_equipment_add(item_define.mDC, temp),
+                    make_equipment_add(item_define.mDC, rate),
                     item.mStrongDcMax,
-                    make_equipment_add(item_define.mDCMax, temp));
+                    make_equipment_add(item_define.mDCMax, rate));
             if (tmp.Length > 0)
             {
                 if (result.Length > 0)
@@ -841,9 +841,9 @@ namespace InterMsg
             tmp = tip_make_equipment_base_base(
                     PromptString.cItemTipMC,
                     item.mStrongMc,
-                    make_equipment_add(item_define.mMC, temp),
+                    make_equipment_add(item_define.mMC, rate),
                     item.mStrongMcMax,
-                    make_equipment_add(item_define.mMCMax, temp));
+                    make_equipment_add(item_define.mMCMax, rate));
             if (tmp.Length > 0)
             {
                 if (result.Length > 0)
@@ -856,9 +856,9 @@ namespace InterMsg
             tmp = tip_make_equipment_base_base(
                     PromptString.cItemTipSC,
                     item.mStrongSc,
-                    make_equipment_add(item_define.mSC, temp),
+                    make_equipment_add(item_define.mSC, rate),
                     item.mStrongScMax,
-                    make_equipment_add(item_define.mSCMax, temp));
+                    make_equipment_add(item_define.mSCMax, rate));
             if (tmp.Length > 0)
             {
                 if (result.Length > 0)
@@ -871,7 +871,7 @@ namespace InterMsg
             tmp = tip_make_equipment_base_adv(
                 PromptString.cItemTipMaxHp,
                 item.mStrongHp,
-                make_equipment_add(item_define.mMaxHp, temp),
+                make_equipment_add(item_define.mMaxHp, rate),
                 "", 0, 0);
             if (tmp.Length > 0)
             {
@@ -885,7 +885,7 @@ namespace InterMsg
             tmp = tip_make_equipment_base_adv(
                 PromptString.cItemTipMaxMp,
                 item.mStrongMp,
-                make_equipment_add(item_define.mMaxMp, temp),
+                make_equipment_add(item_define.mMaxMp, rate),
                 "", 0, 0);
             if (tmp.Length > 0)
             {
@@ -907,10 +907,10 @@ namespace InterMsg
         /// * 0.15 = 0.75 gives 1, 21 * 0.15 = 3.15 gives 3, and 0 or a negative value never rounds
         /// up.
         /// </summary>
-        private int make_equipment_add(int define, float flag)
+        private int make_equipment_add(int define, float rate)
         {
             int result = 0;
-            float temp = define * flag;
+            float temp = define * rate;
             if (temp < 1f && temp > 0f)
                 result = (int)Math.Ceiling(temp);
             else
