@@ -453,7 +453,6 @@ namespace InterMsg
 
             String result = "";
             String tmp;
-            String space = "";
 
             result += tip_make_name(item, item_define);
             tmp = tip_make_duration(item);
@@ -523,11 +522,10 @@ namespace InterMsg
             }
             
 
-            // space is always empty here, so the suit text is appended as-is.
             tmp = tip_make_equip_suit(item_define, targetID);
             if (tmp.Length > 0)
             {
-                result = result + tmp + space;
+                result = result + tmp;
             }
 
             tmp = tip_make_equip_ShenQi(item_define);
