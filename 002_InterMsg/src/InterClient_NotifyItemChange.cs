@@ -16,7 +16,7 @@ namespace InterMsg
             // The reads must stay in exactly this order and count. They must match the server's
             // field layout, because shifting one read would misassign every field after it.
             index = msg.readInt();
-            int msgType = msg.readInt();
+            int msgTypeID = msg.readInt();
             int msgDuraMax = msg.readInt();
             int msgDuration = msg.readInt();
             int msgValidation = msg.readInt();
@@ -76,7 +76,7 @@ namespace InterMsg
                 if (mMainCharacter.mConsignBuyItems.ContainsKey(index))
                 {
                     item = (InterItem)mMainCharacter.mConsignBuyItems[index];
-                    item.mTypeID = msgType;
+                    item.mTypeID = msgTypeID;
                     item.mDuraMax = msgDuraMax;
                     item.mDuration = msgDuration;
                     item.mItemFlags = msgFlags;
@@ -136,7 +136,7 @@ namespace InterMsg
                 {
                     item = new InterItem();
                     item.mPosition = index;
-                    item.mTypeID = msgType;
+                    item.mTypeID = msgTypeID;
                     item.mDuraMax = msgDuraMax;
                     item.mDuration = msgDuration;
                     item.mItemFlags = msgFlags;
@@ -211,7 +211,7 @@ namespace InterMsg
                 if (mMainCharacter.mConsignSellItems.ContainsKey(index))
                 {
                     item = (InterItem)mMainCharacter.mConsignSellItems[index];
-                    item.mTypeID = msgType;
+                    item.mTypeID = msgTypeID;
                     item.mDuraMax = msgDuraMax;
                     item.mDuration = msgDuration;
                     item.mItemFlags = msgFlags;
@@ -282,7 +282,7 @@ namespace InterMsg
                 {
                     item = new InterItem();
                     item.mPosition = index;
-                    item.mTypeID = msgType;
+                    item.mTypeID = msgTypeID;
                     item.mDuraMax = msgDuraMax;
                     item.mDuration = msgDuration;
                     item.mItemFlags = msgFlags;
@@ -362,7 +362,7 @@ namespace InterMsg
                     if (mMainCharacter.mItems.ContainsKey(index))
                     {
                         item = (InterItem)mMainCharacter.mItems[index];
-                        item.mTypeID = msgType;
+                        item.mTypeID = msgTypeID;
                         item.mDuraMax = msgDuraMax;
                         item.mDuration = msgDuration;
                         item.mItemFlags = msgFlags;
@@ -430,7 +430,7 @@ namespace InterMsg
                     {
                         item = new InterItem();
                         item.mPosition = index;
-                        item.mTypeID = msgType;
+                        item.mTypeID = msgTypeID;
                         item.mDuraMax = msgDuraMax;
                         item.mDuration = msgDuration;
                         item.mItemFlags = msgFlags;
@@ -716,7 +716,7 @@ namespace InterMsg
 
             // The side selector comes before the position, so this message carries one more
             // leading int than the other item notices.
-            int msgType = msg.readInt();
+            int tradeSide = msg.readInt();
             position = msg.readInt();
             typeId = msg.readInt();
             duraMax = msg.readInt();
@@ -770,11 +770,11 @@ namespace InterMsg
             magicAttach6 = msg.readInt();
             // Any selector other than 100 or 101 leaves the list null. In that case no record is
             // touched, but the trade event below still fires.
-            if (msgType == 100)
+            if (tradeSide == 100)
             {
                 tradeItemList = mMainCharacter.mThisTradeItems;
             }
-            else if (msgType == 101)
+            else if (tradeSide == 101)
             {
                 tradeItemList = mMainCharacter.mDesTradeItems;
             }
