@@ -623,7 +623,7 @@ namespace InterMsg
                 {
                     if (mMainCharacter.mItems.ContainsKey(suitPlace[i]))
                     {
-                        if (mItemDesp2[((InterItem)mMainCharacter.mItems[suitPlace[i]]).mTypeID].SubType == interItemDef.SubType)
+                        if (mItemDesp2[mMainCharacter.mItems[suitPlace[i]].mTypeID].SubType == interItemDef.SubType)
                             suitNum++;
                     }
                 }
@@ -637,7 +637,7 @@ namespace InterMsg
                     if (mMap.mMiniGhosts[(uint)targetId].mInfoItems.ContainsKey(suitPlace[i]))
                     {
 
-                        if (mItemDesp2[((InterItem)mMap.mMiniGhosts[(uint)targetId].mInfoItems[suitPlace[i]]).mTypeID].SubType == interItemDef.SubType)
+                        if (mItemDesp2[mMap.mMiniGhosts[(uint)targetId].mInfoItems[suitPlace[i]].mTypeID].SubType == interItemDef.SubType)
                             suitNum++;
                     }
                 }

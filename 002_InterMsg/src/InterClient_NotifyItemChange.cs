@@ -75,7 +75,7 @@ namespace InterMsg
             {
                 if (mMainCharacter.mConsignBuyItems.ContainsKey(index))
                 {
-                    item = (InterItem)mMainCharacter.mConsignBuyItems[index];
+                    item = mMainCharacter.mConsignBuyItems[index];
                     item.mTypeID = msgTypeID;
                     item.mDuraMax = msgDuraMax;
                     item.mDuration = msgDuration;
@@ -210,7 +210,7 @@ namespace InterMsg
             {
                 if (mMainCharacter.mConsignSellItems.ContainsKey(index))
                 {
-                    item = (InterItem)mMainCharacter.mConsignSellItems[index];
+                    item = mMainCharacter.mConsignSellItems[index];
                     item.mTypeID = msgTypeID;
                     item.mDuraMax = msgDuraMax;
                     item.mDuration = msgDuration;
@@ -361,7 +361,7 @@ namespace InterMsg
                 {
                     if (mMainCharacter.mItems.ContainsKey(index))
                     {
-                        item = (InterItem)mMainCharacter.mItems[index];
+                        item = mMainCharacter.mItems[index];
                         item.mTypeID = msgTypeID;
                         item.mDuraMax = msgDuraMax;
                         item.mDuration = msgDuration;
@@ -555,7 +555,7 @@ namespace InterMsg
             // zero or less.
             if (mMainCharacter.mConsignSellItems.ContainsKey(position))
             {
-                item = mMainCharacter.mConsignSellItems[position] as InterItem;
+                item = mMainCharacter.mConsignSellItems[position];
                 item.mTypeID = typeId;
                 item.mDuraMax = duraMax;
                 item.mDuration = duration;
