@@ -309,7 +309,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
             UnityEngine.Object.Destroy(removeItem);
         }
         
-        GameObject text = (GameObject)UnityEngine.Object.Instantiate(AddHPTextPrefab);
+        GameObject text = UnityEngine.Object.Instantiate(AddHPTextPrefab);
         text.transform.parent = this.MyTransform;
         text.transform.localPosition = new Vector3(26.59f, 1f, -40f);
         text.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
@@ -327,7 +327,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         
         // Only damage, meaning negative num, produces text. Flag 704 is the one exception that
         // passes with any value.
-        if (num >= 0 && flags != 704)
+        if (num >= 0 && flags != (int)ServerCode.SR_MISS)
         {
             return;
         }
@@ -349,19 +349,19 @@ public class DisplayObjectPlayer : DisplayPixesObject
         // from a main slave. Miss text appears when either side is the current target.
         if (flags == (int)ServerCode.SERVER_NOTIFY_POWERHIT && attacker == DisplayMap.mTarget.mParam)
         {
-            text = (GameObject)UnityEngine.Object.Instantiate(CritPrefab);
+            text = UnityEngine.Object.Instantiate(CritPrefab);
         }
         else if (flags == (int)ServerCode.SERVER_NOTIFY_POWERHIT && obj_play != null && obj_play.mIsMainSlave == 1)
         {
-            text = (GameObject)UnityEngine.Object.Instantiate(CritPrefab);
+            text = UnityEngine.Object.Instantiate(CritPrefab);
         }
         else if (flags == (int)ServerCode.SERVER_NOTIFY_HIGHESTHIT && attacker == DisplayMap.mTarget.mParam)
         {
-            text = (GameObject)UnityEngine.Object.Instantiate(HighestPrefab);
+            text = UnityEngine.Object.Instantiate(HighestPrefab);
         }
         else if (flags == (int)ServerCode.SR_MISS  && (attacker == DisplayMap.mTarget.mParam || mParam == DisplayMap.mTarget.mParam))
         {
-            text = (GameObject)UnityEngine.Object.Instantiate(MissPrefab);
+            text = UnityEngine.Object.Instantiate(MissPrefab);
         }
         else
         {
@@ -369,7 +369,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
             // plain hit; reflected damage keeps its flag for its own text.
             if (flags != (int)ServerCode.SERVER_NOTIFY_ENERGYHURT)
                 flags = 0;
-            text = (GameObject)UnityEngine.Object.Instantiate(TextPrefab);
+            text = UnityEngine.Object.Instantiate(TextPrefab);
         }
 
         
@@ -510,15 +510,15 @@ public class DisplayObjectPlayer : DisplayPixesObject
         int dis = Mathf.Abs(0 - num);
         int lvip = dis * 10 / 11;
         int rvip = dis - lvip;
-        string LR = String.Empty;
+        string sign = String.Empty;
         string hurt;
         if(num >= 0)
         {
-            LR = "+";
+            sign = "+";
         }
         else
         {
-            LR = "-";
+            sign = "-";
         }
         // The split display is only used when the hit came from the current target and VIPTIME is
         // positive. Otherwise the raw signed number is shown.
@@ -541,7 +541,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                         break;
                 }
 
-                hurt = LR + lvip.ToString() + line + rvip.ToString();
+                hurt = sign + lvip.ToString() + line + rvip.ToString();
                 mInjuryText.alignment = NGUIText.Alignment.Left;
                 mInjuryText.overflowMethod = UILabel.Overflow.ResizeFreely;
             }
@@ -573,7 +573,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
             UnityEngine.Object.Destroy(removeItem);
         }
         
-        GameObject text = (GameObject)UnityEngine.Object.Instantiate(AddExp);//添加添加经验的文本
+        GameObject text = UnityEngine.Object.Instantiate(AddExp);//添加添加经验的文本
         text.transform.parent = Global.mGameReceive.transform;
         text.transform.localPosition = new Vector3(26.59f, 1f, -40f) + this.MyTransform.localPosition;
         text.transform.localScale = new Vector3(0.1f, 0.1f, 1f);
@@ -776,7 +776,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         {
             mTextName.gameObject.SetActive(true);
             mSpritHp.gameObject.SetActive(true);
-            if (mTextHp != null && mObjectType != 501 && mObjectType != 999)
+            if (mTextHp != null && mObjectType != (int)E_OBJECT_TYPE.PLAYER && mObjectType != (int)E_OBJECT_TYPE.MYSELF)
             {
                 mTextHp.SetActive(true); 
             }
@@ -848,7 +848,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         else
         {
             mSpritHp.gameObject.SetActive(true);
-            if (mTextHp != null && mObjectType != 501 && mObjectType != 999)
+            if (mTextHp != null && mObjectType != (int)E_OBJECT_TYPE.PLAYER && mObjectType != (int)E_OBJECT_TYPE.MYSELF)
             {
                 mTextHp.SetActive(true);
             }
@@ -873,9 +873,9 @@ public class DisplayObjectPlayer : DisplayPixesObject
         if (mTextHp == null)
         {
             // Object types 501 and 999 never get an HP text.
-            if (mObjectType != 501 && mObjectType != 999)
+            if (mObjectType != (int)E_OBJECT_TYPE.PLAYER && mObjectType != (int)E_OBJECT_TYPE.MYSELF)
             {
-                mTextHp = (GameObject)UnityEngine.Object.Instantiate(headgeaPrefab);
+                mTextHp = UnityEngine.Object.Instantiate(headgeaPrefab);
                 mTextHp.name = "HP";
                 if (!HpText.Contains(mTextHp))
                 {
@@ -1061,7 +1061,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         {
             switch(type)
             {
-                case (int)DisplayGameObject.dress_cloth:
+                case DisplayGameObject.dress_cloth:
                     switch(mObjectType)
                     {
                         case (int)E_OBJECT_TYPE.PLAYER:
@@ -1094,7 +1094,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                             break;
                     }
                     break;
-                case (int)DisplayGameObject.dress_weapon:
+                case DisplayGameObject.dress_weapon:
                     lock (Global.mInterClient.mMap.mGhosts)
                     {
                         if (DisplayMap.mUsePlayerLast && (mObjectType == (int)E_OBJECT_TYPE.PLAYER))
@@ -1107,7 +1107,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                         }
                     }
                     break;
-                case (int)DisplayGameObject.dress_wing:
+                case DisplayGameObject.dress_wing:
                     if((mObjectType == (int)E_OBJECT_TYPE.PLAYER))
                     {
                         if(DisplayMap.mHideWing)
@@ -1198,75 +1198,75 @@ public class DisplayObjectPlayer : DisplayPixesObject
         // Light code priority is gray, then alpha, then green, then purple, then red. Codes 10 and
         // above, plus 5, are the half-transparent variants used when the map alpha at the tile is
         // nonzero.
-        var _light = 0;
+        var lightCode = 0;
         if (mGrayColor)
         {
             if (mAlpha !=0)
             {
-                _light = 16;
+                lightCode = 16;
             }
             else
             {
-                _light = 6;
+                lightCode = 6;
             }
         }
         else if (mAlphaColor)
         {
             if (mAlpha != 0)
             {
-                _light = 15;
+                lightCode = 15;
             }
             else
             {
-                _light = 5;
+                lightCode = 5;
             }
         }
         else if (mGreenColor)
         {
             if (mAlpha !=0)
             {
-                _light = 12;
+                lightCode = 12;
             }
             else
             {
-                _light = 2;
+                lightCode = 2;
             }
         }
         else if (mGurpleColor)
         {
             if (mAlpha !=0)
             {
-                _light = 30;
+                lightCode = 30;
             }
             else
             {
-                _light = 20;
+                lightCode = 20;
             }
         }
         else if (mRedColor)
         {
             if (mAlpha !=0)
             {
-                _light = 13;
+                lightCode = 13;
             }
             else
             {
-                _light = 3;
+                lightCode = 3;
             }
         }
         else
         {
             if (mAlpha !=0)
             {
-                _light = 15;
+                lightCode = 15;
             }
         }
         
         // The setter runs SetLight. Comparing first means colors are only rewritten when the code
         // changes, not every frame.
-        if(_light != mLight)
+        if(lightCode != mLight)
         {
-            mLight = _light;
+            mLight = lightCode;
         }
         
         mPlayer.draw(this.Clothing_sprite, this.Weapon_sprite, this.Wing_sprite, this.Mount_sprite, mObjectType);
@@ -1361,42 +1361,42 @@ public class DisplayObjectPlayer : DisplayPixesObject
             // Each status color here is fully opaque, so SetStatusColor also resets alpha to 1. In
             // the half-alpha cases, SetAlpha must run after it.
             case 0:
-                SetStatusColor((int)Eff.mlight_null);
+                SetStatusColor(Eff.mlight_null);
                 SetAlpha(1.0f);
                 break;
             case 2:
-                SetStatusColor((int)Eff.mlight_green);
+                SetStatusColor(Eff.mlight_green);
                 break;
             case 3:
-                SetStatusColor((int)Eff.mlight_red);
+                SetStatusColor(Eff.mlight_red);
                 break;
             // Case 5 only changes alpha and keeps whatever tint was set before.
             case 5:
                 SetAlpha(0.5f);
                 break;
             case 6:
-                SetStatusColor((int)Eff.mlight_blue);
+                SetStatusColor(Eff.mlight_blue);
                 break;
             case 12:
-                SetStatusColor((int)Eff.mlight_green);
+                SetStatusColor(Eff.mlight_green);
                 SetAlpha(0.5f);
                 break;
             case 13:
-                SetStatusColor((int)Eff.mlight_red);
+                SetStatusColor(Eff.mlight_red);
                 SetAlpha(0.5f);
                 break;
             case 15:
                 SetAlpha(0.5f);
                 break;
             case 16:
-                SetStatusColor((int)Eff.mlight_blue);
+                SetStatusColor(Eff.mlight_blue);
                 SetAlpha(0.5f);
                 break;
             case 20:
-                SetStatusColor((int)Eff.mlight_gurple);
+                SetStatusColor(Eff.mlight_gurple);
                 break;
             case 30:
-                SetStatusColor((int)Eff.mlight_gurple);
+                SetStatusColor(Eff.mlight_gurple);
                 SetAlpha(0.5f);
                 break;
         }
@@ -1431,16 +1431,16 @@ public class DisplayObjectPlayer : DisplayPixesObject
             Mount_sprite.color = sp_color;
         }
     }
-    private void SetStatusColor(int _light)
+    private void SetStatusColor(int lightCode)
     {
         // A dying sprite is always shown untinted, whatever status was asked for.
         if (mPlayer.Action == DisplayGameObject.actionid_die)
         {
-            _light = 0;
+            lightCode = Eff.mlight_null;
         }
-        switch (_light)
+        switch (lightCode)
         {
-            case (int)Eff.mlight_null:
+            case Eff.mlight_null:
                 if (Clothing_sprite != null)
                 {
                     Clothing_sprite.color = Color.white;
@@ -1458,7 +1458,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                     Wing_sprite.color = Color.white;
                 }
                 break;
-            case (int)Eff.mlight_green:
+            case Eff.mlight_green:
                 if (Clothing_sprite != null)
                 {
                     Clothing_sprite.color = Color.green;
@@ -1476,7 +1476,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                     Wing_sprite.color = Color.green;
                 }
                 break;
-            case (int)Eff.mlight_gurple:
+            case Eff.mlight_gurple:
                 if (Clothing_sprite != null)
                 {
                     Clothing_sprite.color = new Color(1 * 0.75f, 0f, 1f); ;
@@ -1494,7 +1494,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                     Wing_sprite.color = new Color(1 * 0.75f, 0f, 1f); ;
                 }
                 break;
-            case (int)Eff.mlight_blue:
+            case Eff.mlight_blue:
                 if (Clothing_sprite != null)
                 {
                     Clothing_sprite.color = new Color(0f, 0.415f * 1f, 0.984f * 1f);
@@ -1512,7 +1512,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                     Wing_sprite.color = new Color(0f, 0.415f * 1f, 0.984f * 1f); ;
                 }
                 break;
-            case (int)Eff.mlight_red:
+            case Eff.mlight_red:
                 if (Clothing_sprite != null)
                 {
                     Clothing_sprite.color = Color.red;
@@ -1589,8 +1589,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
     public  void add_effect(DisplayEffectMC eff)
     {
         // The effect is added once; adding the same effect again does nothing.
-        int _index = mEffects.IndexOf(eff);
-        if (_index < 0)
+        if (mEffects.IndexOf(eff) < 0)
         {
             mEffects.Add(eff);
         }
@@ -1669,7 +1668,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
                 }
                 
             }
-            else if (mState < 3) //状态 不是手势 不是攻击 没有按照上面分支转换
+            else if (mState < STATE_PREPARE) //状态 不是手势 不是攻击 没有按照上面分支转换
             {
                 if ( mState == STATE_IDLE)
                 {
@@ -2105,20 +2104,20 @@ public class DisplayObjectPlayer : DisplayPixesObject
                     if (mObjectType == (int)E_OBJECT_TYPE.MONSTER)
                     {
                         ShadowTK2D.SetActive(false);
-                        GameObject text = (GameObject)UnityEngine.Object.Instantiate(_gameMsgReceive.Res_DieEffect);
-                        text.transform.parent = _gameMsgReceive.transform;
-                        text.transform.localPosition = this.transform.localPosition + Clothing_sprite.transform.localPosition;
-                        text.transform.localPosition = new Vector3(text.transform.localPosition.x, text.transform.localPosition.y, -9);
+                        GameObject dieEffect = UnityEngine.Object.Instantiate(_gameMsgReceive.Res_DieEffect);
+                        dieEffect.transform.parent = _gameMsgReceive.transform;
+                        dieEffect.transform.localPosition = this.transform.localPosition + Clothing_sprite.transform.localPosition;
+                        dieEffect.transform.localPosition = new Vector3(dieEffect.transform.localPosition.x, dieEffect.transform.localPosition.y, -9);
                         // This object id gets a larger death effect than the default scale of 80.
                         if (mParam == 3550)
                         {
-                            text.transform.localScale = new Vector3(96f, 96f, 96f);
+                            dieEffect.transform.localScale = new Vector3(96f, 96f, 96f);
                         }
                         else
                         {
-                            text.transform.localScale = new Vector3(80f, 80f, 80f);
+                            dieEffect.transform.localScale = new Vector3(80f, 80f, 80f);
                         }
-                        text.GetComponent<DisplayDieEffect>().mTarget = this;
+                        dieEffect.GetComponent<DisplayDieEffect>().mTarget = this;
                     }
                     else if (mObjectType == (int)E_OBJECT_TYPE.PLAYER || mObjectType == (int)E_OBJECT_TYPE.MYSELF)
                     {
@@ -2619,12 +2618,12 @@ public class DisplayObjectPlayer : DisplayPixesObject
                 {
                     if (Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))
                     {
-                        InterMsg.InterGhost main = Global.mInterClient.mMap.mGhosts[id.ToString()];
-                        if (main != null)
+                        InterMsg.InterGhost ghost = Global.mInterClient.mMap.mGhosts[id.ToString()];
+                        if (ghost != null)
                         {
-                            if (main.mInsignia != 0)
+                            if (ghost.mInsignia != 0)
                             {
-                                ShowMedalIcon(main.mInsignia);
+                                ShowMedalIcon(ghost.mInsignia);
                                 return;
                             }
                         }
@@ -2779,7 +2778,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         if (gangsName == null)
         {
             // 新建公会对象
-            gangsName = (GameObject)UnityEngine.Object.Instantiate(headgeaPrefab);
+            gangsName = UnityEngine.Object.Instantiate(headgeaPrefab);
             gangsName.name = "gangsName";
             // 名称控制对象挂载
             headgearText["gangsName"] = gangsName;
@@ -2827,7 +2826,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         if (firstCombatEffect == null)
         {
             // 新建公会对象
-            firstCombatEffect = (GameObject)UnityEngine.Object.Instantiate(TitlePrefab);
+            firstCombatEffect = UnityEngine.Object.Instantiate(TitlePrefab);
             firstCombatEffect.name = "FirstCombatEffect";
             // 名称控制对象挂载
             headgearText["firstCombatEffect"] = firstCombatEffect;
@@ -2858,7 +2857,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
         if (titleName == null)
         {
             // 新建称号
-            titleName = (GameObject)UnityEngine.Object.Instantiate(TitlePrefab);
+            titleName = UnityEngine.Object.Instantiate(TitlePrefab);
             titleName.name = "title";
             // 称号名称对象挂载
             headgearText["title"] = titleName;
