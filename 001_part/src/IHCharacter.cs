@@ -134,9 +134,9 @@ public class IHCharacter : MonoBehaviour {
 	}
 
 	string GetName(object player) {
-		InterGhost things = player as InterGhost;
-		if(things != null) {
-			return things.mName;
+		InterGhost ghost = player as InterGhost;
+		if(ghost != null) {
+			return ghost.mName;
 		}
 		return null;
 	}
@@ -164,8 +164,7 @@ public class IHCharacter : MonoBehaviour {
 		this.targetName = playerName;
 		name.GetComponent<UILabel>().text = playerName;
 
-		InterGhost interGhost = GetPlayer(targetID);
-		LoadCharacter(interGhost, null);
+		LoadCharacter(GetPlayer(targetID), null);
 	}
 
 	public void SetEmptyCharater() {
@@ -281,7 +280,7 @@ public class IHCharacter : MonoBehaviour {
 					path = "data/in/"+path1+".png";					
 					LoadHat(path);
 					break;	
-				case -62:
+				case (int)PropertyCode.EQUIP_WING:
 					LoadWing = true;
 					wing.SetActive(true);
 					// The wing animation is reloaded only when the icon id changes, and WingInfo
@@ -367,21 +366,21 @@ public class IHCharacter : MonoBehaviour {
 		if(WingAnim != null)
 		{	
 			tk2dSpriteCollectionData _spriteCollection = WingAnim.GetGameObject();
-			tk2dSprite _spriteColl = wing.GetComponent<tk2dSprite>();
+			tk2dSprite _sprite = wing.GetComponent<tk2dSprite>();
 				if(_spriteCollection!=null)
 				{
 				// A change of collection means the new wing has arrived, which clears the wing's
 				// wait on the spinner.
-				if(_spriteColl.Collection != _spriteCollection) {
+				if(_sprite.Collection != _spriteCollection) {
                         WingInfo = 1;
                         CloseLoadingIfDone();
                     }		
-					_spriteColl.SetSprite(_spriteCollection, WingmFrame.ToString());	
-                    SortingLayerController sortingLayerCtrl = ((Component)_spriteColl).GetComponent<SortingLayerController>();
+					_sprite.SetSprite(_spriteCollection, WingmFrame.ToString());	
+                    SortingLayerController sortingLayerCtrl = _sprite.GetComponent<SortingLayerController>();
                     if(sortingLayerCtrl != null) {
                         // Keeps the wing one queue above the panel's start so it draws over the
                         // portrait; the queue is set only when that value changes.
-                        int renderQueue = ((Component)imperialHegemony).GetComponent<UIPanel>().startingRenderQueue + 1;
+                        int renderQueue = imperialHegemony.GetComponent<UIPanel>().startingRenderQueue + 1;
                         if(renderQueue != lastRenderQueue) {
                             sortingLayerCtrl.SetRenderQueue(renderQueue);
                             lastRenderQueue = renderQueue;
