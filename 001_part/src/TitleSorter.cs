@@ -13,7 +13,7 @@ public class TitleSorter
 
     public static void AdjustTitle(DisplayObjectPlayer p, uint id)
     {
-        Vector3 name = p.mTextName.transform.localPosition;
+        Vector3 namePos = p.mTextName.transform.localPosition;
         List<GameObject> rows = new List<GameObject>(p.HpText);
         foreach (string key in HEADGEAR)
         {
@@ -23,7 +23,7 @@ public class TitleSorter
             }
         }
         rows.Add(p.mZhanShenSpecialTitle);
-        float y = name.y;
+        float y = namePos.y;
         foreach (GameObject row in rows)
         {
             if (row != null && row.activeSelf)
@@ -32,7 +32,7 @@ public class TitleSorter
                 row.transform.localPosition = new Vector3(p.mPlayerTitlePos.x, y, p.mPlayerTitlePos.z);
             }
         }
-        p.MedalSprite.transform.localPosition = new Vector3(name.x - 3 * ROW, name.y, name.z);
-        p.setStar.transform.localPosition = new Vector3(name.x + 3 * ROW, name.y, name.z);
+        p.MedalSprite.transform.localPosition = new Vector3(namePos.x - 3 * ROW, namePos.y, namePos.z);
+        p.setStar.transform.localPosition = new Vector3(namePos.x + 3 * ROW, namePos.y, namePos.z);
     }
 }
