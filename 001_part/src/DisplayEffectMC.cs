@@ -30,17 +30,17 @@ public class DisplayEffectMC : DisplayEffect
     }
     public virtual void TheInit()
     {
-        bool and = false;
+        bool singleDir = false;
         // Level-up (602) and mount launch (10000) animations are loaded with the extra flag set.
         if (this.mParam.resID == 10000 || this.mParam.resID == 602)
         {
-            and = true;
+            singleDir = true;
         }
         if (DisplayMap.mAnimLoader != null)
         {
             // The animation path is "e/<effect resource id>/<sub-resource>"; resID 2 with resource
             // 409 gives "e/409/2".
-            mAnim = DisplayMap.mAnimLoader.LoadAnim("e/" + this.mParam.resID + "/" + mResID, and);
+            mAnim = DisplayMap.mAnimLoader.LoadAnim("e/" + this.mParam.resID + "/" + mResID, singleDir);
         }
     }
     public override void DestroyTheEnd()
@@ -93,14 +93,12 @@ public class DisplayEffectMC : DisplayEffect
                 EffectObj = owner.mEffect;
             }
             int dir = mCurrentDir;
-            int index = mCurrentFrame;
-            id = mAnim.GetIndex(dir, index);
+            id = mAnim.GetIndex(dir, mCurrentFrame);
             if (id >= 0 && mAnim.GetGameObjectLocal() != null)
             {
 
-                int aid = id;
-                int px = mAnim.mVDD.getPX(aid);
-                int py = mAnim.mVDD.getPy(aid);
+                int px = mAnim.mVDD.getPX(id);
+                int py = mAnim.mVDD.getPy(id);
 
                 // The frame offset is scaled about the 24 by 16 pixel centre; at size 1.0 px_final
                 // equals px.
@@ -124,7 +122,7 @@ public class DisplayEffectMC : DisplayEffect
                 {
                     DisplayObjectPlayer player = (DisplayObjectPlayer)owner;
                     mLoopLock = player.mMofadun ? true : false;
-                    if (player.mPlayer.Action == 8 || player.mPlayer.Action == 9)
+                    if (player.mPlayer.Action == DisplayGameObject.actionid_mount_stand || player.mPlayer.Action == DisplayGameObject.actionid_mount_run)
                     {
                         offset=new Vector2(0,20);
                     }
