@@ -18,7 +18,6 @@ public class DisplayEffectFactory
         {
             param.resID = param.skill_type;
         }
-        InterSource.Msgparam sendMsgParam = new InterSource.Msgparam();
         // Each case builds the effect, wires it, then calls TheInit; the caller gets an effect
         // that is set up but not yet started.
         switch (param.skill_type)//此处通过技能类型来选择
@@ -36,7 +35,7 @@ public class DisplayEffectFactory
                     // These skills share the plain owner-anchored animation and differ only by
                     // resource id.
                     DisplayEffectMCOwner mc = new DisplayEffectMCOwner();
-                    mc.Display_EffectMCOwner((Eff)param, 1);
+                    mc.Display_EffectMCOwner(param, 1);
                     mc.TheInit();
                     // Cooldown starts only for non-local casts here, so a locally predicted use
                     // does not start the timer a second time when the server echo arrives.
@@ -49,14 +48,14 @@ public class DisplayEffectFactory
             case 602:
                 {
                     DisplayEffectLevelUp mc = new DisplayEffectLevelUp();
-                    mc.Display_EffectLevelUp((Eff)param, 1);
+                    mc.Display_EffectLevelUp(param, 1);
                     mc.TheInit();
                     return mc;
                 }
             case 10000:
                 {
                     DisplayEffectLaunchedMount mc = new DisplayEffectLaunchedMount();
-                    mc.Display_EffectLaunchedMount((Eff)param, 0);
+                    mc.Display_EffectLaunchedMount(param, 0);
                     mc.TheInit();
                     return mc;
                 }
@@ -65,7 +64,7 @@ public class DisplayEffectFactory
             case 412:
                 {
                     DisplayEffectMoFaDun mc = new DisplayEffectMoFaDun();
-                    mc.Display_EffectMoFaDun((Eff)param, 1);
+                    mc.Display_EffectMoFaDun(param, 1);
                     mc.TheInit();
                     CDTimeManager.Add(param.skill_type);
                     // Must follow Add: SetMoFaDunBegain only finds an entry that Add has just put
@@ -76,7 +75,7 @@ public class DisplayEffectFactory
             case 105:
                 {
                     DisplayEffectYeManChongZhuang mc = new DisplayEffectYeManChongZhuang();
-                    mc.Display_EffectYeManChongZhuang((Eff)param);
+                    mc.Display_EffectYeManChongZhuang(param);
                     mc.TheInit();
                     CDTimeManager.Add(param.skill_type);
                     break;
@@ -107,8 +106,6 @@ public class DisplayEffectFactory
                     DisplayEffectFly mc = new DisplayEffectFly();
                     mc.Display_EffectFly(param);
                     mc.TheInit();
-                    sendMsgParam.msgType = 3332;
-                    sendMsgParam.param = 107;
                     // Cooldown is only tracked for the currently targeted player and only when the
                     // cast is not local.
                     if (!param.local && param.ownerID == DisplayMap.mTarget.mParam)
@@ -143,7 +140,7 @@ public class DisplayEffectFactory
             case 410:
                 {
                     DisplayEffectMCOwner mc = new DisplayEffectMCOwner();
-                    mc.Display_EffectMCOwner((Eff)param, 1);
+                    mc.Display_EffectMCOwner(param, 1);
                     mc.TheInit();
                     CDTimeManager.Add(param.skill_type);
                     return mc;
@@ -233,7 +230,6 @@ public class DisplayEffectFactory
         // the first must also be present in the second or the indexer throws KeyNotFoundException.
         if (!SkillParam.SkillRelations.ContainsKey(param.resID))
             return null;
-        InterSource.Msgparam sendMsgParam = new InterSource.Msgparam();
         // The value is the effect class name as a string, so renaming a class means changing the
         // matching table entry as well.
         switch (SkillParam.suitEffectData[param.resID])///从字典中拿出来
@@ -241,13 +237,13 @@ public class DisplayEffectFactory
             case "DisplayEffectMCOwner":
                 {
                     DisplayEffectMCOwner mc = new DisplayEffectMCOwner();
-                    mc.Display_EffectMCOwner((Eff)param, 1);
+                    mc.Display_EffectMCOwner(param, 1);
                     mc.TheInit();
                     if (!param.local)//非本地
                     {
                         // Cooldown is started only when the resource is the skill itself, not an
                         // effect borrowed from another id, and only for the current target.
-                        if ((int)param.skill_type == param.resID && param.ownerID == DisplayMap.mTarget.mParam)
+                        if (param.skill_type == param.resID && param.ownerID == DisplayMap.mTarget.mParam)
                         {
                             CDTimeManager.Add(param.skill_type);
                         }
@@ -257,14 +253,14 @@ public class DisplayEffectFactory
             case "DisplayEffectLevelUp":
                 {
                     DisplayEffectLevelUp mc = new DisplayEffectLevelUp();
-                    mc.Display_EffectLevelUp((Eff)param, 1);
+                    mc.Display_EffectLevelUp(param, 1);
                     mc.TheInit();
                     return mc;
                 }
             case "DisplayEffectLaunchedMount":
                 {
                     DisplayEffectLaunchedMount mc = new DisplayEffectLaunchedMount();
-                    mc.Display_EffectLaunchedMount((Eff)param, 0);
+                    mc.Display_EffectLaunchedMount(param, 0);
                     mc.TheInit();
                     return mc;
                 }
@@ -272,7 +268,7 @@ public class DisplayEffectFactory
             case "DisplayEffectMoFaDun":
                 {
                     DisplayEffectMoFaDun mc = new DisplayEffectMoFaDun();
-                    mc.Display_EffectMoFaDun((Eff)param, 1);
+                    mc.Display_EffectMoFaDun(param, 1);
                     mc.TheInit();
                     CDTimeManager.Add(param.skill_type);
                     CDTimeManager.SetMoFaDunBegain(param.skill_type, param.ownerID);
@@ -281,7 +277,7 @@ public class DisplayEffectFactory
             case "DisplayEffectYeManChongZhuang":
                 {
                     DisplayEffectYeManChongZhuang mc = new DisplayEffectYeManChongZhuang();
-                    mc.Display_EffectYeManChongZhuang((Eff)param);
+                    mc.Display_EffectYeManChongZhuang(param);
                     mc.TheInit();
                     CDTimeManager.Add(param.skill_type);
                     break;
