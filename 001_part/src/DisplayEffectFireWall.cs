@@ -55,8 +55,7 @@ public class DisplayEffectFireWall : DisplayEffect
         // The cast is unchecked, so if the owner is not a DisplayObjectPlayer on the map,
         // player.mEffect throws.
         DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;
-        tk2dSprite Owner = player.mEffect;
-		mOwner.EffectObj = Owner;
+		mOwner.EffectObj = player.mEffect;
         GameObject ObjAct = null ;
         foreach (DisplayEffectMCPosition mc in mPositions)
         {
@@ -69,8 +68,7 @@ public class DisplayEffectFireWall : DisplayEffect
             DisplayEffectMapFly map = ObjAct.GetComponent<DisplayEffectMapFly>();
             map._MCPosition = mc;
             map.startPos = ObjAct.transform.localPosition;
-            tk2dSprite Pos = ObjAct.GetComponent<tk2dSprite>();
-			mc.EffectObj = Pos;
+			mc.EffectObj = ObjAct.GetComponent<tk2dSprite>();
 			mc.TheInit();
         }
         // The looping sound is attached only to the last pooled object, so it plays once rather
