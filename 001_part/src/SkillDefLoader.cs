@@ -128,7 +128,7 @@ public class SkillDefLoader
         try
         {
 
-            JsonData jd = (JsonData)JsonMapper.ToObject((string)retVal);
+            JsonData jd = JsonMapper.ToObject((string)retVal);
             if (jd != null && jd.IsArray)
             {
                 for (int i = 0; i < jd.Count; i++)
@@ -153,14 +153,14 @@ public class SkillDefLoader
         try
         {
 
-            JsonData jd = (JsonData)JsonMapper.ToObject((string)retval);
+            JsonData jd = JsonMapper.ToObject((string)retval);
             if (jd != null)
             {
                 // The param codes 1, 2 and 3 must match the file-name mapping in SetOtherSkill.
                 switch (param)
                 {
                         //SkillData
-                    case (int)1:
+                    case 1:
                         // The table is reallocated to one row per entry with 7 columns, whose
                         // order is set in GetAllSkillData. Any earlier data is discarded.
                         SkillParam.data = new int[jd.Count, 7];
@@ -170,14 +170,14 @@ public class SkillDefLoader
                         }
                         break;
 								//SkillEffectName
-                    case (int)2:
+                    case 2:
                         for (int i = 0; i < jd.Count; i++)
                         {
                             GetSuitSkillData(jd[i]);
                         }
                         break;
 
-                    case (int)3:
+                    case 3:
                         for (int i = 0; i < jd.Count; i++)
                         {
                             SkillLoadAF(jd[i]);
