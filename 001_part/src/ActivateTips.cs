@@ -15,7 +15,7 @@ public class ActivateTips : MonoBehaviour
 
 	public GameObject oldActicate;				//无动画
 	
-	private int skillPosition;
+	private int iconSkillID;
 	
 	float time = 0;
 	
@@ -65,12 +65,12 @@ public class ActivateTips : MonoBehaviour
 				{
 					if(isNeedCallBack)
 					{
-						suitActivateObj.GetSkillActive((object)(int)msg);
+						suitActivateObj.GetSkillActive((int)msg);
 					}
 					byte[] data=null;
 					// Remembered so Update_SkillIcon can match the icon url once a pending
 					// download finishes.
-					skillPosition=mskill.mTypeID;
+					iconSkillID=mskill.mTypeID;
 					string url = "data/s/skill"+mskill.mTypeID.ToString()+".jpg";
 					data = Global.netload.LoadData(url, 1033);
 					NameLabel.text = SkillParam.SkillName[mskill.mTypeID.ToString()];
@@ -120,7 +120,7 @@ public class ActivateTips : MonoBehaviour
 	/// </summary>
 	public void Update_SkillIcon(string url) 
 	{
-		string popData = "data/s/skill"+skillPosition.ToString()+".jpg";
+		string popData = "data/s/skill"+iconSkillID.ToString()+".jpg";
 		if(url == popData)
 		{
 			byte[] data=null;
@@ -156,7 +156,7 @@ public class ActivateTips : MonoBehaviour
 				// && binds tighter than ||, so a missing "mSkillTips" key opens the new-skill page
 				// for any skill type; the saved name and the three type ids are tested only when
 				// the key exists.
-				if(!PlayerPrefs.HasKey("mSkillTips") || PlayerPrefs.GetString("mSkillTips") != ((InterMsg.InterGhost)(Global.mInterClient.mMainCharacter)).mName && (mSkilltype == 103 || mSkilltype == 401 || mSkilltype == 504))
+				if(!PlayerPrefs.HasKey("mSkillTips") || PlayerPrefs.GetString("mSkillTips") != Global.mInterClient.mMainCharacter.mName && (mSkilltype == 103 || mSkilltype == 401 || mSkilltype == 504))
 				{
 					openNew_Msgparam.msgType=13062;
                     openNew_Msgparam.param = "OpenSkill";
