@@ -50,7 +50,7 @@ public class SuitSkillAnime : MonoBehaviour
             SkillParam.activationSuitAnime.Clear();
         }
 
-        bool CD = true;
+        bool gc_clean = true;
         // Only skills whose Initiative is 0 in the data table get the button effect and destroy
         // this object. Any other skill keeps the object alive.
         for (int i = 0; i < SkillParam.data.GetLength(0); i++)
@@ -72,7 +72,7 @@ public class SuitSkillAnime : MonoBehaviour
         // A notification is always sent to the UI, whether or not a match was found.
         Msgparam _msgC = new Msgparam();
         _msgC.msgType = 4865;
-        _msgC.param = CD;
+        _msgC.param = gc_clean;
         Global.mUIReceive.SendMessage("uiToui", _msgC);
     }
 
