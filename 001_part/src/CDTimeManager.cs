@@ -37,12 +37,12 @@ public class CDTimeManager
 	/// <summary>
 	/// 移除CD
 	/// </summary>
-	/// <param name="cd">事件类型  跟服务器定义一致</param>
-	public static void Remove(int cd)
+	/// <param name="type">事件类型  跟服务器定义一致</param>
+	public static void Remove(int type)
 	{
-		if (CDList.ContainsKey(cd))
+		if (CDList.ContainsKey(type))
 		{
-			CDList.Remove(cd);
+			CDList.Remove(type);
 		}
 	}
     /// <summary>
