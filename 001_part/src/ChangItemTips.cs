@@ -105,7 +105,7 @@ public class ChangItemTips : MonoBehaviour {
     /// </summary>
     public void AddChangItemTip(object msg)
 	{
-		GameObject item=(GameObject)GameObject.Instantiate(ItemPrefab);
+		GameObject item=GameObject.Instantiate(ItemPrefab);
 		item.transform.parent = this.gameObject.transform;
         	item.transform.localScale = Vector3.one;
 		item.transform.localPosition = new Vector3(-185,0,-1);
@@ -117,9 +117,9 @@ public class ChangItemTips : MonoBehaviour {
 		typeID = ((InterSource.Msgparam)msg).msgDirection;
         lock (Global.mInterClient.mMainCharacter.mItems)
         {
-            foreach (object key in Global.mInterClient.mMainCharacter.mItems.Values)
+            foreach (object value in Global.mInterClient.mMainCharacter.mItems.Values)
             {
-                InterItem item1 = key as InterItem;
+                InterItem item1 = value as InterItem;
                 // Looks for the item in the given slot with the given type; if none is found, It
                 // stays as before.
                 if (item1.mTypeID == typeID && item1.mPosition == position)
