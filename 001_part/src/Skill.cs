@@ -41,7 +41,7 @@ public class Skill : MonoBehaviour
             detail.mSkillID = id;
             detail.mSkillName = SkillParam.SkillName.ContainsKey(id.ToString()) ? SkillParam.SkillName[id.ToString()] : id.ToString();
             detail.mSkillType = SkillParam.data[i, 1];
-            detail.mCurLevel = SkillParam.data[i, 3];
+            detail.mNeedLevel = SkillParam.data[i, 3];
             lock (Global.mInterClient.mMainCharacter.mSkills)
             {
                 if (Global.mInterClient.mMainCharacter.mSkills.ContainsKey(id))

@@ -1,6 +1,6 @@
 /// <summary>
 /// One skill as the skill panel shows it: learned (mIsActive) or not, with its level and exp, or
-/// the level at which it is learned automatically (mCurLevel). mSkillType 0 is an active skill.
+/// the level at which it is learned automatically (mNeedLevel). mSkillType 0 is an active skill.
 /// </summary>
 public class SkillDetail
 {
@@ -10,6 +10,6 @@ public class SkillDetail
     public int mSkillLevel;
     public int mCurExp;
     public int mMaxExp;
-    public int mCurLevel;
+    public int mNeedLevel;
     public int mSkillType;
 }

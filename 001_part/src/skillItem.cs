@@ -107,7 +107,7 @@ public class skillItem : MonoBehaviour
 		    }
 		    else
 		    {
-                uLevel.text = "[ff0000]" + mSkillDetail.mCurLevel + "级自动学习[-]";
+                uLevel.text = "[ff0000]" + mSkillDetail.mNeedLevel + "级自动学习[-]";
 		    }
 			Exp.gameObject.SetActive(false);
 			// Skills not yet learned are dimmed.
