@@ -504,7 +504,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			UIMsgReceive.ShowVIP = 1;
 			break;
 		case 220:
-			msgparam.msgType = 4880;
+			msgparam.msgType = UiMsgType.UIMSG_OPEN_SEVENDAY;
 			this.uiToui(msgparam);
 			break;
 		}
@@ -875,7 +875,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				return;
 			}
 			break;
-		case 16898:
+		case (int)FILETYPE.TYPE_ICON:
 			if (this.impHegemonyPanel != null)
 			{
 				this.impHegemonyPanel.GetComponent<ImperialHegemony>().UpdateImageShow(netData.url);
@@ -975,10 +975,10 @@ public partial class UIMsgReceive : MonoBehaviour
 				this.PlayerProperty.TargetID = (uint)dictionary[(object)"player_id"];
 				this.PlayerProperty.SetDate();
 			}
-			// mLayerMid is not checked for null here, unlike in processNameAdd. Type 501 marks a
-			// player, the only kind whose star level, buffs and ghost name get refreshed.
+			// mLayerMid is not checked for null here, unlike in processNameAdd. A player is
+			// the only kind whose star level, buffs and ghost name get refreshed.
 			DisplayObjectPlayer displayObjectPlayer = (DisplayObjectPlayer)DisplayMap.mLayerMid.find_object((uint)dictionary[(object)"player_id"]);
-			if (displayObjectPlayer != null && displayObjectPlayer.mObjectType == 501)
+			if (displayObjectPlayer != null && displayObjectPlayer.mObjectType == (int)E_OBJECT_TYPE.PLAYER)
 			{
 				displayObjectPlayer.CheckStarLevel();
 				this._gameMsgReceive.CheckParalysis(displayObjectPlayer);
