@@ -18,13 +18,13 @@ public partial class UIMsgReceive : MonoBehaviour
 			// Ticks are 100-nanosecond units, so dividing by 10,000,000 gives whole seconds.
 			// Example: with a limit of 3600, 1200 s since LoginTime and an mLoadtime of 100, the
 			// time left is 3600 - 1200 - 100 = 2300.
-			UIMsgReceive.VIPTIME = UIMsgReceive.VIPTIMELIMIT - (int)((this.Timenow - UIMsgReceive.LoginTime) / 10000000L) - (int)Global.mInterClient.mMainCharacter.mLoadtime;
+			UIMsgReceive.VIPTIME = UIMsgReceive.VIPTIMELIMIT - (int)((this.Timenow - UIMsgReceive.LoginTime) / 10000000L) - Global.mInterClient.mMainCharacter.mLoadtime;
 			// Once the time left drops below 1, the VIP info is asked for again and VIPTIME is
 			// pushed one lower. The refresh then stops firing every frame, because the guard above
 			// needs VIPTIME > 0.
 			if ((float)UIMsgReceive.VIPTIME < 1f)
 			{
-				Global.mInterClient.GetVipinfo((int)Global.mInterClient.mMainCharacter.mVip);
+				Global.mInterClient.GetVipinfo(Global.mInterClient.mMainCharacter.mVip);
 				UIMsgReceive.VIPTIME--;
 			}
 		}
@@ -131,7 +131,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					this.PowerAnimationObj.mRemove = true;
 				}
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.Res_PowerAnimation) as GameObject;
+				GameObject gameObject = UnityEngine.Object.Instantiate(this.Res_PowerAnimation);
 				gameObject.transform.parent = this.Windows.transform;
 				gameObject.transform.localPosition = new Vector3(this.rightAnchor.transform.localPosition.x - 385f, this.DownAnchor.transform.localPosition.y + 330f, -200f);
 				gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1f);
@@ -336,7 +336,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		if (this.RecPKHDTS)
 		{
 			// This section needs a "msg" key. A missing key throws KeyNotFoundException.
-			string text3 = (string)dictionary[(object)"msg"];
+			string text3 = (string)dictionary["msg"];
 			// The HDTS tag is only passed on when the level is at least 1. The seed is stored so a
 			// later reply can use it.
 			if (Global.mInterClient.mMainCharacter.mLevel >= 1 && text3.Contains("<HDTS>"))
@@ -344,7 +344,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				text3 = text3.Replace("<HDTS>", string.Empty);
 				InterSource.Msgparam msgparam = new InterSource.Msgparam();
 				msgparam.msgType = 4883;
-				this.HDTSSeed = (int)dictionary[(object)"seed"];
+				this.HDTSSeed = (int)dictionary["seed"];
 				msgparam.param = text3;
 				this.uiToui(msgparam);
 				return;
@@ -390,11 +390,11 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<object, object> dictionary = param as Dictionary<object, object>;
 		if (dictionary != null)
 		{
-			uint srcid = (uint)dictionary[(object)"srcid"];
-			int num = (int)dictionary[(object)"flags"];
-			int num2 = (int)dictionary[(object)"param"];
-			string title = (string)dictionary[(object)"title"];
-			string msg = (string)dictionary[(object)"msg"];
+			uint srcid = (uint)dictionary["srcid"];
+			int num = (int)dictionary["flags"];
+			int num2 = (int)dictionary["param"];
+			string title = (string)dictionary["title"];
+			string msg = (string)dictionary["msg"];
 			this._xmlDataParse.GetTalkData(title, msg, srcid);
 		}
 	}
@@ -938,7 +938,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	{
 		if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(Pos))
 		{
-			InterMsg.InterItem interItem = (InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[Pos];
+			InterMsg.InterItem interItem = Global.mInterClient.mMainCharacter.mItems[Pos];
 			// A repair notice is raised only when durability has reached 0 or below.
 			if (interItem.mDuration <= 0)
 			{
@@ -970,14 +970,14 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<object, object> dictionary = param as Dictionary<object, object>;
 		if (dictionary != null)
 		{
-			if (this.PlayerProperty != null && (string)dictionary[(object)"name"] == this.PlayerProperty.TargetName)
+			if (this.PlayerProperty != null && (string)dictionary["name"] == this.PlayerProperty.TargetName)
 			{
-				this.PlayerProperty.TargetID = (uint)dictionary[(object)"player_id"];
+				this.PlayerProperty.TargetID = (uint)dictionary["player_id"];
 				this.PlayerProperty.SetDate();
 			}
 			// mLayerMid is not checked for null here, unlike in processNameAdd. A player is
 			// the only kind whose star level, buffs and ghost name get refreshed.
-			DisplayObjectPlayer displayObjectPlayer = (DisplayObjectPlayer)DisplayMap.mLayerMid.find_object((uint)dictionary[(object)"player_id"]);
+			DisplayObjectPlayer displayObjectPlayer = (DisplayObjectPlayer)DisplayMap.mLayerMid.find_object((uint)dictionary["player_id"]);
 			if (displayObjectPlayer != null && displayObjectPlayer.mObjectType == (int)E_OBJECT_TYPE.PLAYER)
 			{
 				displayObjectPlayer.CheckStarLevel();
@@ -994,7 +994,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.impHegemonyPanel != null)
 			{
-				this.impHegemonyPanel.GetComponent<ImperialHegemony>().UpdatePlayerShow((string)dictionary[(object)"name"], (uint)dictionary[(object)"player_id"]);
+				this.impHegemonyPanel.GetComponent<ImperialHegemony>().UpdatePlayerShow((string)dictionary["name"], (uint)dictionary["player_id"]);
 			}
 		}
 	}
