@@ -539,8 +539,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 288:
 			if (this.smelterPanel != null)
 			{
-				Smelter component24 = this.smelterPanel.GetComponent<Smelter>();
-				component24.Update_RoleIcon(netData.url);
+				this.smelterPanel.GetComponent<Smelter>().Update_RoleIcon(netData.url);
 				return;
 			}
 			break;
@@ -582,43 +581,38 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1031:
 			if (this.chatPanel != null)
 			{
-				Chat component = this.chatPanel.GetComponent<Chat>();
-				component.Update_RoleIcon(netData.url);
+				this.chatPanel.GetComponent<Chat>().Update_RoleIcon(netData.url);
 				return;
 			}
 			break;
 		case 1032:
 			if (this.changItemTipsPanel != null)
 			{
-				ChangItemTips component2 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-				component2.Update_RoleIcon(netData.url);
+				this.changItemTipsPanel.GetComponent<ChangItemTips>().Update_RoleIcon(netData.url);
 				return;
 			}
 			break;
 		case 1033:
 			if (this.activateTipsPanel != null)
 			{
-				ActivateTips component3 = this.activateTipsPanel.GetComponent<ActivateTips>();
-				component3.Update_SkillIcon(netData.url);
+				this.activateTipsPanel.GetComponent<ActivateTips>().Update_SkillIcon(netData.url);
 				return;
 			}
 			break;
 		case 1040:
 			if (this.mallPanel != null)
 			{
-				Mall component4 = this.mallPanel.GetComponent<Mall>();
-				component4.Update_ShopIcon(netData.url);
+				this.mallPanel.GetComponent<Mall>().Update_ShopIcon(netData.url);
 				return;
 			}
 			break;
 		case 1041:
 			if (this.smelterPanel != null)
 			{
-				Smelter component5 = this.smelterPanel.GetComponent<Smelter>();
-				if (component5.ZBQHPanel != null)
+				Smelter smelter = this.smelterPanel.GetComponent<Smelter>();
+				if (smelter.ZBQHPanel != null)
 				{
-					QiangHua component6 = component5.ZBQHPanel.GetComponent<QiangHua>();
-					component6.Update_StoneIcon(netData.url);
+					smelter.ZBQHPanel.GetComponent<QiangHua>().Update_StoneIcon(netData.url);
 					return;
 				}
 			}
@@ -626,26 +620,24 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1042:
 			if (this.smelterPanel != null)
 			{
-				Smelter component23 = this.smelterPanel.GetComponent<Smelter>();
-				component23.Update_ItemIcon(netData.url);
+				this.smelterPanel.GetComponent<Smelter>().Update_ItemIcon(netData.url);
 				return;
 			}
 			break;
 		case 1045:
 			if (this.bonusPanel != null)
 			{
-				TreasureDig component7 = this.bonusPanel.GetComponent<TreasureDig>();
-				component7.Update_Icon(netData.url);
+				this.bonusPanel.GetComponent<TreasureDig>().Update_Icon(netData.url);
 				return;
 			}
 			break;
 		case 1046:
 			if (this.sevendayPanel != null)
 			{
-				SevenDay component8 = this.sevendayPanel.GetComponent<SevenDay>();
-				for (int i = 0; i < component8.mObjList.Count; i++)
+				SevenDay sevenDay = this.sevendayPanel.GetComponent<SevenDay>();
+				for (int i = 0; i < sevenDay.mObjList.Count; i++)
 				{
-					component8.mObjList[i].GetComponent<SevenDayObj>().Update_Icon(netData.url);
+					sevenDay.mObjList[i].GetComponent<SevenDayObj>().Update_Icon(netData.url);
 				}
 				return;
 			}
@@ -653,10 +645,10 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1047:
 			if (this.fuliPanel != null)
 			{
-				Fuli component9 = this.fuliPanel.GetComponent<Fuli>();
-				for (int j = 0; j < component9.mObjList.Count; j++)
+				Fuli fuli = this.fuliPanel.GetComponent<Fuli>();
+				for (int j = 0; j < fuli.mObjList.Count; j++)
 				{
-					component9.mObjList[j].GetComponent<Fuliobj>().Update_Icon(netData.url);
+					fuli.mObjList[j].GetComponent<Fuliobj>().Update_Icon(netData.url);
 				}
 				return;
 			}
@@ -678,10 +670,10 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1056:
 			if (this.CzJlPanel != null)
 			{
-				SevenDayCz component10 = this.CzJlPanel.GetComponent<SevenDayCz>();
-				for (int k = 0; k < component10.mObjList.Count; k++)
+				SevenDayCz sevenDayCz = this.CzJlPanel.GetComponent<SevenDayCz>();
+				for (int k = 0; k < sevenDayCz.mObjList.Count; k++)
 				{
-					component10.mObjList[k].GetComponent<CZLB>().Update_Icon(netData.url);
+					sevenDayCz.mObjList[k].GetComponent<CZLB>().Update_Icon(netData.url);
 				}
 				return;
 			}
@@ -696,24 +688,21 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1058:
 			if (this.JYPanel != null)
 			{
-				JYGift component11 = this.JYPanel.GetComponent<JYGift>();
-				component11.Update_Icon(netData.url);
+				this.JYPanel.GetComponent<JYGift>().Update_Icon(netData.url);
 				return;
 			}
 			break;
 		case 1059:
 			if (this.SIHUOPanel != null)
 			{
-				SiHuo component12 = this.SIHUOPanel.GetComponent<SiHuo>();
-				component12.Update_Icon(netData.url);
+				this.SIHUOPanel.GetComponent<SiHuo>().Update_Icon(netData.url);
 				return;
 			}
 			break;
 		case 1060:
 			if (this.BonusItemPanel != null)
 			{
-				TreasureItem component13 = this.BonusItemPanel.GetComponent<TreasureItem>();
-				component13.Update_Icon(netData.url);
+				this.BonusItemPanel.GetComponent<TreasureItem>().Update_Icon(netData.url);
 				return;
 			}
 			break;
@@ -752,33 +741,27 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 4150:
 			if (this.qhlbPanel != null)
 			{
-				QHLB component14 = this.qhlbPanel.GetComponent<QHLB>();
-				component14.Update_RoleIcon(netData.url);
+				this.qhlbPanel.GetComponent<QHLB>().Update_RoleIcon(netData.url);
 			}
 			if (this.zzhyPanel != null)
 			{
-				ZZHY component15 = this.zzhyPanel.GetComponent<ZZHY>();
-				component15.Update_RoleIcon(netData.url);
+				this.zzhyPanel.GetComponent<ZZHY>().Update_RoleIcon(netData.url);
 			}
 			if (this.kfylPanel != null)
 			{
-				KFYL component16 = this.kfylPanel.GetComponent<KFYL>();
-				component16.Update_RoleIcon(netData.url);
+				this.kfylPanel.GetComponent<KFYL>().Update_RoleIcon(netData.url);
 			}
 			if (this.zjjnPanel != null)
 			{
-				ZJJN component17 = this.zjjnPanel.GetComponent<ZJJN>();
-				component17.Update_RoleIcon(netData.url);
+				this.zjjnPanel.GetComponent<ZJJN>().Update_RoleIcon(netData.url);
 			}
 			if (this.zgbqPanel != null)
 			{
-				ZGBQ component18 = this.zgbqPanel.GetComponent<ZGBQ>();
-				component18.Update_RoleIcon(netData.url);
+				this.zgbqPanel.GetComponent<ZGBQ>().Update_RoleIcon(netData.url);
 			}
 			if (this.qwfwPanel != null)
 			{
-				QWFW component19 = this.qwfwPanel.GetComponent<QWFW>();
-				component19.Update_RoleIcon(netData.url);
+				this.qwfwPanel.GetComponent<QWFW>().Update_RoleIcon(netData.url);
 			}
 			if (this.mBuyPlugs != null)
 			{
@@ -796,18 +779,17 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 6408:
 			if (this.livenessPanel != null)
 			{
-				LivenessController component20 = this.livenessPanel.GetComponent<LivenessController>();
-				if (component20 != null)
+				LivenessController liveness = this.livenessPanel.GetComponent<LivenessController>();
+				if (liveness != null)
 				{
-					component20.UpdataReward();
+					liveness.UpdataReward();
 				}
 			}
 			break;
 		case 6409:
 			if (this.tesewanfaPanel != null)
 			{
-				TesewanfaPanel component21 = this.tesewanfaPanel.GetComponent<TesewanfaPanel>();
-				component21.UpdateRewardImg();
+				this.tesewanfaPanel.GetComponent<TesewanfaPanel>().UpdateRewardImg();
 				return;
 			}
 			if (this._dialogController != null)
@@ -888,10 +870,10 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 20483:
 			if (this.ChouJiangPanel != null)
 			{
-				ChouJiangPanel component22 = this.ChouJiangPanel.GetComponent<ChouJiangPanel>();
-				if (component22 != null)
+				ChouJiangPanel chouJiang = this.ChouJiangPanel.GetComponent<ChouJiangPanel>();
+				if (chouJiang != null)
 				{
-					component22.LoadRewardTextureDone(netData.url);
+					chouJiang.LoadRewardTextureDone(netData.url);
 				}
 			}
 			break;
