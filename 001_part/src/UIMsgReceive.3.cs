@@ -119,11 +119,11 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<object, object> dictionary = param as Dictionary<object, object>;
 		if (dictionary != null && this.Res_PowerAnimation != null)
 		{
-			int num = (int)dictionary["oldAllce"];
-			int num2 = (int)dictionary["newAllce"];
+			int oldPower = (int)dictionary["oldAllce"];
+			int newPower = (int)dictionary["newAllce"];
 			// An old value of 0 is treated as the first report, not a change, so no animation
 			// plays. An unchanged value also plays none.
-			if (num != 0 && num2 != num)
+			if (oldPower != 0 && newPower != oldPower)
 			{
 				// Only one power animation is kept. The earlier one is flagged for removal before
 				// the new one replaces the reference.
@@ -131,12 +131,12 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					this.PowerAnimationObj.mRemove = true;
 				}
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.Res_PowerAnimation);
-				gameObject.transform.parent = this.Windows.transform;
-				gameObject.transform.localPosition = new Vector3(this.rightAnchor.transform.localPosition.x - 385f, this.DownAnchor.transform.localPosition.y + 330f, -200f);
-				gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1f);
-				this.PowerAnimationObj = gameObject.GetComponent<PowerAnimation>();
-				this.PowerAnimationObj.Init(num, num2);
+				GameObject powerObj = UnityEngine.Object.Instantiate(this.Res_PowerAnimation);
+				powerObj.transform.parent = this.Windows.transform;
+				powerObj.transform.localPosition = new Vector3(this.rightAnchor.transform.localPosition.x - 385f, this.DownAnchor.transform.localPosition.y + 330f, -200f);
+				powerObj.transform.localScale = new Vector3(1.3f, 1.3f, 1f);
+				this.PowerAnimationObj = powerObj.GetComponent<PowerAnimation>();
+				this.PowerAnimationObj.Init(oldPower, newPower);
 				this._DisplayGround._LeftTopController.mPower.text = Global.mInterClient.mMainCharacter.mAllce.ToString();
 			}
 		}
@@ -161,20 +161,20 @@ public partial class UIMsgReceive : MonoBehaviour
 	private void UpdateRotary(object param)
 	{
 		Dictionary<object, object> dictionary = (Dictionary<object, object>)param;
-		int num = (int)dictionary["skill_type"];
-		int num2 = (int)dictionary["skill_isactive"];
+		int skillId = (int)dictionary["skill_type"];
+		int activeState = (int)dictionary["skill_isactive"];
 		// skill_isactive 0 activates the skill, may cast it, and refreshes every wheel button. 1
 		// only records activation. 2 does nothing. 100 deactivates and refreshes. Any other value
 		// only reaches CheckActive.
-		switch (num2)
+		switch (activeState)
 		{
 		case 0:
 			// The Contains check keeps activationSKill free of duplicates and stops a repeat
 			// message from casting or refreshing again.
-			if (!SkillParam.activationSKill.Contains(num))
+			if (!SkillParam.activationSKill.Contains(skillId))
 			{
-				SkillParam.activationSKill.Add(num);
-				this.UseSkillBySuitChange(num);
+				SkillParam.activationSKill.Add(skillId);
+				this.UseSkillBySuitChange(skillId);
 				for (int i = 0; i < Rotary.ButtonTrans.Count; i++)
 				{
 					base.StartCoroutine(Rotary.ButtonTrans[i].skillIdBeChanged());
@@ -182,19 +182,19 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case 1:
-			if (!SkillParam.activationSKill.Contains(num))
+			if (!SkillParam.activationSKill.Contains(skillId))
 			{
-				SkillParam.activationSKill.Add(num);
+				SkillParam.activationSKill.Add(skillId);
 			}
 			break;
 		case 2:
 			break;
 		default:
-			if (num2 == 100)
+			if (activeState == 100)
 			{
-				if (SkillParam.activationSKill.Contains(num))
+				if (SkillParam.activationSKill.Contains(skillId))
 				{
-					SkillParam.activationSKill.Remove(num);
+					SkillParam.activationSKill.Remove(skillId);
 					for (int j = 0; j < Rotary.ButtonTrans.Count; j++)
 					{
 						base.StartCoroutine(Rotary.ButtonTrans[j].skillIdBeChanged());
@@ -204,7 +204,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		}
 		// Runs for every skill_isactive value, including unhandled ones.
-		Rotary.CheckActive(num);
+		Rotary.CheckActive(skillId);
 	}
 
 	/// <summary>
@@ -249,10 +249,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	private void UseSkillMoren(int skillId)
 	{
 		// The caller has already checked DisplayMap.mTarget for null.
-		int mLogicPositionX = DisplayMap.mTarget.mLogicPositionX;
-		int mLogicPositionY = DisplayMap.mTarget.mLogicPositionY;
-		uint mParam = DisplayMap.mTarget.mParam;
-		Global.mInterClient.UseSkill(skillId, mLogicPositionX, mLogicPositionY, mParam, 0);
+		Global.mInterClient.UseSkill(skillId, DisplayMap.mTarget.mLogicPositionX, DisplayMap.mTarget.mLogicPositionY, DisplayMap.mTarget.mParam, 0);
 	}
 
 	private void AddRotary(object param)
@@ -260,22 +257,22 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<string, int> dictionary = param as Dictionary<string, int>;
 		if (dictionary != null)
 		{
-			int num = dictionary["Type_Id"];
-			int num2 = dictionary["Item_Pos"];
-			int num3 = dictionary["Button_Type"];
-			int num4 = dictionary["IconID"];
-			int num5 = dictionary["Button_Pos"];
-			int num6 = dictionary["Cover"];
+			int typeId = dictionary["Type_Id"];
+			int itemPos = dictionary["Item_Pos"];
+			int buttonType = dictionary["Button_Type"];
+			int iconId = dictionary["IconID"];
+			int buttonPos = dictionary["Button_Pos"];
+			int cover = dictionary["Cover"];
 			// A Cover of 1 overwrites the slot. Any other value fills only an empty slot (ButtonID
 			// 0). The setup is saved only when a button was actually written.
-			if (num6 == 1)
+			if (cover == 1)
 			{
-				Rotary.ButtonTrans[num5].SetButton(num, num3, num2, num4, -1, false);
+				Rotary.ButtonTrans[buttonPos].SetButton(typeId, buttonType, itemPos, iconId, -1, false);
 				Rotary.saveSet();
 			}
-			else if (Rotary.ButtonTrans[num5].ButtonID == 0)
+			else if (Rotary.ButtonTrans[buttonPos].ButtonID == 0)
 			{
-				Rotary.ButtonTrans[num5].SetButton(num, num3, num2, num4, -1, false);
+				Rotary.ButtonTrans[buttonPos].SetButton(typeId, buttonType, itemPos, iconId, -1, false);
 				Rotary.saveSet();
 			}
 		}
@@ -286,15 +283,15 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<string, object> dictionary = param as Dictionary<string, object>;
 		if (dictionary != null)
 		{
-			int num = (int)dictionary["SkillID"];
-			int num2 = Rotary.CheckVacancy(num, false);
+			int skillId = (int)dictionary["SkillID"];
+			int slot = Rotary.CheckVacancy(skillId, false);
 			// -1 from CheckVacancy means no slot is free, so no effect is shown.
-			if (num2 == -1)
+			if (slot == -1)
 			{
 				return;
 			}
 			Vector3 pos = (Vector3)dictionary["Pos"];
-			Rotary.ShowAddSkillEffect(num2, num, pos);
+			Rotary.ShowAddSkillEffect(slot, skillId, pos);
 		}
 	}
 
@@ -316,9 +313,9 @@ public partial class UIMsgReceive : MonoBehaviour
 				// ':' is then split on '_' into a talk key and a numeric NPC id.
 				int startIndex = text.IndexOf("<window>");
 				string context = text.Substring(startIndex);
-				string text2 = text.Substring(0, startIndex);
-				text2 = text2.Substring(1, text2.Length - 2);
-				string[] array = text2.Split(new char[]
+				string tag = text.Substring(0, startIndex);
+				tag = tag.Substring(1, tag.Length - 2);
+				string[] array = tag.Split(new char[]
 				{
 					':'
 				});
@@ -336,23 +333,23 @@ public partial class UIMsgReceive : MonoBehaviour
 		if (this.RecPKHDTS)
 		{
 			// This section needs a "msg" key. A missing key throws KeyNotFoundException.
-			string text3 = (string)dictionary["msg"];
+			string talk = (string)dictionary["msg"];
 			// The HDTS tag is only passed on when the level is at least 1. The seed is stored so a
 			// later reply can use it.
-			if (Global.mInterClient.mMainCharacter.mLevel >= 1 && text3.Contains("<HDTS>"))
+			if (Global.mInterClient.mMainCharacter.mLevel >= 1 && talk.Contains("<HDTS>"))
 			{
-				text3 = text3.Replace("<HDTS>", string.Empty);
+				talk = talk.Replace("<HDTS>", string.Empty);
 				InterSource.Msgparam msgparam = new InterSource.Msgparam();
 				msgparam.msgType = 4883;
 				this.HDTSSeed = (int)dictionary["seed"];
-				msgparam.param = text3;
+				msgparam.param = talk;
 				this.uiToui(msgparam);
 				return;
 			}
-			if (text3.Contains("<confirm_game>"))
+			if (talk.Contains("<confirm_game>"))
 			{
-				text3 = text3.Replace("<confirm_game>", string.Empty);
-				this.jylparam = JYLPanel.MakeJYLPanelParam(dictionary, text3);
+				talk = talk.Replace("<confirm_game>", string.Empty);
+				this.jylparam = JYLPanel.MakeJYLPanelParam(dictionary, talk);
 				// When the JYL panel is open, the message goes straight to it. Otherwise it is
 				// queued and the head icon is shown so the player can open it later.
 				if (this.jylPanel != null)
@@ -365,9 +362,9 @@ public partial class UIMsgReceive : MonoBehaviour
 				this._GamePanelController.ShowJYLIcon(headParam);
 				return;
 			}
-			else if (text3.Contains("<confirm_goagain>"))
+			else if (talk.Contains("<confirm_goagain>"))
 			{
-				this._GamePanelController.Msg = text3;
+				this._GamePanelController.Msg = talk;
 				this._GamePanelController.mBigNews.spriteName = "wbf";
 				this._GamePanelController.mBigNews.gameObject.SetActive(true);
 				// The big-news banner is hidden 60 s after the latest message; its earlier timer is
@@ -391,8 +388,8 @@ public partial class UIMsgReceive : MonoBehaviour
 		if (dictionary != null)
 		{
 			uint srcid = (uint)dictionary["srcid"];
-			int num = (int)dictionary["flags"];
-			int num2 = (int)dictionary["param"];
+			int flags = (int)dictionary["flags"];
+			int talkParam = (int)dictionary["param"];
 			string title = (string)dictionary["title"];
 			string msg = (string)dictionary["msg"];
 			this._xmlDataParse.GetTalkData(title, msg, srcid);
@@ -441,18 +438,18 @@ public partial class UIMsgReceive : MonoBehaviour
 	private void processNewFunction(object param)
 	{
 		Dictionary<string, object> dictionary = param as Dictionary<string, object>;
-		int val = (int)dictionary["flag"];
-		string text = (string)dictionary["Icon"];
-		string text2 = (string)dictionary["msg"];
-		string text3 = (string)dictionary["msgDetail"];
+		int flag = (int)dictionary["flag"];
+		string icon = (string)dictionary["Icon"];
+		string msg = (string)dictionary["msg"];
+		string msgDetail = (string)dictionary["msgDetail"];
 		// Flag 1 only checks the icon against the known list and does nothing more. Flag 2 records
 		// the function as open and confirms it on the shortcut bar only for the listed icons.
-		switch (val)
+		switch (flag)
 		{
 		case 0:
 			break;
 		case 1:
-			switch (text)
+			switch (icon)
 			{
 			case "技能系统":
 			case "翅膀系统":
@@ -467,8 +464,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case 2:
-			Global.AddFunctionOpen(text);
-			switch (text)
+			Global.AddFunctionOpen(icon);
+			switch (icon)
 			{
 			case "技能系统":
 			case "翅膀系统":
@@ -477,7 +474,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			case "VIP":
 			case "坐骑系统":
 			case "勋章系统":
-				this.mShortcutBar.ConfirmNewFunction(text);
+				this.mShortcutBar.ConfirmNewFunction(icon);
 				break;
 			}
 			break;
