@@ -531,9 +531,9 @@ public partial class UIMsgReceive : MonoBehaviour
                         if (mOffMsg[0] == "1")
                         {
                             LittleMap.OffDeadTime = 0;
-                            Msgparam m15105 = new Msgparam();
-                            m15105.msgType = UiMsgType.UIMSG_600;
-                            uiToui(m15105);
+                            Msgparam m600 = new Msgparam();
+                            m600.msgType = UiMsgType.UIMSG_600;
+                            uiToui(m600);
                         }
                         break;
                     case 3:
@@ -782,8 +782,8 @@ public partial class UIMsgReceive : MonoBehaviour
                             Smelter mysSmelter = smelterPanel.GetComponent<Smelter>();
                             if (mysSmelter.BSXQPanel != null)
                             {
-                                XiangQian mhc = mysSmelter.BSXQPanel.GetComponent<XiangQian>();
-                                mhc.InlaySuccess((string)tArgs["msg"]);
+                                XiangQian mXiangQian = mysSmelter.BSXQPanel.GetComponent<XiangQian>();
+                                mXiangQian.InlaySuccess((string)tArgs["msg"]);
                             }
                         }
                         break;
@@ -793,8 +793,8 @@ public partial class UIMsgReceive : MonoBehaviour
                             Smelter mysSmelter = smelterPanel.GetComponent<Smelter>();
                             if (mysSmelter.BSXQPanel != null)
                             {
-                                XiangQian mhc = mysSmelter.BSXQPanel.GetComponent<XiangQian>();
-                                mhc.DigoutSuccess((string)tArgs["msg"]);
+                                XiangQian mXiangQian = mysSmelter.BSXQPanel.GetComponent<XiangQian>();
+                                mXiangQian.DigoutSuccess((string)tArgs["msg"]);
                             }
                         }
                         break;
@@ -1133,7 +1133,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 {
                     // Makes a new instance on every talkid 0 and overwrites SelectItemPanelObj, so
                     // an earlier instance stays in the scene without the field pointing to it.
-                    SelectItemPanelObj = Instantiate(SelectItemPanel.gameObject) as GameObject;
+                    SelectItemPanelObj = Instantiate(SelectItemPanel.gameObject);
                     SelectItemPanelObj.transform.parent = Windows.transform;
                     SelectItemPanelObj.transform.localPosition = Vector3.zero;
                     SelectItemPanelObj.transform.localScale=Vector3.one;
@@ -1283,7 +1283,7 @@ public partial class UIMsgReceive : MonoBehaviour
                         if (DuihuanObj == null)
                         {
 
-                            DuihuanObj = Instantiate(DuiHuan) as GameObject;
+                            DuihuanObj = Instantiate(DuiHuan);
                             DuihuanObj.transform.parent = Windows.transform;
                             DuihuanObj.transform.localPosition = Vector3.zero;
                             DuihuanObj.transform.localScale = Vector3.one;
