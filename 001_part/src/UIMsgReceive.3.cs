@@ -22,7 +22,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			// Once the time left drops below 1, the VIP info is asked for again and VIPTIME is
 			// pushed one lower. The refresh then stops firing every frame, because the guard above
 			// needs VIPTIME > 0.
-			if ((float)UIMsgReceive.VIPTIME < 1f)
+			if (UIMsgReceive.VIPTIME < 1f)
 			{
 				Global.mInterClient.GetVipinfo(Global.mInterClient.mMainCharacter.mVip);
 				UIMsgReceive.VIPTIME--;
@@ -81,7 +81,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					// The liveness clip's y moves linearly from -80 at 0 points to 0 at 220
 					// points. Example: 110 points gives -80 + 110/220*80 = -40. Totals over 220
 					// move it above 0.
-					float num = -80f + ((float)DisplayMap.mAllActivityLevelPoint / 220f * 80f);
+					float num = -80f + (DisplayMap.mAllActivityLevelPoint / 220f * 80f);
 					this._xmlDataParse.mLivenessPanel.clipRange = new Vector4(this._xmlDataParse.mLivenessPanel.clipRange.x, num, this._xmlDataParse.mLivenessPanel.clipRange.z, this._xmlDataParse.mLivenessPanel.clipRange.w);
 				}
 			}
