@@ -18,13 +18,13 @@ public partial class UIMsgReceive : MonoBehaviour
 			// Ticks are 100-nanosecond units, so dividing by 10,000,000 gives whole seconds.
 			// Example: with a limit of 3600, 1200 s since LoginTime and an mLoadtime of 100, the
 			// time left is 3600 - 1200 - 100 = 2300.
-			UIMsgReceive.VIPTIME = UIMsgReceive.VIPTIMELIMIT - (int)((this.Timenow - UIMsgReceive.LoginTime) / 10000000L) - (int)Global.mInterClient.mMainCharacter.mLoadtime;
+			UIMsgReceive.VIPTIME = UIMsgReceive.VIPTIMELIMIT - (int)((this.Timenow - UIMsgReceive.LoginTime) / 10000000L) - Global.mInterClient.mMainCharacter.mLoadtime;
 			// Once the time left drops below 1, the VIP info is asked for again and VIPTIME is
 			// pushed one lower. The refresh then stops firing every frame, because the guard above
 			// needs VIPTIME > 0.
-			if ((float)UIMsgReceive.VIPTIME < 1f)
+			if (UIMsgReceive.VIPTIME < 1f)
 			{
-				Global.mInterClient.GetVipinfo((int)Global.mInterClient.mMainCharacter.mVip);
+				Global.mInterClient.GetVipinfo(Global.mInterClient.mMainCharacter.mVip);
 				UIMsgReceive.VIPTIME--;
 			}
 		}
@@ -81,7 +81,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					// The liveness clip's y moves linearly from -80 at 0 points to 0 at 220
 					// points. Example: 110 points gives -80 + 110/220*80 = -40. Totals over 220
 					// move it above 0.
-					float num = -80f + ((float)DisplayMap.mAllActivityLevelPoint / 220f * 80f);
+					float num = -80f + (DisplayMap.mAllActivityLevelPoint / 220f * 80f);
 					this._xmlDataParse.mLivenessPanel.clipRange = new Vector4(this._xmlDataParse.mLivenessPanel.clipRange.x, num, this._xmlDataParse.mLivenessPanel.clipRange.z, this._xmlDataParse.mLivenessPanel.clipRange.w);
 				}
 			}
@@ -119,11 +119,11 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<object, object> dictionary = param as Dictionary<object, object>;
 		if (dictionary != null && this.Res_PowerAnimation != null)
 		{
-			int num = (int)dictionary["oldAllce"];
-			int num2 = (int)dictionary["newAllce"];
+			int oldPower = (int)dictionary["oldAllce"];
+			int newPower = (int)dictionary["newAllce"];
 			// An old value of 0 is treated as the first report, not a change, so no animation
 			// plays. An unchanged value also plays none.
-			if (num != 0 && num2 != num)
+			if (oldPower != 0 && newPower != oldPower)
 			{
 				// Only one power animation is kept. The earlier one is flagged for removal before
 				// the new one replaces the reference.
@@ -131,12 +131,12 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					this.PowerAnimationObj.mRemove = true;
 				}
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.Res_PowerAnimation) as GameObject;
-				gameObject.transform.parent = this.Windows.transform;
-				gameObject.transform.localPosition = new Vector3(this.rightAnchor.transform.localPosition.x - 385f, this.DownAnchor.transform.localPosition.y + 330f, -200f);
-				gameObject.transform.localScale = new Vector3(1.3f, 1.3f, 1f);
-				this.PowerAnimationObj = gameObject.GetComponent<PowerAnimation>();
-				this.PowerAnimationObj.Init(num, num2);
+				GameObject powerObj = UnityEngine.Object.Instantiate(this.Res_PowerAnimation);
+				powerObj.transform.parent = this.Windows.transform;
+				powerObj.transform.localPosition = new Vector3(this.rightAnchor.transform.localPosition.x - 385f, this.DownAnchor.transform.localPosition.y + 330f, -200f);
+				powerObj.transform.localScale = new Vector3(1.3f, 1.3f, 1f);
+				this.PowerAnimationObj = powerObj.GetComponent<PowerAnimation>();
+				this.PowerAnimationObj.Init(oldPower, newPower);
 				this._DisplayGround._LeftTopController.mPower.text = Global.mInterClient.mMainCharacter.mAllce.ToString();
 			}
 		}
@@ -161,20 +161,20 @@ public partial class UIMsgReceive : MonoBehaviour
 	private void UpdateRotary(object param)
 	{
 		Dictionary<object, object> dictionary = (Dictionary<object, object>)param;
-		int num = (int)dictionary["skill_type"];
-		int num2 = (int)dictionary["skill_isactive"];
+		int skillId = (int)dictionary["skill_type"];
+		int activeState = (int)dictionary["skill_isactive"];
 		// skill_isactive 0 activates the skill, may cast it, and refreshes every wheel button. 1
 		// only records activation. 2 does nothing. 100 deactivates and refreshes. Any other value
 		// only reaches CheckActive.
-		switch (num2)
+		switch (activeState)
 		{
 		case 0:
 			// The Contains check keeps activationSKill free of duplicates and stops a repeat
 			// message from casting or refreshing again.
-			if (!SkillParam.activationSKill.Contains(num))
+			if (!SkillParam.activationSKill.Contains(skillId))
 			{
-				SkillParam.activationSKill.Add(num);
-				this.UseSkillBySuitChange(num);
+				SkillParam.activationSKill.Add(skillId);
+				this.UseSkillBySuitChange(skillId);
 				for (int i = 0; i < Rotary.ButtonTrans.Count; i++)
 				{
 					base.StartCoroutine(Rotary.ButtonTrans[i].skillIdBeChanged());
@@ -182,19 +182,19 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case 1:
-			if (!SkillParam.activationSKill.Contains(num))
+			if (!SkillParam.activationSKill.Contains(skillId))
 			{
-				SkillParam.activationSKill.Add(num);
+				SkillParam.activationSKill.Add(skillId);
 			}
 			break;
 		case 2:
 			break;
 		default:
-			if (num2 == 100)
+			if (activeState == 100)
 			{
-				if (SkillParam.activationSKill.Contains(num))
+				if (SkillParam.activationSKill.Contains(skillId))
 				{
-					SkillParam.activationSKill.Remove(num);
+					SkillParam.activationSKill.Remove(skillId);
 					for (int j = 0; j < Rotary.ButtonTrans.Count; j++)
 					{
 						base.StartCoroutine(Rotary.ButtonTrans[j].skillIdBeChanged());
@@ -204,7 +204,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		}
 		// Runs for every skill_isactive value, including unhandled ones.
-		Rotary.CheckActive(num);
+		Rotary.CheckActive(skillId);
 	}
 
 	/// <summary>
@@ -249,10 +249,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	private void UseSkillMoren(int skillId)
 	{
 		// The caller has already checked DisplayMap.mTarget for null.
-		int mLogicPositionX = DisplayMap.mTarget.mLogicPositionX;
-		int mLogicPositionY = DisplayMap.mTarget.mLogicPositionY;
-		uint mParam = DisplayMap.mTarget.mParam;
-		Global.mInterClient.UseSkill(skillId, mLogicPositionX, mLogicPositionY, mParam, 0);
+		Global.mInterClient.UseSkill(skillId, DisplayMap.mTarget.mLogicPositionX, DisplayMap.mTarget.mLogicPositionY, DisplayMap.mTarget.mParam, 0);
 	}
 
 	private void AddRotary(object param)
@@ -260,22 +257,22 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<string, int> dictionary = param as Dictionary<string, int>;
 		if (dictionary != null)
 		{
-			int num = dictionary["Type_Id"];
-			int num2 = dictionary["Item_Pos"];
-			int num3 = dictionary["Button_Type"];
-			int num4 = dictionary["IconID"];
-			int num5 = dictionary["Button_Pos"];
-			int num6 = dictionary["Cover"];
+			int typeId = dictionary["Type_Id"];
+			int itemPos = dictionary["Item_Pos"];
+			int buttonType = dictionary["Button_Type"];
+			int iconId = dictionary["IconID"];
+			int buttonPos = dictionary["Button_Pos"];
+			int cover = dictionary["Cover"];
 			// A Cover of 1 overwrites the slot. Any other value fills only an empty slot (ButtonID
 			// 0). The setup is saved only when a button was actually written.
-			if (num6 == 1)
+			if (cover == 1)
 			{
-				Rotary.ButtonTrans[num5].SetButton(num, num3, num2, num4, -1, false);
+				Rotary.ButtonTrans[buttonPos].SetButton(typeId, buttonType, itemPos, iconId, -1, false);
 				Rotary.saveSet();
 			}
-			else if (Rotary.ButtonTrans[num5].ButtonID == 0)
+			else if (Rotary.ButtonTrans[buttonPos].ButtonID == 0)
 			{
-				Rotary.ButtonTrans[num5].SetButton(num, num3, num2, num4, -1, false);
+				Rotary.ButtonTrans[buttonPos].SetButton(typeId, buttonType, itemPos, iconId, -1, false);
 				Rotary.saveSet();
 			}
 		}
@@ -286,15 +283,15 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<string, object> dictionary = param as Dictionary<string, object>;
 		if (dictionary != null)
 		{
-			int num = (int)dictionary["SkillID"];
-			int num2 = Rotary.CheckVacancy(num, false);
+			int skillId = (int)dictionary["SkillID"];
+			int slot = Rotary.CheckVacancy(skillId, false);
 			// -1 from CheckVacancy means no slot is free, so no effect is shown.
-			if (num2 == -1)
+			if (slot == -1)
 			{
 				return;
 			}
 			Vector3 pos = (Vector3)dictionary["Pos"];
-			Rotary.ShowAddSkillEffect(num2, num, pos);
+			Rotary.ShowAddSkillEffect(slot, skillId, pos);
 		}
 	}
 
@@ -316,9 +313,9 @@ public partial class UIMsgReceive : MonoBehaviour
 				// ':' is then split on '_' into a talk key and a numeric NPC id.
 				int startIndex = text.IndexOf("<window>");
 				string context = text.Substring(startIndex);
-				string text2 = text.Substring(0, startIndex);
-				text2 = text2.Substring(1, text2.Length - 2);
-				string[] array = text2.Split(new char[]
+				string tag = text.Substring(0, startIndex);
+				tag = tag.Substring(1, tag.Length - 2);
+				string[] array = tag.Split(new char[]
 				{
 					':'
 				});
@@ -336,23 +333,23 @@ public partial class UIMsgReceive : MonoBehaviour
 		if (this.RecPKHDTS)
 		{
 			// This section needs a "msg" key. A missing key throws KeyNotFoundException.
-			string text3 = (string)dictionary[(object)"msg"];
+			string talk = (string)dictionary["msg"];
 			// The HDTS tag is only passed on when the level is at least 1. The seed is stored so a
 			// later reply can use it.
-			if (Global.mInterClient.mMainCharacter.mLevel >= 1 && text3.Contains("<HDTS>"))
+			if (Global.mInterClient.mMainCharacter.mLevel >= 1 && talk.Contains("<HDTS>"))
 			{
-				text3 = text3.Replace("<HDTS>", string.Empty);
+				talk = talk.Replace("<HDTS>", string.Empty);
 				InterSource.Msgparam msgparam = new InterSource.Msgparam();
 				msgparam.msgType = 4883;
-				this.HDTSSeed = (int)dictionary[(object)"seed"];
-				msgparam.param = text3;
+				this.HDTSSeed = (int)dictionary["seed"];
+				msgparam.param = talk;
 				this.uiToui(msgparam);
 				return;
 			}
-			if (text3.Contains("<confirm_game>"))
+			if (talk.Contains("<confirm_game>"))
 			{
-				text3 = text3.Replace("<confirm_game>", string.Empty);
-				this.jylparam = JYLPanel.MakeJYLPanelParam(dictionary, text3);
+				talk = talk.Replace("<confirm_game>", string.Empty);
+				this.jylparam = JYLPanel.MakeJYLPanelParam(dictionary, talk);
 				// When the JYL panel is open, the message goes straight to it. Otherwise it is
 				// queued and the head icon is shown so the player can open it later.
 				if (this.jylPanel != null)
@@ -365,9 +362,9 @@ public partial class UIMsgReceive : MonoBehaviour
 				this._GamePanelController.ShowJYLIcon(headParam);
 				return;
 			}
-			else if (text3.Contains("<confirm_goagain>"))
+			else if (talk.Contains("<confirm_goagain>"))
 			{
-				this._GamePanelController.Msg = text3;
+				this._GamePanelController.Msg = talk;
 				this._GamePanelController.mBigNews.spriteName = "wbf";
 				this._GamePanelController.mBigNews.gameObject.SetActive(true);
 				// The big-news banner is hidden 60 s after the latest message; its earlier timer is
@@ -390,11 +387,11 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<object, object> dictionary = param as Dictionary<object, object>;
 		if (dictionary != null)
 		{
-			uint srcid = (uint)dictionary[(object)"srcid"];
-			int num = (int)dictionary[(object)"flags"];
-			int num2 = (int)dictionary[(object)"param"];
-			string title = (string)dictionary[(object)"title"];
-			string msg = (string)dictionary[(object)"msg"];
+			uint srcid = (uint)dictionary["srcid"];
+			int flags = (int)dictionary["flags"];
+			int talkParam = (int)dictionary["param"];
+			string title = (string)dictionary["title"];
+			string msg = (string)dictionary["msg"];
 			this._xmlDataParse.GetTalkData(title, msg, srcid);
 		}
 	}
@@ -441,18 +438,18 @@ public partial class UIMsgReceive : MonoBehaviour
 	private void processNewFunction(object param)
 	{
 		Dictionary<string, object> dictionary = param as Dictionary<string, object>;
-		int val = (int)dictionary["flag"];
-		string text = (string)dictionary["Icon"];
-		string text2 = (string)dictionary["msg"];
-		string text3 = (string)dictionary["msgDetail"];
+		int flag = (int)dictionary["flag"];
+		string icon = (string)dictionary["Icon"];
+		string msg = (string)dictionary["msg"];
+		string msgDetail = (string)dictionary["msgDetail"];
 		// Flag 1 only checks the icon against the known list and does nothing more. Flag 2 records
 		// the function as open and confirms it on the shortcut bar only for the listed icons.
-		switch (val)
+		switch (flag)
 		{
 		case 0:
 			break;
 		case 1:
-			switch (text)
+			switch (icon)
 			{
 			case "技能系统":
 			case "翅膀系统":
@@ -467,8 +464,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case 2:
-			Global.AddFunctionOpen(text);
-			switch (text)
+			Global.AddFunctionOpen(icon);
+			switch (icon)
 			{
 			case "技能系统":
 			case "翅膀系统":
@@ -477,7 +474,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			case "VIP":
 			case "坐骑系统":
 			case "勋章系统":
-				this.mShortcutBar.ConfirmNewFunction(text);
+				this.mShortcutBar.ConfirmNewFunction(icon);
 				break;
 			}
 			break;
@@ -504,7 +501,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			UIMsgReceive.ShowVIP = 1;
 			break;
 		case 220:
-			msgparam.msgType = 4880;
+			msgparam.msgType = UiMsgType.UIMSG_OPEN_SEVENDAY;
 			this.uiToui(msgparam);
 			break;
 		}
@@ -539,8 +536,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 288:
 			if (this.smelterPanel != null)
 			{
-				Smelter component24 = this.smelterPanel.GetComponent<Smelter>();
-				component24.Update_RoleIcon(netData.url);
+				this.smelterPanel.GetComponent<Smelter>().Update_RoleIcon(netData.url);
 				return;
 			}
 			break;
@@ -582,43 +578,38 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1031:
 			if (this.chatPanel != null)
 			{
-				Chat component = this.chatPanel.GetComponent<Chat>();
-				component.Update_RoleIcon(netData.url);
+				this.chatPanel.GetComponent<Chat>().Update_RoleIcon(netData.url);
 				return;
 			}
 			break;
 		case 1032:
 			if (this.changItemTipsPanel != null)
 			{
-				ChangItemTips component2 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-				component2.Update_RoleIcon(netData.url);
+				this.changItemTipsPanel.GetComponent<ChangItemTips>().Update_RoleIcon(netData.url);
 				return;
 			}
 			break;
 		case 1033:
 			if (this.activateTipsPanel != null)
 			{
-				ActivateTips component3 = this.activateTipsPanel.GetComponent<ActivateTips>();
-				component3.Update_SkillIcon(netData.url);
+				this.activateTipsPanel.GetComponent<ActivateTips>().Update_SkillIcon(netData.url);
 				return;
 			}
 			break;
 		case 1040:
 			if (this.mallPanel != null)
 			{
-				Mall component4 = this.mallPanel.GetComponent<Mall>();
-				component4.Update_ShopIcon(netData.url);
+				this.mallPanel.GetComponent<Mall>().Update_ShopIcon(netData.url);
 				return;
 			}
 			break;
 		case 1041:
 			if (this.smelterPanel != null)
 			{
-				Smelter component5 = this.smelterPanel.GetComponent<Smelter>();
-				if (component5.ZBQHPanel != null)
+				Smelter smelter = this.smelterPanel.GetComponent<Smelter>();
+				if (smelter.ZBQHPanel != null)
 				{
-					QiangHua component6 = component5.ZBQHPanel.GetComponent<QiangHua>();
-					component6.Update_StoneIcon(netData.url);
+					smelter.ZBQHPanel.GetComponent<QiangHua>().Update_StoneIcon(netData.url);
 					return;
 				}
 			}
@@ -626,26 +617,24 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1042:
 			if (this.smelterPanel != null)
 			{
-				Smelter component23 = this.smelterPanel.GetComponent<Smelter>();
-				component23.Update_ItemIcon(netData.url);
+				this.smelterPanel.GetComponent<Smelter>().Update_ItemIcon(netData.url);
 				return;
 			}
 			break;
 		case 1045:
 			if (this.bonusPanel != null)
 			{
-				TreasureDig component7 = this.bonusPanel.GetComponent<TreasureDig>();
-				component7.Update_Icon(netData.url);
+				this.bonusPanel.GetComponent<TreasureDig>().Update_Icon(netData.url);
 				return;
 			}
 			break;
 		case 1046:
 			if (this.sevendayPanel != null)
 			{
-				SevenDay component8 = this.sevendayPanel.GetComponent<SevenDay>();
-				for (int i = 0; i < component8.mObjList.Count; i++)
+				SevenDay sevenDay = this.sevendayPanel.GetComponent<SevenDay>();
+				for (int i = 0; i < sevenDay.mObjList.Count; i++)
 				{
-					component8.mObjList[i].GetComponent<SevenDayObj>().Update_Icon(netData.url);
+					sevenDay.mObjList[i].GetComponent<SevenDayObj>().Update_Icon(netData.url);
 				}
 				return;
 			}
@@ -653,10 +642,10 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1047:
 			if (this.fuliPanel != null)
 			{
-				Fuli component9 = this.fuliPanel.GetComponent<Fuli>();
-				for (int j = 0; j < component9.mObjList.Count; j++)
+				Fuli fuli = this.fuliPanel.GetComponent<Fuli>();
+				for (int j = 0; j < fuli.mObjList.Count; j++)
 				{
-					component9.mObjList[j].GetComponent<Fuliobj>().Update_Icon(netData.url);
+					fuli.mObjList[j].GetComponent<Fuliobj>().Update_Icon(netData.url);
 				}
 				return;
 			}
@@ -678,10 +667,10 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1056:
 			if (this.CzJlPanel != null)
 			{
-				SevenDayCz component10 = this.CzJlPanel.GetComponent<SevenDayCz>();
-				for (int k = 0; k < component10.mObjList.Count; k++)
+				SevenDayCz sevenDayCz = this.CzJlPanel.GetComponent<SevenDayCz>();
+				for (int k = 0; k < sevenDayCz.mObjList.Count; k++)
 				{
-					component10.mObjList[k].GetComponent<CZLB>().Update_Icon(netData.url);
+					sevenDayCz.mObjList[k].GetComponent<CZLB>().Update_Icon(netData.url);
 				}
 				return;
 			}
@@ -696,24 +685,21 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 1058:
 			if (this.JYPanel != null)
 			{
-				JYGift component11 = this.JYPanel.GetComponent<JYGift>();
-				component11.Update_Icon(netData.url);
+				this.JYPanel.GetComponent<JYGift>().Update_Icon(netData.url);
 				return;
 			}
 			break;
 		case 1059:
 			if (this.SIHUOPanel != null)
 			{
-				SiHuo component12 = this.SIHUOPanel.GetComponent<SiHuo>();
-				component12.Update_Icon(netData.url);
+				this.SIHUOPanel.GetComponent<SiHuo>().Update_Icon(netData.url);
 				return;
 			}
 			break;
 		case 1060:
 			if (this.BonusItemPanel != null)
 			{
-				TreasureItem component13 = this.BonusItemPanel.GetComponent<TreasureItem>();
-				component13.Update_Icon(netData.url);
+				this.BonusItemPanel.GetComponent<TreasureItem>().Update_Icon(netData.url);
 				return;
 			}
 			break;
@@ -752,33 +738,27 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 4150:
 			if (this.qhlbPanel != null)
 			{
-				QHLB component14 = this.qhlbPanel.GetComponent<QHLB>();
-				component14.Update_RoleIcon(netData.url);
+				this.qhlbPanel.GetComponent<QHLB>().Update_RoleIcon(netData.url);
 			}
 			if (this.zzhyPanel != null)
 			{
-				ZZHY component15 = this.zzhyPanel.GetComponent<ZZHY>();
-				component15.Update_RoleIcon(netData.url);
+				this.zzhyPanel.GetComponent<ZZHY>().Update_RoleIcon(netData.url);
 			}
 			if (this.kfylPanel != null)
 			{
-				KFYL component16 = this.kfylPanel.GetComponent<KFYL>();
-				component16.Update_RoleIcon(netData.url);
+				this.kfylPanel.GetComponent<KFYL>().Update_RoleIcon(netData.url);
 			}
 			if (this.zjjnPanel != null)
 			{
-				ZJJN component17 = this.zjjnPanel.GetComponent<ZJJN>();
-				component17.Update_RoleIcon(netData.url);
+				this.zjjnPanel.GetComponent<ZJJN>().Update_RoleIcon(netData.url);
 			}
 			if (this.zgbqPanel != null)
 			{
-				ZGBQ component18 = this.zgbqPanel.GetComponent<ZGBQ>();
-				component18.Update_RoleIcon(netData.url);
+				this.zgbqPanel.GetComponent<ZGBQ>().Update_RoleIcon(netData.url);
 			}
 			if (this.qwfwPanel != null)
 			{
-				QWFW component19 = this.qwfwPanel.GetComponent<QWFW>();
-				component19.Update_RoleIcon(netData.url);
+				this.qwfwPanel.GetComponent<QWFW>().Update_RoleIcon(netData.url);
 			}
 			if (this.mBuyPlugs != null)
 			{
@@ -796,18 +776,17 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 6408:
 			if (this.livenessPanel != null)
 			{
-				LivenessController component20 = this.livenessPanel.GetComponent<LivenessController>();
-				if (component20 != null)
+				LivenessController liveness = this.livenessPanel.GetComponent<LivenessController>();
+				if (liveness != null)
 				{
-					component20.UpdataReward();
+					liveness.UpdataReward();
 				}
 			}
 			break;
 		case 6409:
 			if (this.tesewanfaPanel != null)
 			{
-				TesewanfaPanel component21 = this.tesewanfaPanel.GetComponent<TesewanfaPanel>();
-				component21.UpdateRewardImg();
+				this.tesewanfaPanel.GetComponent<TesewanfaPanel>().UpdateRewardImg();
 				return;
 			}
 			if (this._dialogController != null)
@@ -875,7 +854,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				return;
 			}
 			break;
-		case 16898:
+		case (int)FILETYPE.TYPE_ICON:
 			if (this.impHegemonyPanel != null)
 			{
 				this.impHegemonyPanel.GetComponent<ImperialHegemony>().UpdateImageShow(netData.url);
@@ -888,10 +867,10 @@ public partial class UIMsgReceive : MonoBehaviour
 		case 20483:
 			if (this.ChouJiangPanel != null)
 			{
-				ChouJiangPanel component22 = this.ChouJiangPanel.GetComponent<ChouJiangPanel>();
-				if (component22 != null)
+				ChouJiangPanel chouJiang = this.ChouJiangPanel.GetComponent<ChouJiangPanel>();
+				if (chouJiang != null)
 				{
-					component22.LoadRewardTextureDone(netData.url);
+					chouJiang.LoadRewardTextureDone(netData.url);
 				}
 			}
 			break;
@@ -938,7 +917,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	{
 		if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(Pos))
 		{
-			InterMsg.InterItem interItem = (InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[Pos];
+			InterMsg.InterItem interItem = Global.mInterClient.mMainCharacter.mItems[Pos];
 			// A repair notice is raised only when durability has reached 0 or below.
 			if (interItem.mDuration <= 0)
 			{
@@ -970,15 +949,15 @@ public partial class UIMsgReceive : MonoBehaviour
 		Dictionary<object, object> dictionary = param as Dictionary<object, object>;
 		if (dictionary != null)
 		{
-			if (this.PlayerProperty != null && (string)dictionary[(object)"name"] == this.PlayerProperty.TargetName)
+			if (this.PlayerProperty != null && (string)dictionary["name"] == this.PlayerProperty.TargetName)
 			{
-				this.PlayerProperty.TargetID = (uint)dictionary[(object)"player_id"];
+				this.PlayerProperty.TargetID = (uint)dictionary["player_id"];
 				this.PlayerProperty.SetDate();
 			}
-			// mLayerMid is not checked for null here, unlike in processNameAdd. Type 501 marks a
-			// player, the only kind whose star level, buffs and ghost name get refreshed.
-			DisplayObjectPlayer displayObjectPlayer = (DisplayObjectPlayer)DisplayMap.mLayerMid.find_object((uint)dictionary[(object)"player_id"]);
-			if (displayObjectPlayer != null && displayObjectPlayer.mObjectType == 501)
+			// mLayerMid is not checked for null here, unlike in processNameAdd. A player is
+			// the only kind whose star level, buffs and ghost name get refreshed.
+			DisplayObjectPlayer displayObjectPlayer = (DisplayObjectPlayer)DisplayMap.mLayerMid.find_object((uint)dictionary["player_id"]);
+			if (displayObjectPlayer != null && displayObjectPlayer.mObjectType == (int)E_OBJECT_TYPE.PLAYER)
 			{
 				displayObjectPlayer.CheckStarLevel();
 				this._gameMsgReceive.CheckParalysis(displayObjectPlayer);
@@ -994,7 +973,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.impHegemonyPanel != null)
 			{
-				this.impHegemonyPanel.GetComponent<ImperialHegemony>().UpdatePlayerShow((string)dictionary[(object)"name"], (uint)dictionary[(object)"player_id"]);
+				this.impHegemonyPanel.GetComponent<ImperialHegemony>().UpdatePlayerShow((string)dictionary["name"], (uint)dictionary["player_id"]);
 			}
 		}
 	}
