@@ -217,7 +217,7 @@ public class Smelter : MonoBehaviour {
         // Strengthening does not switch tabs directly: it asks the server for data and shows the
         // loading indicator, and OpenQiangHua is expected to follow once the reply has filled
         // QiangHuaLevel.
-        if (PanelState == 1)
+        if (PanelState == QIANGHUA)
             return;
 
         mUIMsgReceive.JiaZai.SetActive(true);
@@ -234,7 +234,7 @@ public class Smelter : MonoBehaviour {
     /// 装备洗炼(洗练属性)
     /// </summary>
     public void ShowZBXLPanel() {
-        if (PanelState == 4)
+        if (PanelState == XILIAN)
             return;
 
         if (!isXiLianFlag)
@@ -244,7 +244,7 @@ public class Smelter : MonoBehaviour {
     /// 道具合成
     /// </summary>
     public void ShowDJHCPanel() {
-        if (PanelState == 2)
+        if (PanelState == HECHENG)
             return;
 
         if (!isHeChengFlag)
@@ -254,7 +254,7 @@ public class Smelter : MonoBehaviour {
     /// 宝石镶嵌
     /// </summary>
     public void ShowBSXQPanel() {
-        if (PanelState == 3)
+        if (PanelState == XIANGQIAN)
             return;
 
         if (!isXiangQianFlag)
@@ -266,7 +266,7 @@ public class Smelter : MonoBehaviour {
     public void ShowZBBLPanel() {
         // Like strengthening, refining first asks the server and fills BoLiDate before OpenBoLi
         // switches the tab.
-        if (PanelState == 5)
+        if (PanelState == BOLI)
             return;
 
         mUIMsgReceive.JiaZai.SetActive(true);
@@ -278,8 +278,8 @@ public class Smelter : MonoBehaviour {
     public void ShowZBFMPanel() {
         // Enchanting opens only at rebirth level 2 or higher; lower levels get an alert and the
         // current tab stays open.
-        if (((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mRebornLevel >= 2) {
-            if (PanelState == 6) return;
+        if (Global.mInterClient.mMainCharacter.mRebornLevel >= 2) {
+            if (PanelState == FUMO) return;
             ChangeUI(SmelterUIIndex.ZBFM);
         } else {
             Global.Alert("角色二转之后才可开启【装备附魔】！");
@@ -385,7 +385,7 @@ public class Smelter : MonoBehaviour {
     /// tabs, so each checks that it is still alive and that its tab is still the current one before
     /// instantiating.
     /// </summary>
-    private void loadZBQH(UnityEngine.Object prefer, System.Object param) {
+    private void loadZBQH(UnityEngine.Object asset, System.Object param) {
         if (!this) {
             PanelOut();
             return;
@@ -394,7 +394,7 @@ public class Smelter : MonoBehaviour {
         // callback from creating a duplicate panel.
         if (PanelState == QIANGHUA && isQiangHuaFlag) {
             if (ZBQHPanel == null) {
-                ZBQHPanel = (GameObject)Instantiate(prefer);
+                ZBQHPanel = (GameObject)Instantiate(asset);
                 ZBQHPanel.transform.parent = this.gameObject.transform;
                 ZBQHPanel.transform.localPosition = new Vector3(0,-40,0);
                 ZBQHPanel.transform.localScale = Vector3.one;
@@ -405,14 +405,14 @@ public class Smelter : MonoBehaviour {
             }
         }
     }
-    private void loadZBXL(UnityEngine.Object prefer, System.Object param) {
+    private void loadZBXL(UnityEngine.Object asset, System.Object param) {
         if (!this) {
             PanelOut();
             return;
         }
         if (PanelState == XILIAN && isXiLianFlag) {
             if (ZBXLPanel == null) {
-                ZBXLPanel = (GameObject)Instantiate(prefer);
+                ZBXLPanel = (GameObject)Instantiate(asset);
                 ZBXLPanel.transform.parent = this.gameObject.transform;
                 ZBXLPanel.transform.localPosition = new Vector3(0,-40,0);
                 ZBXLPanel.transform.localScale = Vector3.one;
@@ -422,14 +422,14 @@ public class Smelter : MonoBehaviour {
             }
         }
     }
-    private void loadDJHC(UnityEngine.Object prefer, System.Object param) {
+    private void loadDJHC(UnityEngine.Object asset, System.Object param) {
         if (!this) {
             PanelOut();
             return;
         }
         if (PanelState == HECHENG && isHeChengFlag) {
             if (DJHCPanel == null) {
-                DJHCPanel = (GameObject)Instantiate(prefer);
+                DJHCPanel = (GameObject)Instantiate(asset);
                 DJHCPanel.transform.parent = this.gameObject.transform;
                 DJHCPanel.transform.localPosition = new Vector3(0,-40,0);
                 DJHCPanel.transform.localScale = Vector3.one;
@@ -441,14 +441,14 @@ public class Smelter : MonoBehaviour {
         }
     }
 
-    private void loadBSXQ(UnityEngine.Object prefer, System.Object param) {
+    private void loadBSXQ(UnityEngine.Object asset, System.Object param) {
         if (!this) {
             PanelOut();
             return;
         }
         if (PanelState == XIANGQIAN && isXiangQianFlag) {
             if (BSXQPanel == null) {
-                BSXQPanel = (GameObject)Instantiate(prefer);
+                BSXQPanel = (GameObject)Instantiate(asset);
                 BSXQPanel.transform.parent = this.gameObject.transform;
                 BSXQPanel.transform.localPosition = new Vector3(0,-40,0);
                 BSXQPanel.transform.localScale = Vector3.one;
@@ -456,14 +456,14 @@ public class Smelter : MonoBehaviour {
             }
         }
     }
-    private void loadZBBL(UnityEngine.Object prefer, System.Object param) {
+    private void loadZBBL(UnityEngine.Object asset, System.Object param) {
         if (!this) {
             PanelOut();
             return;
         }
         if (PanelState == BOLI && isBoLiFlag) {
             if (ZBBLPanel == null) {
-                ZBBLPanel = (GameObject)Instantiate(prefer);
+                ZBBLPanel = (GameObject)Instantiate(asset);
                 ZBBLPanel.transform.parent = this.gameObject.transform;
                 ZBBLPanel.transform.localPosition = new Vector3(0,-40,0);
                 ZBBLPanel.transform.localScale = Vector3.one;
@@ -475,7 +475,7 @@ public class Smelter : MonoBehaviour {
         }
     }
 
-    private void loadZBFM(UnityEngine.Object prefer, System.Object param) {
+    private void loadZBFM(UnityEngine.Object asset, System.Object param) {
         if (!this) {
             PanelOut();
             return;
@@ -485,7 +485,7 @@ public class Smelter : MonoBehaviour {
         // y = 40, while the other tabs use -40.
         if (PanelState == FUMO) {
             if (FUMOPanel == null) {
-                FUMOPanel = (GameObject)Instantiate(prefer);
+                FUMOPanel = (GameObject)Instantiate(asset);
                 FUMOPanel.transform.parent = this.gameObject.transform;
                 FUMOPanel.transform.localPosition = new Vector3(0, 40, 0);
                 FUMOPanel.transform.localScale = Vector3.one;
@@ -502,26 +502,22 @@ public class Smelter : MonoBehaviour {
         switch (PanelState) {
             case QIANGHUA:
                 if (ZBQHPanel != null) {
-                    QiangHua level = ZBQHPanel.GetComponent<QiangHua>();
-                    level.Update_EquipIcon(url);
+                    ZBQHPanel.GetComponent<QiangHua>().Update_EquipIcon(url);
                 }
                 break;
             case XILIAN:
                 if (ZBXLPanel != null) {
-                    XiLian si = ZBXLPanel.GetComponent<XiLian>();
-                    si.Update_EquipIcon(url);
+                    ZBXLPanel.GetComponent<XiLian>().Update_EquipIcon(url);
                 }
                 break;
             case XIANGQIAN:
                 if (BSXQPanel != null) {
-                    XiangQian bsxq = BSXQPanel.GetComponent<XiangQian>();
-                    bsxq.Update_EquipIcon(url);
+                    BSXQPanel.GetComponent<XiangQian>().Update_EquipIcon(url);
                 }
                 break;
             case BOLI:
                 if (ZBBLPanel != null) {
-                    BoLi bl = ZBBLPanel.GetComponent<BoLi>();
-                    bl.Update_EquipIcon(url);
+                    ZBBLPanel.GetComponent<BoLi>().Update_EquipIcon(url);
                 }
                 break;
             case FUMO:
@@ -540,14 +536,12 @@ public class Smelter : MonoBehaviour {
         switch (PanelState) {
             case HECHENG:
                 if (DJHCPanel != null) {
-                    HeCheng dj = DJHCPanel.GetComponent<HeCheng>();
-                    dj.Update_ItemIcon(url);
+                    DJHCPanel.GetComponent<HeCheng>().Update_ItemIcon(url);
                 }
                 break;
             case BOLI:
                 if (ZBBLPanel != null) {
-                    BoLi bl = ZBBLPanel.GetComponent<BoLi>();
-                    bl.Update_ItemIcon(url);
+                    ZBBLPanel.GetComponent<BoLi>().Update_ItemIcon(url);
                 }
                 break;
         }
