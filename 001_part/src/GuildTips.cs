@@ -97,7 +97,7 @@ public class GuildTips : MonoBehaviour
     /// <summary>
     /// This is the control the frame currently follows. It is set only by StartAnim.
     /// </summary>
-    Transform Temp;
+    Transform Target;
 
     skillItem mSkill;
 
@@ -129,7 +129,7 @@ public class GuildTips : MonoBehaviour
             case GuildType.QiangHuaGuild:
                 StartCheckQiangHuaPanel = true;
                 msgParam.msgType = (int)InterMsg.eMsg.eMsg_UI_ShowAndHide_smelter;
-                msgParam.param = 1;
+                msgParam.param = Smelter.QIANGHUA;
                 _UIMsgReceive.uiToui(msgParam);
                 break;
             case GuildType.OneKeySell:
@@ -290,12 +290,12 @@ public class GuildTips : MonoBehaviour
 
         // The frame follows its target every frame, so it keeps tracking a control that moves, for
         // example after scrolling. The target's z is ignored and the local z is forced to 0.
-        if (StartSetPos && Temp != null)
+        if (StartSetPos && Target != null)
         {
-            Kuang.gameObject.transform.position = new Vector3(Temp.position.x, Temp.position.y, Kuang.gameObject.transform.position.z);
+            Kuang.gameObject.transform.position = new Vector3(Target.position.x, Target.position.y, Kuang.gameObject.transform.position.z);
             // The close button named "10-Close" is offset by half the panel sprite's width and
             // height from its own position.
-            if (Temp.name == "10-Close")
+            if (Target.name == "10-Close")
             {
                 UISprite sprite = _UIMsgReceive._GamePanelOut.GetComponent<UISprite>();
                 Kuang.gameObject.transform.localPosition = new Vector3(Kuang.gameObject.transform.localPosition.x - sprite.width / 2, Kuang.gameObject.transform.localPosition.y - sprite.height / 2, 0);
@@ -539,7 +539,7 @@ public class GuildTips : MonoBehaviour
                                 {
                                     // The loop does not stop at a match. If several raw items
                                     // share this type ID, the frame ends on the last one, because
-                                    // each StartAnim replaces Temp. Until one is listed the step
+                                    // each StartAnim replaces Target. Until one is listed the step
                                     // stays armed.
                                     if (mHeCheng.HCRawList[i].mTypeID == 12002)
                                     {
@@ -734,8 +734,7 @@ public class GuildTips : MonoBehaviour
                         {
                             // Step 5 presses the wheel button on behalf of the tap and leaves
                             // skill selection before pointing at the close button.
-                            RotaryButton RB01 = _UIMsgReceive.Rotary.ButtonTrans[0].GetComponent<RotaryButton>();
-                            RB01.OnClick();
+                            _UIMsgReceive.Rotary.ButtonTrans[0].GetComponent<RotaryButton>().OnClick();
                             mSkillPanel.enterSkillSelect();
                             StartAnim(_UIMsgReceive._GamePanelOut.transform, "Down", "点击关闭", "Round");
                             break;
@@ -757,7 +756,7 @@ public class GuildTips : MonoBehaviour
         MovedArrow.transform.localPosition = Vector3.zero;
         MovedArrow.alpha = 1;
 
-        Temp = mTran;
+        Target = mTran;
 
         StartSetPos = true;
 
@@ -882,7 +881,7 @@ public class GuildTips : MonoBehaviour
 
         Global.OpenCloseSound();
         // The frame over the close button: the tap sends that button's close message.
-        if (Temp == _UIMsgReceive._GamePanelOut.transform)
+        if (Target == _UIMsgReceive._GamePanelOut.transform)
         {
             InterSource.Msgparam close = new InterSource.Msgparam();
             close.msgType = UiMsgType.UIMSG_1_WINDOW_CLOSE;
@@ -996,7 +995,7 @@ public class GuildTips : MonoBehaviour
                     case 1:
                         StartOpenHeCheng = true;
                         msgParam.msgType = (int)InterMsg.eMsg.eMsg_UI_ShowAndHide_smelter;
-                        msgParam.param = 1;
+                        msgParam.param = Smelter.QIANGHUA;
                         _UIMsgReceive.uiToui(msgParam);
                         break;
                     case 2:
