@@ -72,7 +72,7 @@ public class Medal : MonoBehaviour {
     public UISprite ShuoMingSp;
     public UISprite UpgradeSp;
     public UILabel HelpSM;
-    SpringPanel go;
+    SpringPanel mSpringPanel;
 
     /// <summary>
     /// These two are declared and never read or written in this file.
@@ -100,18 +100,18 @@ public class Medal : MonoBehaviour {
         // whenever it is enabled.
         if (!isMedal)
         {
-            if (go == null)
+            if (mSpringPanel == null)
             {
                 // The panel is looked up lazily and cached. It stays null until a SpringPanel
                 // exists above the grid.
-                go = mMedalItemPanel.GetComponentInParent<SpringPanel>();
+                mSpringPanel = mMedalItemPanel.GetComponentInParent<SpringPanel>();
                 
             }
-            if (go != null)
+            if (mSpringPanel != null)
             {
-                if (go.enabled == true)
+                if (mSpringPanel.enabled == true)
                 {
-                    go.target = new Vector3(go.target.x, 120, 0);
+                    mSpringPanel.target = new Vector3(mSpringPanel.target.x, 120, 0);
                 }
             }
         }
@@ -212,7 +212,7 @@ public class Medal : MonoBehaviour {
         MedalItem mMedalItem;
         foreach (MedalData data in mMedalDataList.Values)
         {
-            item = Instantiate(Res_MedalItem) as GameObject;
+            item = Instantiate(Res_MedalItem);
             item.name = "MedalItem_" + data.mTypeID;
             item.transform.parent = mMedalItemPanel.transform;
             item.transform.localPosition = Vector3.zero;
@@ -361,7 +361,7 @@ public class Medal : MonoBehaviour {
                 {
                     if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(i))
                     {
-                        temp = (InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[i];
+                        temp = Global.mInterClient.mMainCharacter.mItems[i];
                         if (temp.mTypeID == medal.mTypeId || temp.mTypeID == (medal.mTypeId + 1000))
                         {
                             numTemp += 1;
@@ -370,7 +370,7 @@ public class Medal : MonoBehaviour {
                 }
                 if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(-16))
                 {
-                    temp = (InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[-16];
+                    temp = Global.mInterClient.mMainCharacter.mItems[-16];
                     if (temp.mTypeID == medal.mTypeId || temp.mTypeID - 1000 == medal.mTypeId)
                     {
                         numTemp += 1;
@@ -465,7 +465,7 @@ public class Medal : MonoBehaviour {
                 //合并物品
                 if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(i))
                 {
-                    temp = (InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[i];
+                    temp = Global.mInterClient.mMainCharacter.mItems[i];
                     if (temp.mTypeID == typeID)
                     {
                         numTemp += temp.mZipNum;
@@ -474,7 +474,7 @@ public class Medal : MonoBehaviour {
             }
             if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(-16))
             {
-                temp = (InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[-16];
+                temp = Global.mInterClient.mMainCharacter.mItems[-16];
                 if (temp.mTypeID == typeID)
                 {
                     numTemp += 1;
@@ -555,7 +555,7 @@ public class Medal : MonoBehaviour {
     /// </summary>
     private int GetCurMedalType()
     {
-        int type = ((InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[-16]).mTypeID;
+        int type = Global.mInterClient.mMainCharacter.mItems[-16].mTypeID;
         if (type > 81000)
         {
             type = type - 1000;
@@ -694,27 +694,27 @@ public class Medal : MonoBehaviour {
     //经验进度条
     private IEnumerator SliderMove(float param)
     {
-        float dic = 0;
+        float step = 0;
         if (param - mMedalListSlider.value > 0)
         {
-            dic = 0.02f;
+            step = 0.02f;
         }
         else
         {
-            dic = -0.02f;
+            step = -0.02f;
         }
         
         bool moveing = true;
         while (moveing)
         {
-            if (Mathf.Abs(param - mMedalListSlider.value) < Mathf.Abs(dic))
+            if (Mathf.Abs(param - mMedalListSlider.value) < Mathf.Abs(step))
             {
                 mMedalListSlider.value = param;
                 moveing = false;
             }
             else
             {
-                mMedalListSlider.value += dic;
+                mMedalListSlider.value += step;
             }
             yield return false;
         }
