@@ -102,7 +102,7 @@ public class NewDialogButton : MonoBehaviour {
         if(!string.IsNullOrEmpty(guide) && guide != "false")
         {
             //按钮提示文字
-            UILabel tempLabel = (UILabel)Instantiate(mlabel);
+            UILabel tempLabel = Instantiate(mlabel);
 			tempLabel.bitmapFont = Global.mFont14;
             tempLabel.transform.parent = transform;
             tempLabel.transform.localScale = Vector3.one;
