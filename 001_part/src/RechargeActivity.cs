@@ -74,11 +74,11 @@ public class RechargeActivity : MonoBehaviour
     private int Sprilt;
     void Start()
     {
-        foreach (UISprite var in mItemSprite)
+        foreach (UISprite sprite in mItemSprite)
         {
-            if (var != null)
+            if (sprite != null)
             {
-                var.atlas = Global.ItemAtlas;
+                sprite.atlas = Global.ItemAtlas;
             }
         }
     }
@@ -116,14 +116,14 @@ public class RechargeActivity : MonoBehaviour
     /// </summary>
     public void Update_rechargeIcon(string url)
     {
-        string iconUt = string.Empty;
+        string iconUrl = string.Empty;
         // Walks backwards so RemoveAt(i) does not skip the next entry.
         for (int i = UpdataIconArr.Count-1; i >= 0; i--)
         {
-            iconUt = "data/i/" + ToolsID2String.tran(UpdataIconArr[i].mIconID) + ".png";
-            if (iconUt == url)
+            iconUrl = "data/i/" + ToolsID2String.tran(UpdataIconArr[i].mIconID) + ".png";
+            if (iconUrl == url)
             {
-                byte[] Icon_byte = Global.netload.LoadData(iconUt, 14850);
+                byte[] Icon_byte = Global.netload.LoadData(iconUrl, 14850);
                 if (Icon_byte != null)
                 {
                     Texture Icon_png = Global.byte2texture(Icon_byte);
@@ -166,8 +166,8 @@ public class RechargeActivity : MonoBehaviour
         }
         else
         {
-            int mmmm = int.Parse(setid);
-            TagItemsArr[mmmm - 1].textNum.text = SetButtonMsg[1];
+            int tierNumber = int.Parse(setid);
+            TagItemsArr[tierNumber - 1].textNum.text = SetButtonMsg[1];
         }
     }
 
@@ -276,7 +276,7 @@ public class RechargeActivity : MonoBehaviour
                 if (InitData)
                     return;
                 InitData = true;
-                int result = 0;
+                int buttonCount = 0;
                 // Layout reply: "<title>$<name|id#name|id...>?...". Empty entries are removed, so
                 // doubled separators add no button.
                 string[] BackMsg = msg.Split(new char[] {'?'},System.StringSplitOptions.RemoveEmptyEntries);
@@ -288,9 +288,9 @@ public class RechargeActivity : MonoBehaviour
                     if(buttonList[i] == string.Empty)
                         continue;
                     string[] buttonData = buttonList[i].Split(new char[] { '|' },System.StringSplitOptions.RemoveEmptyEntries);
-                    GameObject ObjButton = (GameObject)Object.Instantiate(Res_ButtonItem);
+                    GameObject ObjButton = Object.Instantiate(Res_ButtonItem);
                     // Names start at 80 so buttons keep a stable order when sorted by name.
-                    ObjButton.name = (80 + result) + "_ButtonItem";
+                    ObjButton.name = (80 + buttonCount) + "_ButtonItem";
                     ObjButton.transform.parent = ButtonItemsGrid.transform;
                     ObjButton.transform.localScale = Vector3.one;
                     ObjButton.transform.localPosition = Vector3.zero;
@@ -299,12 +299,12 @@ public class RechargeActivity : MonoBehaviour
                     activityButton.ButtonName.text = buttonData[0];
                     int.TryParse(buttonData[1],out activityButton.ButtonID);
                     ButtonItemArr.Add(activityButton);
-                    result++;
+                    buttonCount++;
                 }
                 ButtonItemsGrid.Reposition();
                 // The grid shows six buttons; with more, the scroll bar and dragging are turned
                 // on.
-                if (result > 6)
+                if (buttonCount > 6)
                 {
                     mButtonListSlider.SetActive(true);
                     ButtonItemsGrid.gameObject.GetComponent<UIScrollView>().enabled = true;
@@ -324,13 +324,13 @@ public class RechargeActivity : MonoBehaviour
                 }
 
                 // Applies the counter badges that arrived before the buttons existed.
-                foreach (int var in _UiMsgReceive.mActivityNum.Keys)
+                foreach (int buttonID in _UiMsgReceive.mActivityNum.Keys)
                 {
                     for (int i = 0; i < _UiMsgReceive.rechargeActivity.ButtonItemArr.Count; i++)
                     {
-                        if (_UiMsgReceive.rechargeActivity.ButtonItemArr[i].ButtonID == var)
+                        if (_UiMsgReceive.rechargeActivity.ButtonItemArr[i].ButtonID == buttonID)
                         {
-                            _UiMsgReceive.rechargeActivity.ButtonItemArr[i].SetNumPoint(_UiMsgReceive.mActivityNum[var]);
+                            _UiMsgReceive.rechargeActivity.ButtonItemArr[i].SetNumPoint(_UiMsgReceive.mActivityNum[buttonID]);
                         }
                     }
                 }
@@ -412,7 +412,7 @@ public class RechargeActivity : MonoBehaviour
                 GameObject Tag;
                 if (TagItemsPoor.Count == 0)
                 {
-                    Tag = (GameObject)Object.Instantiate(Res_Tag);
+                    Tag = Object.Instantiate(Res_Tag);
                 }
                 else
                 {
@@ -521,25 +521,25 @@ public class RechargeActivity : MonoBehaviour
                     Sprilt = list.Count;
                     if (ItemData[1].Contains("_"))
                     {
-                        string[] ffd = ItemData[1].Split(new char[] {'_'},System.StringSplitOptions.RemoveEmptyEntries);
-                        if (ffd[0].Contains("|"))
+                        string[] outputParts = ItemData[1].Split(new char[] {'_'},System.StringSplitOptions.RemoveEmptyEntries);
+                        if (outputParts[0].Contains("|"))
                         {
-                            string[] sdsd = ffd[0].Split(new char[] {'|'},System.StringSplitOptions.RemoveEmptyEntries);
-                            for (int k = 0; k < sdsd.Length; k++)
+                            string[] outputItems = outputParts[0].Split(new char[] {'|'},System.StringSplitOptions.RemoveEmptyEntries);
+                            for (int k = 0; k < outputItems.Length; k++)
                             {
-                                list.Add(sdsd[k]);
+                                list.Add(outputItems[k]);
                             }
                         }
-                        else if (ffd[0].Contains("|"))
+                        else if (outputParts[0].Contains("|"))
                         {
-                            list.Add(ffd[0].Substring(0,ffd[0].Length - 1));
+                            list.Add(outputParts[0].Substring(0,outputParts[0].Length - 1));
                         }
                         else
                         {
-                            list.Add(ffd[0]);
+                            list.Add(outputParts[0]);
                         }
                         activityTagItems.textNum.gameObject.SetActive(true);
-                        activityTagItems.textNum.text = ffd[1].Substring(0);
+                        activityTagItems.textNum.text = outputParts[1].Substring(0);
                     }
                     else
                     {
@@ -560,7 +560,7 @@ public class RechargeActivity : MonoBehaviour
                     RechargeActivityItem activityItem;
                     if (ItemsPoor.Count == 0)
                     {
-                       ObjItem = (GameObject)Object.Instantiate(Res_Item);
+                       ObjItem = Object.Instantiate(Res_Item);
                        activityItem = ObjItem.GetComponent<RechargeActivityItem>();
                        ItemsArr.Add(activityItem);
                     }
@@ -879,10 +879,10 @@ public class RechargeActivity : MonoBehaviour
     /// The shared tip object is moved under the clicked item; Click_TagButton moves it back before
     /// the items are pooled.
     /// </summary>
-    public void Click_Item(int TypeID,Transform transform)
+    public void Click_Item(int TypeID,Transform itemTransform)
     {
         mItemTipPanel.Init(null,TypeID,string.Empty,true,true);
-        mItemTip.parent = transform;
+        mItemTip.parent = itemTransform;
         mItemTip.localPosition = Vector3.zero;
         mItemTipPanel.mTargetTip = mItemTip.gameObject;
         mItemTip.gameObject.SetActive(true);
@@ -910,7 +910,7 @@ public class RechargeActivity : MonoBehaviour
     public void Click_Recharge()
     {
         InterSource.Msgparam m = new InterSource.Msgparam();
-        m.msgType = 5890;
+        m.msgType = UiMsgType.UIMSG_OPEN_CHONGZHI;
         Global.mUIReceive.SendMessage("uiToui", m);
     }
     public void Click_Mall()
