@@ -26,11 +26,11 @@ public class RechargeActivityButton : MonoBehaviour
         StartCoroutine(Init());
     }
 
-    public void SetNumPoint(int index)
+    public void SetNumPoint(int count)
     {
-        if (index > 0)
+        if (count > 0)
         {
-            XSHDNum.text = index.ToString();
+            XSHDNum.text = count.ToString();
             mPoint.SetActive(true);
         }
         else
