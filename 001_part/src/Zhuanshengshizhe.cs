@@ -338,14 +338,11 @@ public class Zhuanshengshizhe : MonoBehaviour
                                 mItemTextures[itemID].material = ItemIconMaterial;
                                 if (mItemEffect.ContainsKey(itemID))
                                 {
-                                    UIMsgReceive mUIMsgReceive = Global.uiMsgReceive.GetComponent<UIMsgReceive>();
-                                    mItemEffect[itemID].atlas = mUIMsgReceive.Res_ItemEffect;
-                                    int _color = 0;
-                                    _color = Global.mInterClient.mItemDesp2[itemID].mQuality;
+                                    mItemEffect[itemID].atlas = Global.uiMsgReceive.GetComponent<UIMsgReceive>().Res_ItemEffect;
                                     // Quality 1 to 5 maps to the Blue, Purple, Yellow, Orange and
                                     // Red frames. Each frame shows only while its DisplayMap flag
                                     // is on. Any other quality clears the frame.
-                                    switch (_color)
+                                    switch (Global.mInterClient.mItemDesp2[itemID].mQuality)
                                     {
                                         case 1:
                                             if (DisplayMap.mBlueEffectFlag)
@@ -465,13 +462,13 @@ public class Zhuanshengshizhe : MonoBehaviour
             CancleHelp();
             return;
         }
-        DisplayObjectPlayer _Player = DisplayMap.mLayerMid.find_object((uint)(_xmlDataParse.mCurNpcID)) as DisplayObjectPlayer;
-        if (_Player != null)
+        DisplayObjectPlayer npc = DisplayMap.mLayerMid.find_object((uint)(_xmlDataParse.mCurNpcID)) as DisplayObjectPlayer;
+        if (npc != null)
         {
             // The player must be within 5 logical units of the NPC on both X and Y. If the NPC is
             // not found on the map, this is also treated as too far, and the window closes.
-            if (Mathf.Abs(DisplayMap.mTarget.mLogicPositionX - _Player.mLogicPositionX) > 5 ||
-                Mathf.Abs(DisplayMap.mTarget.mLogicPositionY - _Player.mLogicPositionY) > 5)
+            if (Mathf.Abs(DisplayMap.mTarget.mLogicPositionX - npc.mLogicPositionX) > 5 ||
+                Mathf.Abs(DisplayMap.mTarget.mLogicPositionY - npc.mLogicPositionY) > 5)
             {
                 Global.Alert("距离太远了！");
                 close();
@@ -524,28 +521,28 @@ public class Zhuanshengshizhe : MonoBehaviour
     /// </summary>
     private void InitShenmiaowan()
     {
-        int H;
-        int.TryParse(haveSMW, out H);
-        int I;
-        int.TryParse(needSMW, out I);
+        int have;
+        int.TryParse(haveSMW, out have);
+        int need;
+        int.TryParse(needSMW, out need);
         // The owned count is green when it meets the need and red otherwise. For example, have 3
         // and need 5 gives "[ff0000]3[-][00ff00] / 5[-]". Values that do not parse count as 0, so
         // 0 / 0 shows green.
-        string _numColor2 = (H >= I) ? "[00ff00]" : "[ff0000]";
-        ShenmiaowanLabel.text = _numColor2 + H + "[-][00ff00] / " + I + "[-]";
+        string haveColor = (have >= need) ? "[00ff00]" : "[ff0000]";
+        ShenmiaowanLabel.text = haveColor + have + "[-][00ff00] / " + need + "[-]";
     }
     /// <summary>
     /// 初始化转生蛋
     /// </summary>
     private void InitZhuanshengdan()
     {
-        int J;
-        int.TryParse(haveZSD, out J);
-        int K;
-        int.TryParse(needZSD, out K);
+        int have;
+        int.TryParse(haveZSD, out have);
+        int need;
+        int.TryParse(needZSD, out need);
         // Same colouring rule as 神妙丸: green when have >= need, red otherwise.
-        string _numColor3 = (J >= K) ? "[00ff00]" : "[ff0000]";
-        ZhuanshengdanLabel.text = _numColor3 + J + "[-][00ff00] / " + K + "[-]";
+        string haveColor = (have >= need) ? "[00ff00]" : "[ff0000]";
+        ZhuanshengdanLabel.text = haveColor + have + "[-][00ff00] / " + need + "[-]";
     }
     /// <summary>
     /// 点击神秒碗转生图标显示物品tip
