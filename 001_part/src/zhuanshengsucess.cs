@@ -57,19 +57,19 @@ public class zhuanshengsucess : MonoBehaviour {
     private IEnumerator DelayDestroy()
     {
         yield return new WaitForSeconds(mDestroyTime);
-        StartCoroutine(ScaleHander());
+        StartCoroutine(FadeParticles());
     }
     /// <summary>
     /// 粒子渐隐后销毁
     /// </summary>
     /// <returns></returns>
-    private IEnumerator ScaleHander()
+    private IEnumerator FadeParticles()
     {
-        bool handering = true;
+        bool fading = true;
         float offset = 0.05f;
-        while (handering)
+        while (fading)
         {
-            handering = false;
+            fading = false;
             for (int i = 0; i < mParticle.Count; i++)
             {
                 // Each particle needs a Renderer whose material has _TintColor.
@@ -81,7 +81,7 @@ public class zhuanshengsucess : MonoBehaviour {
                     mParticle[i].GetComponent<Renderer>().material.SetColor("_TintColor", _color);
                     if (mParticle[i].GetComponent<Renderer>().material.GetColor("_TintColor").a > 0)
                     {
-                        handering = true;
+                        fading = true;
                     }
                 }  
             }
