@@ -23,22 +23,22 @@ public class FbSuccessPanel : MonoBehaviour {
 		// then caption.
 		if(arr[0].Contains("#"))//判断按钮是一个还是两个
 		{
-			string[]arry = arr[0].Split(new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries);
-			string[] s1 = arry[0].Split(new char[]{'_'}, System.StringSplitOptions.RemoveEmptyEntries);
+			string[]buttons = arr[0].Split(new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries);
+			string[] s1 = buttons[0].Split(new char[]{'_'}, System.StringSplitOptions.RemoveEmptyEntries);
 			OneBtn.text = s1[1];
 			OneBtn.transform.localPosition = new Vector3(206f,-206f,0f);
 	        m_Event = s1[0];
-			string[] s2 = arry[1].Split(new char[]{'_'}, System.StringSplitOptions.RemoveEmptyEntries);
+			string[] s2 = buttons[1].Split(new char[]{'_'}, System.StringSplitOptions.RemoveEmptyEntries);
 			TwoBtn.text = s2[1];
 	        m_EventTwo = s2[0];
 			TwoBtn.gameObject.SetActive(true);
 
 			// In the two-button form the second part is "gold#rewards", and the rewards are
 			// '_'-separated "countxname" entries.
-			string[] array = arr[1].Split(new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries);
+			string[] rewardParts = arr[1].Split(new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries);
 			GlodNum.gameObject.SetActive(true);
-			GlodNum.text = array[0];
-			item = array[1].Split(new char[]{'_'}, System.StringSplitOptions.RemoveEmptyEntries);
+			GlodNum.text = rewardParts[0];
+			item = rewardParts[1].Split(new char[]{'_'}, System.StringSplitOptions.RemoveEmptyEntries);
 			time.transform.localPosition = new Vector3(-206f,-269f,0f);
 		}
 		else
@@ -58,11 +58,11 @@ public class FbSuccessPanel : MonoBehaviour {
         for (int i = 0; i < item.Length; i++)
         {
             // rewObj keeps only the last instance made; DestoryObj takes every instance off.
-            rewObj = (GameObject)Instantiate(rewarmPref);
+            rewObj = Instantiate(rewarmPref);
             rewObj.transform.parent = transform;
             rewObj.transform.localScale = Vector3.one;
             // Rewards step 170 units left from -48: i=0 gives -48, i=1 gives -218.
-            rewObj.transform.localPosition = new Vector3((float)(-1 * 170 * i - 48), -55f, 0f);
+            rewObj.transform.localPosition = new Vector3(-1 * 170 * i - 48, -55f, 0f);
             string[] text = item[i].Split(new char[]{'x'}, System.StringSplitOptions.RemoveEmptyEntries);
             int shuliang = 0;
             // A count that fails to parse stays 0. Each entry needs an 'x' followed by a name, or
@@ -104,16 +104,16 @@ public class FbSuccessPanel : MonoBehaviour {
 		Global.mInterClient.IconTalk("UndercityAward",string.Empty, m_EventTwo);
 	}
 
-	IEnumerator Waitfortime(int index) 
+	IEnumerator Waitfortime(int seconds) 
 	{
-		if(index>0)
+		if(seconds>0)
 		{
 			yield return new WaitForSeconds(1);
-			index--;
+			seconds--;
 			time.gameObject.SetActive(true);
-			time.text = index + "s";
+			time.text = seconds + "s";
 	        // Each second starts a fresh coroutine rather than looping in this one.
-	        StartCoroutine(Waitfortime(index));
+	        StartCoroutine(Waitfortime(seconds));
 		}
 		else
 		{
