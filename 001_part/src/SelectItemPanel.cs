@@ -50,7 +50,7 @@ public class SelectItemPanel : MonoBehaviour {
 		
 		for (int i = 0; i < temp.Length; i++)
 		{
-			GameObject go = GameObject.Instantiate(ItemPre) as GameObject;
+			GameObject go = GameObject.Instantiate(ItemPre);
 			go.transform.parent = ItemTrList;
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = new Vector3(-size + i * 140, 70.0f, 0.0f);
@@ -63,16 +63,16 @@ public class SelectItemPanel : MonoBehaviour {
 					xuanzhongList.Add(item);
 		}
 
-        // Because IsOne is false, the initial selection closes any open tip instead of showing
+        // Because showTip is false, the initial selection closes any open tip instead of showing
         // one. Later clicks show the tip.
-        IsOne = false;
+        showTip = false;
 
         OnClickPreItem(xuanzhongList[0].gameObject);			
 	}
 
     float mTime = 0.0f;
 
-    bool IsOne = false;
+    bool showTip = false;
 
     int ShinePicState = 1;
 
@@ -114,7 +114,7 @@ public class SelectItemPanel : MonoBehaviour {
 		RewardItem Item = go.transform.GetComponentInParent<RewardItem>();
 		id = Item.mTypeID;
 
-                if (IsOne)
+                if (showTip)
                 {
                     Item.ShowTips();
                 }
@@ -124,7 +124,7 @@ public class SelectItemPanel : MonoBehaviour {
                 }
 
 
-                IsOne = true;
+                showTip = true;
 
                 // index is the clicked item's place. OnClickSure uses it to pick the function name,
                 // so names must follow item order.
