@@ -41,8 +41,7 @@ public class IWantBeStrongRow : MonoBehaviour {
     /// </summary>
     void SetStar(int number) {
         for (int i = 0; i < starList.Count; i++) {
-            bool isSetActive = i < number;
-            starList[i].SetActive(isSetActive);
+            starList[i].SetActive(i < number);
         }
     }
 
