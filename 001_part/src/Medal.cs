@@ -551,7 +551,7 @@ public class Medal : MonoBehaviour {
     }
     /// <summary>
     /// Reads the equipped medal's type and strips the 1000 offset. For example, 81007 becomes
-    /// 80007. Callers must check that slot -16 exists first, because the cast throws otherwise.
+    /// 80007. Callers must check that slot -16 exists first, because the lookup throws otherwise.
     /// </summary>
     private int GetCurMedalType()
     {
