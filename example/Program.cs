@@ -11,12 +11,12 @@ public static class Program
     {
         string repo = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(repo, "Game.csproj"))) repo = Path.GetDirectoryName(repo);
-        Application.streamingAssetsPath = Path.Combine(repo, "001_part/StreamingAssets");
-        Application.dataPath = Path.Combine(repo, "001_part");
+        Application.streamingAssetsPath = Path.Combine(repo, "StreamingAssets");
+        Application.dataPath = repo;
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-persistent");
         Directory.CreateDirectory(Application.persistentDataPath);
 
-        // The phone names the update feed; the web stand-in serves it from 001_part/www.
+        // The phone names the update feed; the web stand-in serves it from www.
         AndroidJavaObject.SetAnswer("com.brivania.library.SupportClass", "A_GetUpdateUrl", "http://127.0.0.1:8080/update.xml");
 
         new GameObject("GameMain").AddComponent<GameMain>();

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: `dotnet run --project stubs/GameServer -- <webPort> <gamePort>` serves 001_part/www
+// Stand-in for the game's server: `dotnet run --project stubs/GameServer -- <webPort> <gamePort>` serves www
 // and the game's TCP protocol on 127.0.0.1 until stopped; each line typed on standard input is sent to the game client
 // (TcpGameServer.SendLine: `<command id> i:<int> s:<text> ...`).
 using System;
@@ -12,7 +12,7 @@ namespace GameServerStub
         public static void Main(string[] args)
         {
             int webPort = args.Length > 0 ? int.Parse(args[0]) : 8080;
-            string root = args.Length > 2 ? args[2] : Path.Combine(AppContext.BaseDirectory, "../../../../../001_part/www");
+            string root = args.Length > 2 ? args[2] : Path.Combine(AppContext.BaseDirectory, "../../../../../www");
             WebServer web = new WebServer(root);
             web.Start(webPort);
             Console.WriteLine("web server on 127.0.0.1:" + web.Port + " serving " + Path.GetFullPath(root));

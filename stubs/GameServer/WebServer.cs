@@ -1,4 +1,4 @@
-// Stand-in for the game's web server: serves the files under a folder (001_part/www) over plain HTTP on 127.0.0.1.
+// Stand-in for the game's web server: serves the files under a folder (www) over plain HTTP on 127.0.0.1.
 using System;
 using System.IO;
 using System.Net.Sockets;

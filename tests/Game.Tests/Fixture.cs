@@ -12,7 +12,7 @@ using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Shared set-up: a fresh engine, the web stand-in over 001_part/www, a free port for "no server here".</summary>
+/// <summary>Shared set-up: a fresh engine, the web stand-in over www, a free port for "no server here".</summary>
 public abstract class Fixture : IDisposable
 {
     public static readonly string Repo = FindRepo();
@@ -49,14 +49,14 @@ public abstract class Fixture : IDisposable
         return dir;
     }
 
-    /// <summary>host:port of the web stand-in serving 001_part/www.</summary>
+    /// <summary>host:port of the web stand-in serving www.</summary>
     protected static string Web
     {
         get
         {
             if (sWeb == null)
             {
-                sWeb = new WebServer(Path.Combine(Repo, "001_part/www"));
+                sWeb = new WebServer(Path.Combine(Repo, "www"));
                 sWeb.Start(0);
             }
             return "127.0.0.1:" + sWeb.Port;

@@ -32,7 +32,7 @@ public class GuideTests : Fixture
 
     static void Cached(string url)
     {
-        Global.WriteBytes(Global.APP_Path + "/cache/" + url, File.ReadAllBytes(Path.Combine(Repo, "001_part/www/data/i/10001.png")));
+        Global.WriteBytes(Global.APP_Path + "/cache/" + url, File.ReadAllBytes(Path.Combine(Repo, "www/data/i/10001.png")));
     }
 
     public override void Dispose()

@@ -20,8 +20,8 @@ public class SkillTests : Fixture
 
     public SkillTests()
     {
-        // A copy of 001_part/www, so that a test can change the served version.
-        string www = Path.Combine(Repo, "001_part/www");
+        // A copy of www, so that a test can change the served version.
+        string www = Path.Combine(Repo, "www");
         mServed = Path.Combine(Temp, "www");
         foreach (string f in Directory.GetFiles(www, "*", SearchOption.AllDirectories))
         {
