@@ -10,7 +10,7 @@ public class Recieve : MonoBehaviour
     private Queue<AssetInfo> mJobs = new Queue<AssetInfo>();
 
     /// <summary>
-    /// The player has entered the game; no job waits for it in this part.
+    /// The player has entered the game; no job waits for it.
     /// </summary>
     public void OnEnterGame()
     {
