@@ -1,7 +1,7 @@
 // Stand-in for Unity's serialized content (prefabs, asset bundles, Resources, the scene's objects): a blank placeholder.
 // A placeholder object adds on first GetComponent<T>() the component the real prefab carried, returns a placeholder
 // child for any Find(name), and fills a component's inspector fields as deserialization would, laid out as the game's
-// layout data says (the resource "layout.txt" of the assembly that declares the field, layout.txt).
+// layout data says (the resource "layout.txt" of the assembly that declares the field, built from the top-level layout.txt).
 using System;
 using System.Collections;
 using System.Collections.Generic;
