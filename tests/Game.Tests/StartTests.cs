@@ -22,7 +22,7 @@ public class StartTests : Fixture
         Assert.Equal(Web, Global.GetBestIP());
         RotaryButton slot = Global.uiMsgReceive.Rotary.ButtonTrans[0];
         Assert.Equal(401, slot.ButtonID);
-        Assert.True(RunUntil(() => slot.Maskbg.mainTexture != null, 300));
+        Assert.True(RunUntil(() => slot.Maskbg.mainTexture != null));
     }
 
     [Fact]
